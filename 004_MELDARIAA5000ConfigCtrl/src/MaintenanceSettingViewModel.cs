@@ -3,7 +3,6 @@ using System.Windows.Input;
 
 using MELDARIA.MVVMHelper;
 using MELDARIA.A5000.Data;
-using MELDARIA.A5000.ViewModel;
 using MELDARIA.WPFHelper;
 
 namespace MELDARIA.A5000.ConfigCtrl

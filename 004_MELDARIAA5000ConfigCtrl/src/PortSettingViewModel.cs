@@ -17,7 +17,7 @@ namespace MELDARIA.A5000.ConfigCtrl
         {
             get
             {
-                return Data as PortDataObj;
+                return _data as PortDataObj;
             }
         }
 

@@ -77,8 +77,9 @@ namespace MELDARIA.A5000.FlowMainView
             {
                 var windowBounds = RestoreBounds;
                 // Closing is always cancelled, so this window is never destroyed by the user;
-                // hiding is left to the bound visibility state.
+                // the view model's closing command hides it through the bound visibility state.
                 e.Cancel = true;
+                ((FloatingWindowViewModelBase)DataContext).ClosingCommand.Execute(null);
             }
             //例外が発生した場合
             catch (Exception ex)

@@ -4,7 +4,7 @@ namespace MELDARIA.A5000.MainWindowComponents
     using System;
     using System.Windows;
     using System.Windows.Controls;
-    using Microsoft.Windows.Controls.Ribbon;
+    using System.Windows.Controls.Ribbon;
     using MELDARIA.A5000.Data;
     using MELDARIA.WPFHelper;
     #endregion

@@ -158,7 +158,7 @@ namespace MELDARIA.A5000.MuteCtrl
                 if( this._vmMuteGraph == null )
                 {
                     // MUTE TRIGGERの閾値情報はGate -> Level Domainのパラメータを表示する
-                    if( this.DataObj.MuteMode == (byte) MuteMode.MuteTrigger && this.ActiveTarget == InputTarget.Input1 )
+                    if( this.DataObj.MuteMode == (byte) MuteMode.Auto && this.ActiveTarget == InputTarget.Input1 )
                     {
                         this._vmMuteGraph = new TriggerThreshGraphViewModel( this.Gate1DataObj );
                     
@@ -1027,7 +1027,7 @@ namespace MELDARIA.A5000.MuteCtrl
              {
                 // In trigger mode the level trigger line is hidden; in every other mode it is
                 // shown.
-                if( byMuteMode == ( byte ) MuteMode.MuteTrigger)
+                if( byMuteMode == ( byte ) MuteMode.Auto)
                 {
                     this.IsTriggerLineVisible = false;
                 }
@@ -1322,8 +1322,7 @@ namespace MELDARIA.A5000.MuteCtrl
         {
             base.DataModel_NotifyPropertyChanged( sender, e );
 
-            // This reacts to "StartThresh", while ThreshLevel reads GateThresh.
-            if( e.PropertyName == "StartThresh" )
+            if( e.PropertyName == "GateThresh" )
             {
                 this.OnPropertyChanged( "ThreshLevel" );
                 this.OnPropertyChanged( "ThreshLevelText" );

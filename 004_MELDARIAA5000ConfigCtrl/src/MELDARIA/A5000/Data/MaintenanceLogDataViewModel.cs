@@ -1,5 +1,3 @@
-using System.Data.SqlClient;
-using MELDARIA.DataMaster;
 using MELDARIA.MVVMHelper;
 
 namespace MELDARIA.A5000.Data
