@@ -26,7 +26,7 @@ namespace MELDARIA.A5000.VolumeCtrl
         /// </summary>
         public static double ToPos(double dGain, VRKind nFaderKind)
         {
-            if (nFaderKind == VRKind.VOL_RM_VOL && dGain >= 0)
+            if (nFaderKind == VRKind.RM_VR && dGain >= 0)
             {
                 return 0;
             }
@@ -49,7 +49,7 @@ namespace MELDARIA.A5000.VolumeCtrl
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             double dGain = System.Convert.ToDouble(value);
-            VRKind nFaderKind = VRKind.VOL_VOL;
+            VRKind nFaderKind = VRKind.MASTER_VR;
             // Without a parameter the fader is treated as VOL_VOL.
             if (parameter != null)
             {

@@ -97,7 +97,7 @@ namespace MELDARIA.A5000.VolumeCtrl
             get
             {
                 // The VOL_IN_VOL kind never takes focus; all other kinds do.
-                if (DataObj.VRKind == VRKind.VOL_IN_VOL)
+                if (DataObj.VRKind == VRKind.IN_VR)
                 {
                     return false;
                 }

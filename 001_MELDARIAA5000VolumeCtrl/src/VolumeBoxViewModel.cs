@@ -89,11 +89,11 @@ namespace MELDARIA.A5000.VolumeCtrl
                     // keeps the box's layout space.
                     switch (StatusObj.ConnectStatus)
                     {
-                        case ConnectState.YES:
+                        case ConnectState.Online:
                             {
                                 return Visibility.Visible;
                             }
-                        case ConnectState.NO:
+                        case ConnectState.Offline:
                         default:
                             {
                                 return Visibility.Hidden;

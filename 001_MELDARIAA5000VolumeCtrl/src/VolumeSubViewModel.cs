@@ -98,7 +98,7 @@ namespace MELDARIA.A5000.VolumeCtrl
             get
             {
                 // Only the VOL_VOL kind can be operated; every other kind is display-only.
-                if (DataObj.VRKind == VRKind.VOL_VOL) return true;
+                if (DataObj.VRKind == VRKind.MASTER_VR) return true;
                 return false;
             }
         }
@@ -111,11 +111,11 @@ namespace MELDARIA.A5000.VolumeCtrl
             {
                 switch (DataObj.VRKind)
                 {
-                    case VRKind.VOL_IN_VOL:
+                    case VRKind.IN_VR:
                         return "IN VOL";
-                    case VRKind.VOL_RM_VOL:
+                    case VRKind.RM_VR:
                         return "RM VOL";
-                    case VRKind.VOL_VOL:
+                    case VRKind.MASTER_VR:
                         return "VOL";
                     default:
                         // Kinds without a fixed name fall back to the channel number of the box

@@ -135,9 +135,9 @@ namespace MELDARIA.A5000.MainApplication
             {
                 case 9://spEQ view
                     {
-                        SPEQChnlDataObj data = new SPEQChnlDataObj(BoxEntity.GetBoxEntity(ChKind.CHIN, 0, BoxType.SPEQ));
+                        SPEQChnlDataObj data = new SPEQChnlDataObj(BoxEntity.GetBoxEntity(ChKind.Input, 0, BoxType.SP_FILTER));
 
-                        this.Content = new MELDARIA.A5000.SPEQCtrl.SPEQCtrlViewModel(new EQCtrl.GraphMinMaxDataObj(GraphTypeMode.DisplayAllElement, false),
+                        this.Content = new MELDARIA.A5000.SPEQCtrl.SPEQCtrlViewModel(new EQCtrl.GraphMinMaxDataObj(GraphTypeMode.SPEAKEREQ, false),
                             data, new EQCtrl.GraphLineInfoDataObj(1));
                     }
                     break;
@@ -159,8 +159,8 @@ namespace MELDARIA.A5000.MainApplication
                     
                 case 12:
                     {
-                        EQPointDataObj data = new EQPointDataObj(BoxEntity.GetBoxEntity(ChKind.CHIN, 0, BoxType.PeQ), 0);
-                        data.FilterKind = FILTERKIND.BELL;
+                        EQPointDataObj data = new EQPointDataObj(BoxEntity.GetBoxEntity(ChKind.Input, 0, BoxType.IN_FILTER), 0);
+                        data.FilterKind = FILTERKIND.PEQ;
                         this.Content = new MELDARIA.A5000.EQCtrl.QPopupMenuViewModel(data);
                     }
                     break;
@@ -180,7 +180,7 @@ namespace MELDARIA.A5000.MainApplication
                         if (viewModel != null)
                         {
                             MELDARIA.A5000.SubViewCtrl.ViewWindow placesWindow =
-                                new SubViewCtrl.ViewWindow(new SubViewCtrl.ManagedViewWindowViewModel(ManagedViewKind.Maintenance, viewModel));
+                                new SubViewCtrl.ViewWindow(new SubViewCtrl.ManagedViewWindowViewModel(ManagedViewKind.MaintenanceWindow, viewModel));
                             if (placesWindow != null)
                             {
                                 placesWindow.Show();
@@ -201,8 +201,8 @@ namespace MELDARIA.A5000.MainApplication
             ContentPresenter c1 = new ContentPresenter();
             ContentPresenter c2 = new ContentPresenter();
 
-            PEQChnlDataObj data = new PEQChnlDataObj(BoxEntity.GetBoxEntity(ChKind.CHIN, 0, BoxType.PEQ));
-            c2.Content = new MELDARIA.A5000.PEQCtrl.PEQSubViewModel(data, new MELDARIA.A5000.EQCtrl.GraphMinMaxDataObj(GraphTypeMode.DisplayAllElementAddPhase, true),
+            PEQChnlDataObj data = new PEQChnlDataObj(BoxEntity.GetBoxEntity(ChKind.Input, 0, BoxType.IN_FILTER));
+            c2.Content = new MELDARIA.A5000.PEQCtrl.PEQSubViewModel(data, new MELDARIA.A5000.EQCtrl.GraphMinMaxDataObj(GraphTypeMode.IN_EQ, true),
                     new EQCtrl.GraphLineInfoDataObj(1));
 
             StackPanel sp = new StackPanel();
@@ -283,7 +283,7 @@ namespace MELDARIA.A5000.MainApplication
 
 				// Closing is cancelled while an edit is still pending or the document refuses to
 				// close, so the window stays open and nothing is saved or stopped.
-				if (document.QueryEditEnd() == EditEndResult.Pending)
+				if (document.QueryEditEnd() == EditEndResult.Cancel)
 				{
 					e.Cancel = true;
 					return;
@@ -628,7 +628,7 @@ namespace MELDARIA.A5000.MainApplication
                         if (_LevelMonitroWindow == null)
                         {
                             _LevelMonitroWindow =
-                                    new SubViewCtrl.ViewWindow(new SubViewCtrl.ManagedViewWindowViewModel(ManagedViewKind.Monitor,
+                                    new SubViewCtrl.ViewWindow(new SubViewCtrl.ManagedViewWindowViewModel(ManagedViewKind.LevelMonitor,
                                     A5000Director.Instance.LevelMonitorViewModel));
                             _LevelMonitroWindow.Closed += new EventHandler(LevelMonitorWindow_Closed);
                         }
@@ -681,7 +681,7 @@ namespace MELDARIA.A5000.MainApplication
 
 			using (new ChangeCursor(Cursors.Wait))
 			{
-				if (doc.QueryEditEnd() == EditEndResult.Pending)
+				if (doc.QueryEditEnd() == EditEndResult.Cancel)
 				{
 					return;
 				}
@@ -766,7 +766,7 @@ namespace MELDARIA.A5000.MainApplication
                 // New proceeds only when no edit is pending and the document can be closed; the
                 // unit view is notified before the unit is created, and the delayed timer later
                 // closes the wait dialog and shows the initial buttons.
-                if (document.QueryEditEnd() != EditEndResult.Pending)
+                if (document.QueryEditEnd() != EditEndResult.Cancel)
                 {
                     if (document.CanClose())
                     {
@@ -778,7 +778,7 @@ namespace MELDARIA.A5000.MainApplication
 
                         using (new MELDARIA.WPFHelper.ChangeCursor(Cursors.Wait))
                         {
-                            document.CreateUnit(UnitCreatePurpose.NEW);
+                            document.CreateUnit(UnitCreatePurpose.New);
                         }
                         _UpdateUnitViewTimer.Start();
                     }
@@ -819,7 +819,7 @@ namespace MELDARIA.A5000.MainApplication
 			try
 			{
 				A5000Document document = A5000Document.GetDocument();
-				if (document.QueryEditEnd() != EditEndResult.Pending)
+				if (document.QueryEditEnd() != EditEndResult.Cancel)
 				{
 					string filePath = document.FileOpenWithDialog();
 					if (filePath != null)
@@ -927,7 +927,7 @@ namespace MELDARIA.A5000.MainApplication
 			try
 			{
 				A5000Document document = A5000Document.GetDocument();
-				if (document.QueryEditEnd() == EditEndResult.Pending)
+				if (document.QueryEditEnd() == EditEndResult.Cancel)
 				{
 					return;
 				}
@@ -984,7 +984,7 @@ namespace MELDARIA.A5000.MainApplication
 			try
 			{
 				A5000Document document = A5000Document.GetDocument();
-				if (document.QueryEditEnd() == EditEndResult.Pending)
+				if (document.QueryEditEnd() == EditEndResult.Cancel)
 				{
 					return;
 				}
@@ -1247,13 +1247,13 @@ namespace MELDARIA.A5000.MainApplication
 				// leaves the connection up.
 				switch (document.QueryEditEnd())
 				{
-					case EditEndResult.None:
-					case EditEndResult.None2:
+					case EditEndResult.Store:
+					case EditEndResult.Trash:
 						{
 							document.PrepareToPendingEndConnect((Action<bool>)EndConnectAsync, false);
 							break;
 						}
-					case EditEndResult.Ok:
+					case EditEndResult.Nocare:
 						{
 							document.EndConnect();
 
@@ -1596,7 +1596,7 @@ namespace MELDARIA.A5000.MainApplication
                 {
                     ISettingViewModel viewModel = CreateSettingViewModel(kind);
                     _MaintenanceWindow =
-                            new SubViewCtrl.ViewWindow(new SubViewCtrl.ManagedViewWindowViewModel(ManagedViewKind.Maintenance, viewModel));
+                            new SubViewCtrl.ViewWindow(new SubViewCtrl.ManagedViewWindowViewModel(ManagedViewKind.MaintenanceWindow, viewModel));
                     _MaintenanceWindow.Closed += new EventHandler(MaintenanceWindow_Closed);
                 }
 				_MaintenanceWindow.Show();
@@ -1617,15 +1617,15 @@ namespace MELDARIA.A5000.MainApplication
 
 		private ISettingViewModel CreateSettingViewModel(MenuKind nMenuKind)
 		{
-			if (nMenuKind == MenuKind.Port)
+			if (nMenuKind == MenuKind.PortSetting)
 			{
 				return new PortSettingViewModel();
 			}
-			else if (nMenuKind == MenuKind.Name)
+			else if (nMenuKind == MenuKind.UnitNameSetting)
 			{
 				return new UnitNameSettingViewModel();
 			}
-			else if (nMenuKind == MenuKind.Preset)
+			else if (nMenuKind == MenuKind.PresetSetting)
 			{
 				return new PresetSettingViewModel();
 			}

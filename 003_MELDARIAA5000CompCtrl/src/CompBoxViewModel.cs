@@ -82,7 +82,7 @@ namespace MELDARIA.A5000.CompCtrl
                 var connect = DataDynamic.Instance.GetConnectState();
                 switch (connect)
                 {
-                    case ConnectState.Main:
+                    case ConnectState.Online:
                         if (this.DataObj.IsBoxOn)
                         {
                             InputMeterViewModel.NotifyRefleshLevel();
@@ -91,7 +91,7 @@ namespace MELDARIA.A5000.CompCtrl
                         }
                         else
                             return Visibility.Collapsed;
-                    case ConnectState.Sub:
+                    case ConnectState.Offline:
                     default:
                         return Visibility.Collapsed;
                 }

@@ -47,7 +47,7 @@ namespace MELDARIA.A5000.CompCtrl
             {
                 if (_ThreshCtrl == null)
                 {
-                    _ThreshCtrl = new CompUpDownValueCtrlViewModel(this.DataObj, CompUpDownValueKind.Thresh);
+                    _ThreshCtrl = new CompUpDownValueCtrlViewModel(this.DataObj, CompUpDownValueKind.Threshold);
                 }
                 return _ThreshCtrl;
             }
@@ -62,7 +62,7 @@ namespace MELDARIA.A5000.CompCtrl
             {
                 if (_RatioCtrl == null)
                 {
-                    _RatioCtrl = new CompUpDownMenuCtrlViewModel(this.DataObj, CompUpDownMenuKind.CompRatio);
+                    _RatioCtrl = new CompUpDownMenuCtrlViewModel(this.DataObj, CompUpDownMenuKind.Ratio);
                 }
                 return _RatioCtrl;
             }
@@ -77,7 +77,7 @@ namespace MELDARIA.A5000.CompCtrl
             {
                 if (_AttackCtrl == null)
                 {
-                    _AttackCtrl = new CompUpDownMenuCtrlViewModel(this.DataObj, CompUpDownMenuKind.AttackTime);
+                    _AttackCtrl = new CompUpDownMenuCtrlViewModel(this.DataObj, CompUpDownMenuKind.Attack);
                 }
                 return _AttackCtrl;
             }
@@ -91,7 +91,7 @@ namespace MELDARIA.A5000.CompCtrl
             {
                 if (_ReleaseCtrl == null)
                 {
-                    _ReleaseCtrl = new CompUpDownMenuCtrlViewModel(this.DataObj, CompUpDownMenuKind.ReleaseTime);
+                    _ReleaseCtrl = new CompUpDownMenuCtrlViewModel(this.DataObj, CompUpDownMenuKind.Release);
                 }
                 return _ReleaseCtrl;
             }

@@ -28,21 +28,21 @@ namespace MELDARIA.A5000.CompCtrl
 
                     switch (this.MenuKind)
                     {
-                        case CompUpDownMenuKind.CompRatio:
+                        case CompUpDownMenuKind.Ratio:
                             foreach (string val in CompDataObj.tbRatio)
                             {
                                 _MenuItemList.Add(new CompMenuItemViewModel(val, nIndex));
                                 nIndex++;
                             }
                             break;
-                        case CompUpDownMenuKind.AttackTime:
+                        case CompUpDownMenuKind.Attack:
                             foreach (string val in CompDataObj.tbCompAttack)
                             {
                                 _MenuItemList.Add(new CompMenuItemViewModel(val, nIndex));
                                 nIndex++;
                             }
                             break;
-                        case CompUpDownMenuKind.ReleaseTime:
+                        case CompUpDownMenuKind.Release:
                             foreach (string val in CompDataObj.tbCompRelease)
                             {
                                 _MenuItemList.Add(new CompMenuItemViewModel(val, nIndex));
@@ -97,17 +97,17 @@ namespace MELDARIA.A5000.CompCtrl
             {
                 switch (MenuKind)
                 {
-                    case CompUpDownMenuKind.CompRatio:
+                    case CompUpDownMenuKind.Ratio:
                         // An index past the end of the table shows an empty header instead of
                         // throwing.
                         if (this.DataObj.CRatioIndex < CompDataObj.tbRatio.Length) 
                             return CompDataObj.tbRatio[this.DataObj.CRatioIndex];
                         break;
-                    case CompUpDownMenuKind.AttackTime:
+                    case CompUpDownMenuKind.Attack:
                         if (this.DataObj.CAttackIndex < CompDataObj.tbCompAttack.Length) 
                             return CompDataObj.tbCompAttack[this.DataObj.CAttackIndex];
                         break;
-                    case CompUpDownMenuKind.ReleaseTime:
+                    case CompUpDownMenuKind.Release:
                         if (this.DataObj.CReleaseIndex < CompDataObj.tbCompRelease.Length) 
                             return CompDataObj.tbCompRelease[this.DataObj.CReleaseIndex];
                         break;
@@ -184,13 +184,13 @@ namespace MELDARIA.A5000.CompCtrl
         {
             switch (this.MenuKind)
             {
-                case CompUpDownMenuKind.CompRatio:
+                case CompUpDownMenuKind.Ratio:
                     this.DataObj.CRatioIndex = Convert.ToByte(nIndex);
                     break;
-                case CompUpDownMenuKind.AttackTime:
+                case CompUpDownMenuKind.Attack:
                     this.DataObj.CAttackIndex = Convert.ToByte(nIndex);
                     break;
-                case CompUpDownMenuKind.ReleaseTime:
+                case CompUpDownMenuKind.Release:
                     this.DataObj.CReleaseIndex = Convert.ToByte(nIndex);
                     break;
             }
@@ -225,13 +225,13 @@ namespace MELDARIA.A5000.CompCtrl
             int nProperty = 0;
             switch (this.MenuKind)
             {
-                case CompUpDownMenuKind.CompRatio:
+                case CompUpDownMenuKind.Ratio:
                     nProperty = this.DataObj.CRatioIndex;
                     break;
-                case CompUpDownMenuKind.AttackTime:
+                case CompUpDownMenuKind.Attack:
                     nProperty = this.DataObj.CAttackIndex;
                     break;
-                case CompUpDownMenuKind.ReleaseTime:
+                case CompUpDownMenuKind.Release:
                     nProperty = this.DataObj.CReleaseIndex;
                     break;
             }

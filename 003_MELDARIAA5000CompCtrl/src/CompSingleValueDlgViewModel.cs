@@ -23,7 +23,7 @@ namespace MELDARIA.A5000.CompCtrl
                 RefreshOldValueString();
                 switch (ValueKind)
                 {
-                    case CompUpDownValueKind.Thresh:
+                    case CompUpDownValueKind.Threshold:
                         ValueName = "Threshold";
                         UnitString = "dB";
                         break;
@@ -56,7 +56,7 @@ namespace MELDARIA.A5000.CompCtrl
             {
                 switch (ValueKind)
                 {
-                    case CompUpDownValueKind.Thresh:
+                    case CompUpDownValueKind.Threshold:
                         int nThreasu = 10;
                         return nThreasu.ToString();
                     case CompUpDownValueKind.Gain:
@@ -76,7 +76,7 @@ namespace MELDARIA.A5000.CompCtrl
             {
                 switch (ValueKind)
                 {
-                    case CompUpDownValueKind.Thresh:
+                    case CompUpDownValueKind.Threshold:
                         int objMinVal = -30;
                         return objMinVal.ToString();
                     case CompUpDownValueKind.Gain:
@@ -99,7 +99,7 @@ namespace MELDARIA.A5000.CompCtrl
         {
             switch (ValueKind)
             {
-                case CompUpDownValueKind.Thresh:
+                case CompUpDownValueKind.Threshold:
                     return CompDataObj.ValidateCompThreshValue(dValue, out dValidateValue);
                 case CompUpDownValueKind.Gain:
                     return CompDataObj.ValidateCompGainValue(dValue, out dValidateValue);
@@ -113,7 +113,7 @@ namespace MELDARIA.A5000.CompCtrl
         {
             switch (ValueKind)
             {
-                case CompUpDownValueKind.Thresh:
+                case CompUpDownValueKind.Threshold:
                     DataObj.CThresh = dValidateValue;
                     break;
                 case CompUpDownValueKind.Gain:
@@ -177,7 +177,7 @@ namespace MELDARIA.A5000.CompCtrl
         {
             switch (ValueKind)
             {
-                case CompUpDownValueKind.Thresh:
+                case CompUpDownValueKind.Threshold:
                     SingleValueString = DataObj.CThresh.ToString();
                     break;
                 case CompUpDownValueKind.Gain:

@@ -24,7 +24,7 @@ namespace MELDARIA.A5000.CompCtrl
 
                 switch (this.ValueKind)
                 {
-                    case CompUpDownValueKind.Thresh:
+                    case CompUpDownValueKind.Threshold:
                         OldValue = objData.CThresh;
                         break;
                     case CompUpDownValueKind.Gain:
@@ -59,7 +59,7 @@ namespace MELDARIA.A5000.CompCtrl
             {
                 switch (this.ValueKind)
                 {
-                    case CompUpDownValueKind.Thresh:
+                    case CompUpDownValueKind.Threshold:
                         return this.CDataObj.CThresh;
                     case CompUpDownValueKind.Gain:
                         return this.CDataObj.CGain;
@@ -78,7 +78,7 @@ namespace MELDARIA.A5000.CompCtrl
             {
                 switch (this.ValueKind)
                 {
-                    case CompUpDownValueKind.Thresh:
+                    case CompUpDownValueKind.Threshold:
                         return this.CDataObj.CThresh.ToString();
                     case CompUpDownValueKind.Gain:
                         return this.CDataObj.CGain.ToString();
@@ -142,7 +142,7 @@ namespace MELDARIA.A5000.CompCtrl
             double nMaxValue = 0;
             switch (this.ValueKind)
             {
-                case CompUpDownValueKind.Thresh:
+                case CompUpDownValueKind.Threshold:
                     nMaxValue = 10;
                     break;
                 case CompUpDownValueKind.Gain:
@@ -165,7 +165,7 @@ namespace MELDARIA.A5000.CompCtrl
             double nMinValue = 0;
             switch (this.ValueKind)
             {
-                case CompUpDownValueKind.Thresh:
+                case CompUpDownValueKind.Threshold:
                     nMinValue = -30;
                     break;
                 case CompUpDownValueKind.Gain:

@@ -93,7 +93,7 @@ namespace MELDARIA.A5000.CompCtrl
                 ConnectState connectState = DataDynamic.Instance.GetConnectState();
                 switch (connectState)
                 {
-                    case ConnectState.Connected:
+                    case ConnectState.Online:
                         if (DataObj.IsBoxOn)
                         {
                             InputMeterViewModel.NotifyRefleshLevel();
@@ -102,7 +102,7 @@ namespace MELDARIA.A5000.CompCtrl
                         }
                         return Visibility.Hidden;
 
-                    case ConnectState.NotConnected:
+                    case ConnectState.Offline:
                     default:
                         return Visibility.Hidden;
                 }

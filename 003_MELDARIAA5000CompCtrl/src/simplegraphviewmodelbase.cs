@@ -101,7 +101,7 @@ namespace MELDARIA.A5000.CompCtrl
             {
                 if (_YIndViewModel == null)
                 {
-                    _YIndViewModel = new IndicatorViewModel(GraphMinMaxMode.LevelY, GraphDataObj, false, false, string.Empty);
+                    _YIndViewModel = new IndicatorViewModel(GraphMinMaxMode.VERTICAL, GraphDataObj, false, false, string.Empty);
                 }
                 return _YIndViewModel;
             }
@@ -113,7 +113,7 @@ namespace MELDARIA.A5000.CompCtrl
             {
                 if (_XIndViewModel == null)
                 {
-                    _XIndViewModel = new IndicatorViewModel(GraphMinMaxMode.LevelX, GraphDataObj, false, false, string.Empty);
+                    _XIndViewModel = new IndicatorViewModel(GraphMinMaxMode.HORIZONTAL_LEVEL, GraphDataObj, false, false, string.Empty);
                 }
                 return _XIndViewModel;
             }

@@ -225,7 +225,7 @@ namespace MELDARIA.A5000.ConfigCtrl
                 // Raised on every connection change so IsOnline bindings re-read the static state.
                 OnPropertyChanged("IsOnline");
 
-                if (e.ConnectState == ConnectState.Disconnected)
+                if (e.ConnectState == ConnectState.Offline)
                 {
                     // Live updates are stopped on disconnect, and the flag remembers that the stop
                     // was not the user's choice.
@@ -235,7 +235,7 @@ namespace MELDARIA.A5000.ConfigCtrl
                         _IsStopedByForce = true;
                     }
                 }
-                else if (e.ConnectState == ConnectState.Connected)
+                else if (e.ConnectState == ConnectState.Online)
                 {
                     //オフラインによって強制中断されたのみ再開
                     if (_IsStopedByForce)

@@ -9,7 +9,7 @@ namespace MELDARIA.A5000.Data
   /// COMPオブジェクトを表すクラス
   /// </summary>
   [Serializable]
-  public class CompDataObj : SPDataObjBase ,ICopyPasteData
+  public class CompDataObj : SPDataObjBase ,ICopyPasteData, IBoxDataObjBase
   {
     #region コンストラクタ
     /// <summary>

@@ -1,4 +1,3 @@
-using MELDARIA.UsabilityHelper;
 
 namespace MELDARIA.A5000.Data
 {
@@ -16,6 +15,11 @@ namespace MELDARIA.A5000.Data
 		/// Online
 		/// </summary>
 		Online = 1,
+
+		/// <summary>
+		/// Error
+		/// </summary>
+		Error = 2,
 	}
 
 	public static class ConnectStateKindEnumExtension

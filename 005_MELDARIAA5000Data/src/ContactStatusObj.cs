@@ -9,7 +9,6 @@ using System.Net.NetworkInformation;
 
 
 using MELDARIA.WPFHelper;
-using CWX.StorageDB;
 
 namespace MELDARIA.A5000.Data
 {

@@ -131,6 +131,9 @@ namespace MELDARIA.A5000.Data
 		/// <summary>TIME SYNC用の一時データ</summary>
 		public ObservableCollection<DataSyncInfo> SyncDataList { get; private set; }
 
+		/// <summary>ステータスを反映するスレッド(生成したスレッド)のDispatcher</summary>
+		public Dispatcher Dispatcher { get; } = Dispatcher.CurrentDispatcher;
+
 		public MainViewKindStatusObj MainViewKindStatusObj
 		{
 			get { return _objMainViewKindStatus; }

@@ -1,13 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MELDARIA.A5000.MVVM.Lib;
-using MELDARIA.A5000.Obj;
-using MELDARIA.A5000.Comon;
 using System.IO;
 using MELDARIA.WPFHelper;
 using System.Windows.Input;
-using MELDARIA.A5000.Data.EventArgs;
 
 namespace MELDARIA.A5000.Data
 {

@@ -6,7 +6,6 @@ using System.IO;
 using System.Windows;
 using System.Windows.Threading;
 using MELDARIA.MVVMHelper;
-using MELDARIA.UsabilityHelper;
 using MELDARIA.WPFHelper;
 
 namespace MELDARIA.A5000.Data

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 
 using MELDARIA.A5000.Data;
-using MELDARIA.EQMath;
 using MELDARIA.WPFHelper;
 
 namespace MELDARIA.A5000.Data {
@@ -107,7 +106,7 @@ namespace MELDARIA.A5000.Data {
         public DateTime LocalDate {
             get {
                 // Global items have no shown date, and MinValue stands for that.
-                if (SynItem == SyncItem.Global) {
+                if (SynItem == SyncItem.MainUnit) {
                     return DateTime.MinValue;
                 }
                 long ts = LocalTimeStamp;
@@ -124,7 +123,7 @@ namespace MELDARIA.A5000.Data {
         /// </summary>
         public DateTime UnitDate {
             get {
-                if (SynItem == SyncItem.Global) {
+                if (SynItem == SyncItem.MainUnit) {
                     return DateTime.MinValue;
                 }
                 if (Status == CONNECTSTATUS.Checking) {

@@ -1267,7 +1267,7 @@ namespace MELDARIA.A5000.Data
                         _FILTERTYPE_BYPASS = 1;
                     }
                     // The table holds whole Hz, which is scaled to the stored 1/10000 Hz unit.
-                    _FREQ = DataDef.tbInitInEQFREQ[Order] * 10000;
+                    _FREQ = DataDef.tbInitInEQFREQ[Order] * 10000u;
                     break;
                 case BOXNO.BT_OUT_FILTER:
                     if (Order == 0 || Order == 9)
@@ -1288,11 +1288,11 @@ namespace MELDARIA.A5000.Data
                     {
                         _FILTERTYPE_BYPASS = 1;
                     }
-                    _FREQ = DataDef.tbInitOutEQFREQ[Order] * 10000;
+                    _FREQ = DataDef.tbInitOutEQFREQ[Order] * 10000u;
                     break;
                 case BOXNO.BT_SP_FILTER:
                     _FILTERTYPE_BYPASS = 1;
-                    _FREQ = DataDef.tbInitSPEQFREQ[Order] * 10000;
+                    _FREQ = DataDef.tbInitSPEQFREQ[Order] * 10000u;
                     break;
             }
             NotifyClearParamDataPropertyChanged();

@@ -102,6 +102,18 @@ namespace MELDARIA.A5000.Data
         ON,
     }
 
+    public enum ManualMuteStatusInfoKind
+    {
+        OFF,
+    }
+
+    /// <summary>Contact terminal state, as ContactTerminalStatusObj.ContactStatus (0 = open, 1 = closed)</summary>
+    public enum SigCondition
+    {
+        啓開 = 0,
+        導通 = 1,
+    }
+
     public enum ScaleMinMaxMode
     {
         MAX,
@@ -166,13 +178,6 @@ namespace MELDARIA.A5000.Data
         New,
         Open,
         BulkReceive,
-    }
-
-    public enum VRKind
-    {
-        IN_VR,
-        RM_VR,
-        MASTER_VR
     }
 
     public enum XRangeCommand

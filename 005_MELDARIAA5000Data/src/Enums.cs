@@ -19,14 +19,22 @@ namespace MELDARIA.A5000.Data {
         OUT_FILTER,             // 出力フィルタ
         SP_FILTER,              // スピーカ補正用フィルタ
         MASTER_VOLUME,          // マスタボリューム
-        METER                   // レベルメータ
+        METER,                  // レベルメータ
+        HPFB,
+        SDelay,
+        MDelay,
+        Mix,
+        FLPF,
+        Fader
     }; 
     /// <summary>補正方法</summary>
     public enum GraphMinMaxMode { 
         HORIZONTAL,     // 水平方向に補正
         VERTICAL,       // 垂直方向に補正
         BOTH,           // 水平、垂直方向に補正
-        HORIZONTAL_LEVEL // 水平方向に固定
+        HORIZONTAL_LEVEL, // 水平方向に固定
+        Left,
+        Right
     };
 
     /// <summary>フィルタ処理タイプ</summary>
@@ -74,6 +82,8 @@ namespace MELDARIA.A5000.Data {
         OUT_EQ,     // 出力EQ
         ARC,        // Array compensation
         SPEAKEREQ,  // スピーカーEQ
+        STEREO,
+        EQWINDOW,
     }
 
     /// <summary>データ上でボックスが指す番号</summary>
@@ -93,15 +103,9 @@ namespace MELDARIA.A5000.Data {
         BT_OUT_FILTER = 0x07,          // 出力フィルタ
         BT_SP_FILTER = 0x08,           // スピーカフィルタ
         BT_RM_VR = 0x09,               // リモコン用ボリューム
-        BT_MASTER_VR = 0x0A            // マスターボリューム
-    }
-
-    /// <summary>回路の入出力</summary>
-    public enum ChKind
-    {
-        None = 0x00,
-        Input = 0x01,      // 入力
-        Output = 0x02      // 出力
+        BT_MASTER_VR = 0x0A,           // マスターボリューム
+        EXT_FBS,
+        PGEQ
     }
 
     /// <summary>チャンネルエリア</summary>
@@ -155,14 +159,6 @@ namespace MELDARIA.A5000.Data {
     {
         public double dFreq;   // 周波数
         public int nPos;       // 軸位置
-    }
-
-    /// <summary>フェーダーの軸アドレス一覧</summary>
-    public enum FaderKind
-    {
-        IN_VR = 0,
-        RM_VR,
-        MASTER_VR
     }
 
     /// <summary>FBSｸﾘｱｽﾃｰﾀｽ</summary>
@@ -229,7 +225,9 @@ namespace MELDARIA.A5000.Data {
         Different,  // 設定値が異なる
         OK,         // 完了
         Updating,   // 転送中
-        Done        // 完了
+        Done,       // 完了
+        ERROR,
+        ONLINE
     }
 
     /// <summary>
@@ -266,33 +264,15 @@ namespace MELDARIA.A5000.Data {
         DIPSWStatus = 0x08,
         MuteStatus = 0x09,
         RealTimeLog = 0x0A,
-    }
-
-    /// <summary>
-    /// 接続状態
-    /// </summary>
-    public enum ConnectState {
-        Offline = 0,    // 未接続
-        Online          // 接続
-    }
-
-    /// <summary>
-    /// ファンの状態
-    /// </summary>
-    public enum FanState {
-        Normal = 0,     // 正常状態
-        Error           // 過熱（過熱ｱﾗｰﾑ）
-    }
-
-    /// <summary>
-    /// エラーの状態
-    /// </summary>
-    public enum ErrorState {
-        /// <summary>
-        /// UnitStatusObj casts raw unit bytes to this enum, so 0 means normal and 1 means error.
-        /// </summary>
-        Normal = 0, // 正常
-        Error       // エラー
+        AllAreaLevelStatus,
+        ModeInfoStatus,
+        NoiseGeneratorStatus,
+        FBSClearConfigStatus,
+        ANNCounterStatus,
+        MIC16StatusInfoStatus,
+        ConfigUnitStatus,
+        OSCStatus,
+        PilotToneStatus,
     }
 
     /// <summary>

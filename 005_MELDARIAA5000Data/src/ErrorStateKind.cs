@@ -1,4 +1,3 @@
-using MELDARIA.UsabilityHelper;
 
 namespace MELDARIA.A5000.Data
 {

@@ -4,7 +4,6 @@ using System.IO;
 using System.Windows;
 
 using MELDARIA.A5000.Data;
-using MELDARIA.EQMath;
 using MELDARIA.WPFHelper;
 
 

@@ -5,7 +5,7 @@ namespace MELDARIA.A5000.Data
     /// <summary>
     /// Channel names are held as raw byte arrays, one list entry per name.
     /// </summary>
-    public interface IStaticChannelName
+    public partial interface IStaticChannelName
     {
         void SetChannelName(List<byte[]> lstData);
         List<byte[]> GetChannelName(int TARGET);

@@ -5,7 +5,7 @@ namespace MELDARIA.A5000.Data
     /// <summary>
     /// Same shape as IParamEditData, but raises static-data event arguments for flag updates.
     /// </summary>
-    public interface IStaticEditData
+    public partial interface IStaticEditData
     {
         void SetStaticData(byte[] aryData, int AREA);
         byte[] GetStaticData(int AREA);

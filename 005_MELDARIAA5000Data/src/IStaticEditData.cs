@@ -5,7 +5,7 @@ namespace MELDARIA.A5000.Data
 	/// <summary>
 	/// Raw byte arrays for channel names and presets as exchanged with the device.
 	/// </summary>
-	public interface IStaticEditData
+	public partial interface IStaticEditData
 	{
 		List<byte[]> GetAllChannelName();
 		List<byte[]> GetChannelName(int TARGET);

@@ -5,7 +5,7 @@ namespace MELDARIA.A5000.Data
     /// <summary>
     /// Preset information is held as raw byte arrays, selected by preset number.
     /// </summary>
-    public interface IStaticPresetInfo
+    public partial interface IStaticPresetInfo
     {
         void SetPresetInfo(List<byte[]> data);
         List<byte[]> GetPresetInfo(int PRESETNO);

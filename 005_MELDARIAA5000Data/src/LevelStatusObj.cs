@@ -1,7 +1,6 @@
 using System;
 
 using MELDARIA.A5000.Data;
-using MELDARIA.EQMath;
 using MELDARIA.WPFHelper;
 
 namespace MELDARIA.A5000.Data {

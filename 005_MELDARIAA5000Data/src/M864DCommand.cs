@@ -22,6 +22,8 @@ namespace MELDARIA.A5000.Data
         //ファイル
         ///<summary>閉じる</summary>
         public static RoutedUICommand FileClose = new RoutedUICommand("FileClose", "FileClose", typeof(M864DCommand));
+        ///<summary>終了</summary>
+        public static RoutedUICommand Exit = new RoutedUICommand("Exit", "Exit", typeof(M864DCommand));
         //ヘルプ
         ///<summary>内部のバージョン情報</summary>
         public static readonly RoutedCommand VersionInfo = new RoutedCommand();

@@ -1,7 +1,5 @@
 using System;
 using MELDARIA.MVVMHelper;
-using MELDARIA.Resource;
-using MELDARIA.UsabilityHelper;
 using MELDARIA.A5000.Data.Properties;
 using MELDARIA.WPFHelper;
 
@@ -49,7 +47,7 @@ namespace MELDARIA.A5000.Data
                 Time = Convert.ToUInt32(strRow[0]);                                                     // Time
                 // An unknown event name becomes LogEventKind.None rather than failing.
                 EventKind = ParseLogEventKind(strRow[1]);        // Event Kind
-                Contents = BinaryHelper.FromHexString(strRow[2]);                                       // Contents
+                Contents = MELDARIANetworkHelper.FromHexString(strRow[2]);                                       // Contents
                 Counter = Convert.ToUInt32(strRow[3]);                                                  // Counter
 
                 // The fifth column is optional so four-column rows still load; it is read raw, so
@@ -189,7 +187,7 @@ namespace MELDARIA.A5000.Data
         /// </summary>
         public String GetCSVRow()
         {
-            String strContents = BinaryHelper.ToHexString(Contents);
+            String strContents = MELDARIANetworkHelper.ToHexString(Contents);
             // Fields are written in the order the CSV constructor reads them; EventKind is written
             // by name so ParseLogEventKind can read it back.
             return String.Format("{0},{1},{2},{3},{4}",

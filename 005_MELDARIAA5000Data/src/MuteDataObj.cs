@@ -10,7 +10,7 @@ namespace MELDARIA.A5000.Data
   /// MUTEオブジェクトを表すクラス
   /// </summary>
   [Serializable]
-  public class MuteDataObj : SPDataObjBase ,ICopyPasteData
+  public class MuteDataObj : SPDataObjBase ,ICopyPasteData, IBoxDataObjBase
   {
     #region コンストラクタ
     /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using MELDARIA.DataMaster;
 
 namespace MELDARIA.A5000.Data {
     /// <summary>

@@ -3,7 +3,6 @@ using System.IO;
 using System.Windows;
 using MELDARIA.MVVMHelper;
 using MELDARIA.A5000.Data;
-using MELDARIA.A5000.Data.DataAccessor;
 
 namespace MELDARIA.A5000.Data
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 
-using MELDARIA.EQMath;
 using MELDARIA.WPFHelper;
 using MELDARIA.MVVMHelper;
 

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 
 
-using CWX.StorageDB;
 
 namespace MELDARIA.A5000.Data
 {

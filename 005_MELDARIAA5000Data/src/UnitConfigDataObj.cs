@@ -88,7 +88,7 @@ namespace MELDARIA.A5000.Data
 
             // The name is read from the stream first, before the reader takes the fixed fields.
             this._UnitNameObj.Read(ms, nFileVersion);      // NAMEを先に読む
-            this._PortDataObj.SetData(bw.ReadUInt32(), useUInt32: true);
+            this._PortDataObj.SetData(bw.ReadUInt32(), bInit: true);
             this._PrimaryPresetDataObj.SetData(bw.ReadUInt32());
 
             for (int i = 0; i < this._RESERVED.Length; ++i)
@@ -117,7 +117,7 @@ namespace MELDARIA.A5000.Data
             this._UnitNameObj.InitializeData();
 
             // The default control port is 3000 and the default primary preset reference is 1.
-            this._PortDataObj.SetData(3000, useUInt32: true);
+            this._PortDataObj.SetData(3000, bInit: true);
             this._PrimaryPresetDataObj.SetData(1);
 
             for (int i = 0; i < this._RESERVED.Length; ++i)

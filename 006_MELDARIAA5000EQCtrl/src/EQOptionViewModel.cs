@@ -50,11 +50,11 @@ namespace MELDARIA.A5000.EQCtrl
                 // read as false.
                 switch (SettingDataObj.QDispMode)
                 {
-                    case QDispMode.FRACTION:
+                    case QDispMode.QValueDecimal:
                         return false;
-                    case QDispMode.DECIMAL:
+                    case QDispMode.OctBandFraction:
                         return true;
-                    case QDispMode.OCTBAND:
+                    case QDispMode.OctBandDecimal:
                         return null;
                     default:
                         return false;
@@ -64,9 +64,9 @@ namespace MELDARIA.A5000.EQCtrl
             {
                 // Inverse of the getter, so a null from a three-state check box selects OCTBAND.
                 QDispMode mode =
-                    (value == null) ? QDispMode.OCTBAND :
-                    (value == true) ? QDispMode.DECIMAL :
-                                      QDispMode.FRACTION;
+                    (value == null) ? QDispMode.OctBandDecimal :
+                    (value == true) ? QDispMode.OctBandFraction :
+                                      QDispMode.QValueDecimal;
                 SettingDataObj.QDispMode = mode;
             }
         }
@@ -116,13 +116,13 @@ namespace MELDARIA.A5000.EQCtrl
                 // resources.
                 switch (SettingDataObj.QDispMode)
                 {
-                    case QDispMode.DECIMAL:
+                    case QDispMode.OctBandFraction:
                         szModeText = Properties.Resources.IDS_QDISP_OCTBANDFRACTION;
                         break;
-                    case QDispMode.OCTBAND:
+                    case QDispMode.OctBandDecimal:
                         szModeText = Properties.Resources.IDS_QDISP_OCTBANDDECIMAL;
                         break;
-                    case QDispMode.FRACTION:
+                    case QDispMode.QValueDecimal:
                     default:
                         szModeText = Properties.Resources.IDS_QDISP_QVALUEDECIMAL;
                         break;

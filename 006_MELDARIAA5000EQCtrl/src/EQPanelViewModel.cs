@@ -121,7 +121,7 @@ namespace MELDARIA.A5000.EQCtrl
                 }
 
                 // No active data behaves as FLAT, which hides every control.
-                return (FILTERKIND.FLAT);
+                return (FILTERKIND.Thru);
             }
         }
 
@@ -275,7 +275,7 @@ namespace MELDARIA.A5000.EQCtrl
             {
                 FILTERKIND nFltKind = FilterKind;
 
-                if (nFltKind == FILTERKIND.FLAT)
+                if (nFltKind == FILTERKIND.Thru)
                 {
                     return (Visibility.Hidden);
                 }
@@ -297,11 +297,11 @@ namespace MELDARIA.A5000.EQCtrl
 
                 switch (nFltKind)
                 {
-                    case FILTERKIND.FLAT:
-                    case FILTERKIND.HPF:
-                    case FILTERKIND.LPF:
-                    case FILTERKIND.BPF:
-                    case FILTERKIND.NOTCH:
+                    case FILTERKIND.Thru:
+                    case FILTERKIND.HPF6:
+                    case FILTERKIND.LPF6:
+                    case FILTERKIND.APF:
+                    case FILTERKIND.Notch:
                         // Kinds listed here have no gain parameter, so the gain control is hidden.
                         return (Visibility.Hidden);
 
@@ -322,9 +322,9 @@ namespace MELDARIA.A5000.EQCtrl
 
                 switch (nFltKind)
                 {
-                    case FILTERKIND.FLAT:
-                    case FILTERKIND.HPF:
-                    case FILTERKIND.LPF:
+                    case FILTERKIND.Thru:
+                    case FILTERKIND.HPF6:
+                    case FILTERKIND.LPF6:
                         // Only FLAT, HPF and LPF hide Q; BPF and NOTCH keep it.
                         return (Visibility.Hidden);
 
@@ -343,7 +343,7 @@ namespace MELDARIA.A5000.EQCtrl
             {
                 FILTERKIND nFltKind = FilterKind;
 
-                if (nFltKind == FILTERKIND.FLAT)
+                if (nFltKind == FILTERKIND.Thru)
                 {
                     return (Visibility.Hidden);
                 }
@@ -419,7 +419,7 @@ namespace MELDARIA.A5000.EQCtrl
         private bool FilterOnOffBtnCanExecute()
         {
             // 編集可能で、FilterがFlatでない場合はTrue
-            if ((ActiveDataObj != null) && (ActiveDataObj.IsEnableEdit) && ActiveDataObj.FilterKind != FILTERKIND.FLAT)
+            if ((ActiveDataObj != null) && (ActiveDataObj.IsEnableEdit) && ActiveDataObj.FilterKind != FILTERKIND.Thru)
             {
                 return (true);
             }

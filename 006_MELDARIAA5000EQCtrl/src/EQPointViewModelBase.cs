@@ -199,7 +199,7 @@ namespace MELDARIA.A5000.EQCtrl
             get
             {
                 // 表示無し
-                if (DataObj.FilterKind == FILTERKIND.FLAT) { return (Visibility.Collapsed); }
+                if (DataObj.FilterKind == FILTERKIND.Thru) { return (Visibility.Collapsed); }
 
                 return (_PointVisible);
             }
@@ -257,12 +257,12 @@ namespace MELDARIA.A5000.EQCtrl
                 // 状態によって表示を変える
                 switch (DataObj.BoxNo)
                 {
-                    case BOXNO.FBS:
+                    case BOXNO.BT_FBS:
                     case BOXNO.EXT_FBS: 
                     // Only FBS, EXT_FBS and PGEQ points offer the clear menu; PARA and any other
                     // box hide it.
                     case BOXNO.PGEQ: return (Visibility.Visible);
-                    case BOXNO.PARA: return (Visibility.Collapsed);
+                    case BOXNO.BT_IN_FILTER: return (Visibility.Collapsed);
                     default: return (Visibility.Collapsed);
                 }
             }

@@ -254,17 +254,17 @@ namespace MELDARIA.A5000.EQCtrl
 
                 // Qを使用する種別で、オクターブ表記有効 → 最少対応幅、最小対応幅値のどちらかで表示する
                 if ((EQDataConst.IsSelectableQ(objData.FilterKind))
-                && (mode != QDispMode.None) 
+                && (mode != QDispMode.QValueDecimal) 
                 && (EQDataConst.IsEnableOctaveDisp(objData.FilterKind)))
                 {
                     int nQIndex = objData.QIndex;
-                    if (mode == QDispMode.Minimum)
+                    if (mode == QDispMode.OctBandFraction)
                     {
                         // QIndex is used directly as a table index, so it must lie within the
                         // table's range.
                         strTemp = EQConst.tbFineBandWidth[nQIndex];
                     }
-                    else    // QDispMode.Value 
+                    else    // QDispMode.OctBandDecimal 
                     {
                         strTemp = EQConst.tbFineBandWidthValue[nQIndex];
                     }
@@ -301,14 +301,14 @@ namespace MELDARIA.A5000.EQCtrl
 
                 // Qを使用する種別で、オクターブ表記有効 → 最少対応幅、最小対応幅値のどちらかで表示する
                 if ((EQDataConst.IsSelectableQ(nFilterKind))
-                && (mode != QDispMode.None) 
+                && (mode != QDispMode.QValueDecimal) 
                 && (EQDataConst.IsEnableOctaveDisp(nFilterKind)))
                 {
-                    if (mode == QDispMode.Minimum)
+                    if (mode == QDispMode.OctBandFraction)
                     {
                         strTemp = EQConst.tbFineBandWidth[nQIndex];
                     }
-                    else    // QDispMode.Value 
+                    else    // QDispMode.OctBandDecimal 
                     {
                         strTemp = EQConst.tbFineBandWidthValue[nQIndex];
                     }
@@ -339,7 +339,7 @@ namespace MELDARIA.A5000.EQCtrl
             if (objData != null)
             {
                 string strTemp;
-                if (objData.FilterKind != FILTERKIND.FLAT)
+                if (objData.FilterKind != FILTERKIND.Thru)
                 {
                     strTemp = objData.IsFilterOn ? Properties.Resources.IDS_ON : Properties.Resources.IDS_OFF;
                 }

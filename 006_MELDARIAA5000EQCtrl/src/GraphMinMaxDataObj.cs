@@ -132,10 +132,10 @@ namespace MELDARIA.A5000.EQCtrl
             {
                 switch (GraphType)
                 {
-                    case GraphTypeMode.QDispMulty:
-                    case GraphTypeMode.QValue:
-                    case GraphTypeMode.QValueMulty:
-                    case GraphTypeMode.Octave:
+                    case GraphTypeMode.FBS:
+                    case GraphTypeMode.OUT_EQ:
+                    case GraphTypeMode.ARC:
+                    case GraphTypeMode.SPEAKEREQ:
                         return true;
                     default:
                         return false;
@@ -152,10 +152,10 @@ namespace MELDARIA.A5000.EQCtrl
                 switch (GraphType)
                 {
                     case GraphTypeMode.Amplitude:
-                    case GraphTypeMode.QDisp:
-                    case GraphTypeMode.QValue:
-                    case GraphTypeMode.QValueMulty:
-                    case GraphTypeMode.Octave:
+                    case GraphTypeMode.IN_EQ:
+                    case GraphTypeMode.OUT_EQ:
+                    case GraphTypeMode.ARC:
+                    case GraphTypeMode.SPEAKEREQ:
                         return true;
                     default:
                         return false;
@@ -170,7 +170,7 @@ namespace MELDARIA.A5000.EQCtrl
         {
             get
             {
-                if (GraphType == GraphTypeMode.QDispMulty)
+                if (GraphType == GraphTypeMode.FBS)
                 {
                     return false;
                 }
@@ -188,9 +188,9 @@ namespace MELDARIA.A5000.EQCtrl
                 switch (GraphType)
                 {
                     case GraphTypeMode.Amplitude:
-                    case GraphTypeMode.QDisp:
-                    case GraphTypeMode.QValue:
-                    case GraphTypeMode.Octave:
+                    case GraphTypeMode.IN_EQ:
+                    case GraphTypeMode.OUT_EQ:
+                    case GraphTypeMode.SPEAKEREQ:
                         return true;
                     default:
                         return false;
@@ -212,22 +212,22 @@ namespace MELDARIA.A5000.EQCtrl
             _aryVert[(int)GraphTypeMode.Amplitude] = new Range(-18, 18);
             _aryVert[(int)GraphTypeMode.Phase] = new Range(-180, 180);
             _aryVert[(int)GraphTypeMode.GroupDelay] = new Range(-10,60);
-            _aryVert[(int)GraphTypeMode.QDisp] = new Range(-18, 18);
-            _aryVert[(int)GraphTypeMode.QDispMulty] = new Range(-24, 6);
-            _aryVert[(int)GraphTypeMode.QValue] = new Range(-18, 18);
-            _aryVert[(int)GraphTypeMode.QValueMulty] = new Range(-24, 6);
-            _aryVert[(int)GraphTypeMode.Octave] = new Range(-18,18);
+            _aryVert[(int)GraphTypeMode.IN_EQ] = new Range(-18, 18);
+            _aryVert[(int)GraphTypeMode.FBS] = new Range(-24, 6);
+            _aryVert[(int)GraphTypeMode.OUT_EQ] = new Range(-18, 18);
+            _aryVert[(int)GraphTypeMode.ARC] = new Range(-24, 6);
+            _aryVert[(int)GraphTypeMode.SPEAKEREQ] = new Range(-18,18);
 
 
             _aryStepY = new Double[8];
             _aryStepY[(int)GraphTypeMode.Amplitude] = 3;
             _aryStepY[(int)GraphTypeMode.Phase] = 30;
             _aryStepY[(int)GraphTypeMode.GroupDelay] = 5;
-            _aryStepY[(int)GraphTypeMode.QDisp] = 3;
-            _aryStepY[(int)GraphTypeMode.QDispMulty] = 3;
-            _aryStepY[(int)GraphTypeMode.QValue] = 3;
-            _aryStepY[(int)GraphTypeMode.QValueMulty] = 3;
-            _aryStepY[(int)GraphTypeMode.Octave] = 3;
+            _aryStepY[(int)GraphTypeMode.IN_EQ] = 3;
+            _aryStepY[(int)GraphTypeMode.FBS] = 3;
+            _aryStepY[(int)GraphTypeMode.OUT_EQ] = 3;
+            _aryStepY[(int)GraphTypeMode.ARC] = 3;
+            _aryStepY[(int)GraphTypeMode.SPEAKEREQ] = 3;
 
             // The backing fields are set directly, which raises no change notifications during
             // construction.
@@ -248,16 +248,16 @@ namespace MELDARIA.A5000.EQCtrl
 
             switch (cmd)
             {
-                case XRangeCommand.IncMin:
+                case XRangeCommand.INC_FREQ_MIN:
                     flocMin = EQFunc.IncFreq(flocMin, true, 100.0);
                     break;
-                case XRangeCommand.DecMin:
+                case XRangeCommand.DEC_FREQ_MIN:
                     flocMin = EQFunc.DecFreq(flocMin, true, 100.0);
                     break;
-                case XRangeCommand.IncMax:
+                case XRangeCommand.INC_FREQ_MAX:
                     flocMax = EQFunc.IncFreq(flocMax, true, 100.0);
                     break;
-                case XRangeCommand.DecMax:
+                case XRangeCommand.DEC_FREQ_MAX:
                     flocMax = EQFunc.DecFreq(flocMax, true, 100.0);
                     break;
             }
@@ -275,26 +275,26 @@ namespace MELDARIA.A5000.EQCtrl
 
             switch (cmd)
             {
-                case YRangeCommand.IncMax:
+                case YRangeCommand.INC_TOP:
                     flocMax = EQFunc.IncGain(flocMax, flocStepY);
                     // Raising the max stops at this type's absolute limit.
                     if (flocMax > EQFunc.tbMaxMin[type].dMax)
                         flocMax = EQFunc.tbMaxMin[type].dMax;
                     break;
-                case YRangeCommand.DecMax:
+                case YRangeCommand.DEC_TOP:
                     flocMax = EQFunc.DecGain(flocMax, flocStepY);
                     // Lowering the max keeps at least one step above the min, e.g. min -18 with
                     // step 3 means max stays at or above -15.
                     if (flocMax < flocMin + flocStepY)
                         flocMax = flocMin + flocStepY;
                     break;
-                case YRangeCommand.IncMin:
+                case YRangeCommand.INC_BOTTOM:
                     flocMin = EQFunc.IncGain(flocMin, flocStepY);
                     // Raising the min keeps it at least one step below the max.
                     if (flocMin > flocMax - flocStepY)
                         flocMin = flocMax - flocStepY;
                     break;
-                case YRangeCommand.DecMin:
+                case YRangeCommand.DEC_BOTTOM:
                     flocMin = EQFunc.DecGain(flocMin, flocStepY);
                     if (flocMin < EQFunc.tbMaxMin[type].dMin)
                         flocMin = EQFunc.tbMaxMin[type].dMin;
@@ -311,7 +311,7 @@ namespace MELDARIA.A5000.EQCtrl
 
             switch (cmd)
             {
-                case YRangeCommand.IncStep:
+                case YRangeCommand.INC_YSTEP:
                     localdStepY = EQFunc.IncGain(localdStepY, 1.0);
 
                     // The step can never be larger than the visible span, e.g. a -18..18 range
@@ -319,7 +319,7 @@ namespace MELDARIA.A5000.EQCtrl
                     if (localdStepY > (Vert.dMax - Vert.dMin))	// Check for Overflow
                         localdStepY = Vert.dMax - Vert.dMin;
                     break;
-                case YRangeCommand.DecStep:
+                case YRangeCommand.DEC_YSTEP:
                     localdStepY = EQFunc.DecGain(localdStepY, 1.0);
 
                     if (localdStepY < EQFunc.tbMaxMin[type].dStepMin)	// Check for Overflow

@@ -152,43 +152,43 @@ namespace MELDARIA.A5000.EQCtrl
         /// </summary>
         private void SpinMinMax(bool bUp)
         {
-            XRangeCommand nXRangeType = XRangeCommand.DEC_MAX;
-            YRangeCommand nYRangeType = YRangeCommand.INC_MAX;
+            XRangeCommand nXRangeType = XRangeCommand.DEC_FREQ_MAX;
+            YRangeCommand nYRangeType = YRangeCommand.INC_TOP;
             switch (ScaleMode)
             {
-                case ScaleMinMaxMode.NONE:
+                case ScaleMinMaxMode.MAX:
                     if (bUp)
                     {
-                        nXRangeType = XRangeCommand.INC_MAX;
-                        nYRangeType = YRangeCommand.INC_MAX;
+                        nXRangeType = XRangeCommand.INC_FREQ_MAX;
+                        nYRangeType = YRangeCommand.INC_TOP;
                     }
                     else
                     {
-                        nXRangeType = XRangeCommand.DEC_MIN;
-                        nYRangeType = YRangeCommand.DEC_MIN;
+                        nXRangeType = XRangeCommand.DEC_FREQ_MIN;
+                        nYRangeType = YRangeCommand.DEC_BOTTOM;
                     }
                     break;
                 case ScaleMinMaxMode.MIN:
                     if (bUp)
                     {
-                        nXRangeType = XRangeCommand.DEC_MAX;
-                        nYRangeType = YRangeCommand.DEC_MAX;
+                        nXRangeType = XRangeCommand.DEC_FREQ_MAX;
+                        nYRangeType = YRangeCommand.DEC_TOP;
                     }
                     else
                     {
-                        nXRangeType = XRangeCommand.INC_MIN;
-                        nYRangeType = YRangeCommand.INC_MIN;
+                        nXRangeType = XRangeCommand.INC_FREQ_MIN;
+                        nYRangeType = YRangeCommand.INC_BOTTOM;
                     }
                     break;
                 case ScaleMinMaxMode.STEP:
                 default:
                     if (bUp)
                     {
-                        nYRangeType = YRangeCommand.INC_STEP_Y;
+                        nYRangeType = YRangeCommand.INC_YSTEP;
                     }
                     else
                     {
-                        nYRangeType = YRangeCommand.DEC_STEP_Y;
+                        nYRangeType = YRangeCommand.DEC_YSTEP;
                     }
                     break;
             }

@@ -53,11 +53,11 @@ namespace MELDARIA.A5000.EQCtrl
             {
                 switch (DataObj.GraphType)
                 {
-                    case GraphTypeMode.AMPLITUDE:
+                    case GraphTypeMode.Amplitude:
                         return string.Format("{0} (dB)", Properties.Resources.IDS_AMPLITUDE);
-                    case GraphTypeMode.PHASE:
+                    case GraphTypeMode.Phase:
                         return string.Format("{0} (deg.)", Properties.Resources.IDS_PHASE);
-                    case GraphTypeMode.GROUPDELAY:
+                    case GraphTypeMode.GroupDelay:
                         return string.Format("{0} (ms)", Properties.Resources.IDS_GROUPDELAY);
                     default:
                         return string.Empty;
@@ -77,7 +77,7 @@ namespace MELDARIA.A5000.EQCtrl
             {
                 if (_XMaxScaleViewModel == null)
                 {
-                    _XMaxScaleViewModel = new GraphScaleCtrlViewModel(DataObj, Orientation.Horizontal, ScaleMinMaxMode.NONE);
+                    _XMaxScaleViewModel = new GraphScaleCtrlViewModel(DataObj, Orientation.Horizontal, ScaleMinMaxMode.MAX);
                 }
                 return _XMaxScaleViewModel;
             }
@@ -108,7 +108,7 @@ namespace MELDARIA.A5000.EQCtrl
             {
                 if (_YMaxScaleViewModel == null)
                 {
-                    _YMaxScaleViewModel = new GraphScaleCtrlViewModel(DataObj, Orientation.Vertical, ScaleMinMaxMode.NONE);
+                    _YMaxScaleViewModel = new GraphScaleCtrlViewModel(DataObj, Orientation.Vertical, ScaleMinMaxMode.MAX);
                 }
                 return _YMaxScaleViewModel;
             }

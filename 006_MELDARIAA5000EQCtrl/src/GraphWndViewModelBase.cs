@@ -134,7 +134,7 @@ namespace MELDARIA.A5000.EQCtrl
 		{
 			get{
 				if(_YIndViewModel == null){
-					_YIndViewModel = new IndicatorViewModel(GraphMinMaxMode.VERT, DataObj);
+					_YIndViewModel = new IndicatorViewModel(GraphMinMaxMode.VERTICAL, DataObj);
 				}
 				return _YIndViewModel;
 			}
@@ -144,7 +144,7 @@ namespace MELDARIA.A5000.EQCtrl
 		{
 			get{
 				if(_XIndViewModel == null){
-					_XIndViewModel = new IndicatorViewModel(GraphMinMaxMode.HORZ, DataObj);
+					_XIndViewModel = new IndicatorViewModel(GraphMinMaxMode.HORIZONTAL, DataObj);
 				}
 				return _XIndViewModel;
 			}	

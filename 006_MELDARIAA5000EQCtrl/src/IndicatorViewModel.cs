@@ -201,7 +201,7 @@ namespace MELDARIA.A5000.EQCtrl
                 this._IndTextViewModels.Clear();
             }
 
-            if ( this.AxisMode == GraphMinMaxMode.HORZ )
+            if ( this.AxisMode == GraphMinMaxMode.HORIZONTAL )
             {
                 //
                 //  Step value from min to max per graph divide pitch
@@ -221,7 +221,7 @@ namespace MELDARIA.A5000.EQCtrl
                     this._IndTextViewModels.Add( vmLabel );
                 }
             }
-            else if ( this.AxisMode == GraphMinMaxMode.VERT )
+            else if ( this.AxisMode == GraphMinMaxMode.VERTICAL )
             {
                 //
                 //  Step value from min to max per graph divide pitch 
@@ -255,7 +255,7 @@ namespace MELDARIA.A5000.EQCtrl
                     dDown += dStepUp;
                 }
             }
-            else if ( this.AxisMode == GraphMinMaxMode.AMP )
+            else if ( this.AxisMode == GraphMinMaxMode.HORIZONTAL_LEVEL )
             {
                 //
                 //  Step value from min to max per graph divide pitch 
@@ -322,7 +322,7 @@ namespace MELDARIA.A5000.EQCtrl
                 double dValue = vmLabel.Value;
                 double dLabelHeight = 0, dTopOffset = 0, dLeftOffset = 0;
                 Point ptOrg;
-                if ( this.AxisMode == GraphMinMaxMode.HORZ )
+                if ( this.AxisMode == GraphMinMaxMode.HORIZONTAL )
                 {
                     //
                     //  Offset px value
@@ -334,7 +334,7 @@ namespace MELDARIA.A5000.EQCtrl
                     dTopOffset = 0;
                     dLeftOffset = ptOrg.X;
                 }
-                else if ( this.AxisMode == GraphMinMaxMode.VERT )
+                else if ( this.AxisMode == GraphMinMaxMode.VERTICAL )
                 {
                     //
                     //  Offset px value
@@ -344,7 +344,7 @@ namespace MELDARIA.A5000.EQCtrl
                     dTopOffset = ptOrg.Y - 8;
                     dLeftOffset = 0;
                 }
-                else if ( this.AxisMode == GraphMinMaxMode.AMP )
+                else if ( this.AxisMode == GraphMinMaxMode.HORIZONTAL_LEVEL )
                 {
                     //
                     //  Offset px value
@@ -367,14 +367,14 @@ namespace MELDARIA.A5000.EQCtrl
         /// </summary>
         private Point GetGraphPoint( double dX, double dY )
         {
-            if ( this.AxisMode == GraphMinMaxMode.HORZ )
+            if ( this.AxisMode == GraphMinMaxMode.HORIZONTAL )
             {
                 return EQFunc.GetGraphPoint(
                             dX, dY, this.DataObj.Horz.dMin, this.DataObj.Horz.dMax,
                             0d, 1d,
                             new Rect( 0, 0, this._dWidth, this._dHeight ) );
             }
-            else if ( this.AxisMode == GraphMinMaxMode.AMP )
+            else if ( this.AxisMode == GraphMinMaxMode.HORIZONTAL_LEVEL )
             {
                 // Pixels per 1000 value units. For example, width 600 over a range of 100 gives
                 // 6000. A value of 0 then lands at 6000*(0+80)/1000 - 15 = 465 px.

@@ -477,44 +477,44 @@ namespace MELDARIA.A5000.EQCtrl
                 // menu is then shown empty.
                 switch ( m_fkCurrent )
                 {
-                    case FILTERKIND.FINE:
-                    case FILTERKIND.BPF:
+                    case FILTERKIND.PEQ:
+                    case FILTERKIND.APF:
                         // FINE and BPF share the fine tables and differ only in how the value is
                         // shown.
                         switch ( nDispMode )
                         {
-                            case QDispMode.PARAMETRIC:
+                            case QDispMode.QValueDecimal:
                                 aryMenu = m_aryFineQMenu;
                                 break;
 
-                            case QDispMode.OCTAVEBAND:
+                            case QDispMode.OctBandFraction:
                                 aryMenu = m_aryFineOctBandMenu;
                                 break;
 
-                            case QDispMode.OCTAVEBAND2:
+                            case QDispMode.OctBandDecimal:
                                 aryMenu = m_aryFineOctBand2Menu;
                                 break;
                         }
                         break;
 
-                    case FILTERKIND.LPF:
-                    case FILTERKIND.HPF:
+                    case FILTERKIND.LPF12:
+                    case FILTERKIND.HPF12:
                         // LPF and HPF ignore nDispMode and always show the coarse Q list.
                         aryMenu = m_aryCoarseQMenu;
                         break;
 
-                    case FILTERKIND.NOTCH:
+                    case FILTERKIND.Notch:
                         switch ( nDispMode )
                         {
-                            case QDispMode.PARAMETRIC:
+                            case QDispMode.QValueDecimal:
                                 aryMenu = m_aryNotchQMenu;
                                 break;
 
-                            case QDispMode.OCTAVEBAND:
+                            case QDispMode.OctBandFraction:
                                 aryMenu = m_aryNotchOctBandMenu;
                                 break;
 
-                            case QDispMode.OCTAVEBAND2:
+                            case QDispMode.OctBandDecimal:
                                 aryMenu = m_aryNotchOctBand2Menu;
                                 break;
                         }

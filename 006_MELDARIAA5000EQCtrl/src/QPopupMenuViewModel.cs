@@ -257,24 +257,24 @@ namespace MELDARIA.A5000.EQCtrl
 				// QFが選択可能タイプならメニューを返す
 				switch( EQDataObj.FilterKind )
 				{
-					case FILTERKIND.LC:		//：細かい方のＱ
-					case FILTERKIND.BPF:
-					case FILTERKIND.BEF:
+					case FILTERKIND.PEQ:		//：細かい方のＱ
+					case FILTERKIND.APF:
+					case FILTERKIND.Notch:
 						// 詳細なQ候補の場合はModeによって値メニューを切り替え
 						switch(( QDispMode )( AppSettings.GetInstance().QDispMode ))
 						{
-						case QDispMode.NORMAL:
+						case QDispMode.QValueDecimal:
 							return _FineQMenuList;
-						case QDispMode.OCTAVE:
+						case QDispMode.OctBandFraction:
 							return _FineOctBandMenuList;
-						case QDispMode.OCTAVE2:
+						case QDispMode.OctBandDecimal:
 							return _FineOctBand2MenuList;
 						}
 						// Stops LC, BPF and BEF from reaching the coarse cases when no mode
 						// matched.
 						break;
-					case FILTERKIND.LCOAR:
-					case FILTERKIND.HCOAR:
+					case FILTERKIND.LPF12:
+					case FILTERKIND.HPF12:
 						return _aryCoarseQMenu;
 				}
 				// メニューを出さない対象はここに来る

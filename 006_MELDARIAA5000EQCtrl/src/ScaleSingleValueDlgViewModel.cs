@@ -100,7 +100,7 @@ namespace MELDARIA.A5000.EQCtrl
                     case ScaleMinMaxMode.MIN:
                         GraphDataObj.SetFreqMin(nValidateValue);
                         break;
-                    case ScaleMinMaxMode.NONE:
+                    case ScaleMinMaxMode.MAX:
                         GraphDataObj.SetFreqMax(nValidateValue);
                         break;
                     default:
@@ -114,7 +114,7 @@ namespace MELDARIA.A5000.EQCtrl
                     case ScaleMinMaxMode.MIN:
                         GraphDataObj.SetYMin(nValidateValue);
                         break;
-                    case ScaleMinMaxMode.NONE:
+                    case ScaleMinMaxMode.MAX:
                         GraphDataObj.SetYMax(nValidateValue);
                         break;
                     case ScaleMinMaxMode.STEP:
@@ -141,19 +141,19 @@ namespace MELDARIA.A5000.EQCtrl
             {
                 switch (GraphDataObj.GraphType)
                 {
-                    case GraphTypeMode.AMPLITUDE:
-                    case GraphTypeMode.AIC:
-                    case GraphTypeMode.MAX_LIMIT_GAIN_BASE:
-                    case GraphTypeMode.MIN_LIMIT_GAIN_BASE:
-                    case GraphTypeMode.COMPLEX_GAIN_BASE:
+                    case GraphTypeMode.Amplitude:
+                    case GraphTypeMode.IN_EQ:
+                    case GraphTypeMode.FBS:
+                    case GraphTypeMode.OUT_EQ:
+                    case GraphTypeMode.SPEAKEREQ:
                         strReturn = Properties.Resources.IDS_AMPLITUDE;
                         break;
 
-                    case GraphTypeMode.PHASE:
+                    case GraphTypeMode.Phase:
                         strReturn = Properties.Resources.IDS_PHASE;
                         break;
 
-                    case GraphTypeMode.GROUPDELAY:
+                    case GraphTypeMode.GroupDelay:
                         strReturn = Properties.Resources.IDS_GROUPDELAY;
                         break;
 
@@ -181,7 +181,7 @@ namespace MELDARIA.A5000.EQCtrl
                         // locale.
                         strReturn = GraphDataObj.Horz.dMin.ToString();
                         break;
-                    case ScaleMinMaxMode.NONE:
+                    case ScaleMinMaxMode.MAX:
                         strReturn = GraphDataObj.Horz.dMax.ToString();
                         break;
                     default:
@@ -196,7 +196,7 @@ namespace MELDARIA.A5000.EQCtrl
                     case ScaleMinMaxMode.MIN:
                         strReturn = GraphDataObj.Vert.dMin.ToString();
                         break;
-                    case ScaleMinMaxMode.NONE:
+                    case ScaleMinMaxMode.MAX:
                         strReturn = GraphDataObj.Vert.dMax.ToString();
                         break;
                     case ScaleMinMaxMode.STEP:

@@ -85,12 +85,12 @@ namespace MELDARIA.A5000.EQCtrl
             switch (ScaleMode)
             {
                 case ScaleMinMaxMode.MAX:
-                    nXRangeCmd = bUp == true ? XRangeCommand.XRANGE_MAX_INC : XRangeCommand.XRANGE_MAX_DEC;
-                    nYRangeCmd = bUp == true ? YRangeCommand.YRANGE_MAX_INC : YRangeCommand.YRANGE_MAX_DEC;
+                    nXRangeCmd = bUp == true ? XRangeCommand.INC_FREQ_MAX : XRangeCommand.DEC_FREQ_MAX;
+                    nYRangeCmd = bUp == true ? YRangeCommand.INC_TOP : YRangeCommand.DEC_TOP;
                     break;
                 default:
-                    nXRangeCmd = bUp == true ? XRangeCommand.XRANGE_MIN_INC : XRangeCommand.XRANGE_MIN_DEC;
-                    nYRangeCmd = bUp == true ? YRangeCommand.YRANGE_MIN_INC : YRangeCommand.YRANGE_MIN_DEC;
+                    nXRangeCmd = bUp == true ? XRangeCommand.INC_FREQ_MIN : XRangeCommand.DEC_FREQ_MIN;
+                    nYRangeCmd = bUp == true ? YRangeCommand.INC_BOTTOM : YRangeCommand.DEC_BOTTOM;
                     break;
             }
 

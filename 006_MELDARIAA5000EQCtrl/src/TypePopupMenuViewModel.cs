@@ -97,9 +97,9 @@ namespace MELDARIA.A5000.EQCtrl
                 // construction.
                 switch (EQDataObj.BoxType)
                 {
-                    case BoxType.OUTEQ:
+                    case BoxType.OUT_FILTER:
                         return tmpTypeMenuList;
-                    case BoxType.SPEQ:
+                    case BoxType.SP_FILTER:
                         return _SPEQTypeMenuList;
                     default:
                         return null;

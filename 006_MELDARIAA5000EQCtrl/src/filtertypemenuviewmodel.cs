@@ -37,16 +37,16 @@ namespace MELDARIA.A5000.EQCtrl
 
                 // The order of these calls sets the menu order; the third argument adds a
                 // separator after the item.
-                AddItem("_Through", FILTERKIND.THROUGH, true);
+                AddItem("_Through", FILTERKIND.Thru, true);
                 AddItem("_PEQ", FILTERKIND.PEQ, true);
-                AddItem("_HPF (6 dB)", FILTERKIND.HPF_6, false);
-                AddItem("HP_F (12 dB)", FILTERKIND.HPF_12, true);
-                AddItem("LPF (_6 dB)", FILTERKIND.LPF_6, false);
-                AddItem("LPF (_12 dB)", FILTERKIND.LPF_12, true);
-                AddItem("H_igh Shelving", FILTERKIND.HighShelving, false);
-                AddItem("L_ow Shelving", FILTERKIND.LowShelving, true);
-                AddItem("_All Pass", FILTERKIND.AP, false);
-                AddItem("_Notch", FILTERKIND.NOTCH, true);
+                AddItem("_HPF (6 dB)", FILTERKIND.HPF6, false);
+                AddItem("HP_F (12 dB)", FILTERKIND.HPF12, true);
+                AddItem("LPF (_6 dB)", FILTERKIND.LPF6, false);
+                AddItem("LPF (_12 dB)", FILTERKIND.LPF12, true);
+                AddItem("H_igh Shelving", FILTERKIND.HiAttBst, false);
+                AddItem("L_ow Shelving", FILTERKIND.LoAttBst, true);
+                AddItem("_All Pass", FILTERKIND.APF, false);
+                AddItem("_Notch", FILTERKIND.Notch, true);
                 AddItem("Horn _EQ", FILTERKIND.HornEQ, false);
             }
             catch (Exception except)

@@ -33,7 +33,7 @@ namespace MELDARIA.A5000.EQCtrl
                 this.FontSize = 11;
 				
                 // The item order here sets the menu order.
-                AddQItem(MELDARIA.A5000.EQCtrl.Properties.Resources.IDS_QDISP_QVALUEDECIMAL, QDispMode.QValue);
+                AddQItem(MELDARIA.A5000.EQCtrl.Properties.Resources.IDS_QDISP_QVALUEDECIMAL, QDispMode.QValueDecimal);
                 AddQItem(MELDARIA.A5000.EQCtrl.Properties.Resources.IDS_QDISP_OCTBANDFRACTION, QDispMode.OctBandFraction);
                 AddQItem(MELDARIA.A5000.EQCtrl.Properties.Resources.IDS_QDISP_OCTBANDDECIMAL, QDispMode.OctBandDecimal);
 

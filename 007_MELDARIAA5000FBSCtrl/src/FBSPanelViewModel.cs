@@ -130,7 +130,7 @@ namespace MELDARIA.A5000.FBSCtrl
 
             if (fbsPointObj == null) return string.Empty;
 
-            if (fbsPointObj.FilterKind == FILTERKIND.BLANK) return Resources.IDS_BLANK_LINE;
+            if (fbsPointObj.FilterKind == FILTERKIND.Thru) return Resources.IDS_BLANK_LINE;
             return ((fbsPointObj.IsGuard) ? "Yes" : "No");
         }
     }

@@ -25,7 +25,7 @@ namespace MELDARIA.A5000.FBSCtrl
             {
                 // For FBS points this always returns true, because the data object is always an
                 // FBSPointDataObj.
-                if (this.EQDataObj.FilterKind == FILTERKIND.BLANK  || this.EQDataObj is FBSPointDataObj) return true;
+                if (this.EQDataObj.FilterKind == FILTERKIND.Thru  || this.EQDataObj is FBSPointDataObj) return true;
                 return false;
             }
         }

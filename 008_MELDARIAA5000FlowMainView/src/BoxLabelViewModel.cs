@@ -53,11 +53,11 @@ namespace MELDARIA.A5000.FlowMainView
                 // box type reads differently on input and output rows.
                 switch (BoxType)
                 {
-                    case BoxType.InputEQ:
-                    case BoxType.OutputEQ:
+                    case BoxType.IN_FILTER:
+                    case BoxType.OUT_FILTER:
                         return "EQ";
 
-                    case BoxType.VolumeControl:
+                    case BoxType.VOLUME:
                         switch (ChKind)
                         {
                             //対象がアイテム種別Inputの場合
@@ -69,18 +69,18 @@ namespace MELDARIA.A5000.FlowMainView
                         // A ChKind other than Input or Output falls back to the input label.
                         return "IN VOL";
 
-                    case BoxType.SPEqualizer:
+                    case BoxType.SP_FILTER:
                         return "SP EQ";
 
                     case BoxType.FBS:
                         return "FBS";
 
-                    case BoxType.Gate:
+                    case BoxType.GATE:
                         // Gate deliberately shows no text, so its box has an empty label rather
                         // than the enum name.
                         return string.Empty;
 
-                    case BoxType.Volume:
+                    case BoxType.MASTER_VOLUME:
                         return "VOL";
                 }
                 // Any BoxType not listed above is shown by its enum name, so adding a new type
@@ -101,17 +101,17 @@ namespace MELDARIA.A5000.FlowMainView
                 switch (BoxType)
                 {
                     //InputEQの場合
-                    case BoxType.InputEQ:
+                    case BoxType.IN_FILTER:
                         return "INPUT EQ";
 
                     //OutputEQの場合
-                    case BoxType.OutputEQ:
+                    case BoxType.OUT_FILTER:
                         return "OUTPUT EQ";
-                    case BoxType.SPEqualizer:
+                    case BoxType.SP_FILTER:
                         return "SPEAKER EQ";
 
                     //ボリュームの場合
-                    case BoxType.VolumeControl:
+                    case BoxType.VOLUME:
                         switch (ChKind)
                         {
                             //対象がアイテム種別Inputの場合
@@ -124,7 +124,7 @@ namespace MELDARIA.A5000.FlowMainView
                         // wording.
                         return "INPUT VOLUME";
 
-                    case BoxType.Volume:
+                    case BoxType.MASTER_VOLUME:
                         return "MASTER VOLUME";
                 }
                 // Gate therefore gets an empty tooltip, because its Name is empty.

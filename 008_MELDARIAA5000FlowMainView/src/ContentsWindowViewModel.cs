@@ -21,7 +21,7 @@ namespace MELDARIA.A5000.FlowMainView
         /// <summary>
         /// ContentsWindowViewModelコンストラクタ
         /// </summary>
-        public ContentsWindowViewModel() : base(ManagedViewKind.ContentsView)
+        public ContentsWindowViewModel() : base(ManagedViewKind.Contents)
         {
         }
         #endregion コンストラクタ

@@ -33,22 +33,22 @@ namespace MELDARIA.A5000.FlowMainView
             try
             {
                 //Meter用ボックスビューモデル
-                MeterViewModel = dlgGetSPVBoxViewModel(ChInfo, BoxType.Meter) as MonoMeterBoxViewModel;
+                MeterViewModel = dlgGetSPVBoxViewModel(ChInfo, BoxType.METER) as MonoMeterBoxViewModel;
                 //PEQ用ボックスビューモデル
-                PEQViewModel = dlgGetSPVBoxViewModel(ChInfo, BoxType.InputEQ) as PEQBoxViewModel;
+                PEQViewModel = dlgGetSPVBoxViewModel(ChInfo, BoxType.IN_FILTER) as PEQBoxViewModel;
                 // Only channels 0 and 1 get compressor and FBS view models; for others both stay
                 // null.
                 if (entBox.Channel < 2)
                 {
                     //Comp用ボックスビューモデル
-                    CompViewModel = dlgGetSPVBoxViewModel(ChInfo, BoxType.Comp) as CompBoxViewModel;
+                    CompViewModel = dlgGetSPVBoxViewModel(ChInfo, BoxType.COMP) as CompBoxViewModel;
                     //FBS用ボックスビューモデル
                     FBSViewModel = dlgGetSPVBoxViewModel(ChInfo, BoxType.FBS) as FBSBoxViewModel;
                 }
                 //Volume用ボックスビューモデル
-                VolumeViewModel = dlgGetSPVBoxViewModel(ChInfo, BoxType.VolumeControl) as VolumeBoxViewModel;
+                VolumeViewModel = dlgGetSPVBoxViewModel(ChInfo, BoxType.VOLUME) as VolumeBoxViewModel;
                 //Mute用ボックスビューモデル
-                MuteViewModel = dlgGetSPVBoxViewModel(ChInfo, BoxType.Mute) as MuteBoxViewModel;
+                MuteViewModel = dlgGetSPVBoxViewModel(ChInfo, BoxType.MUTE) as MuteBoxViewModel;
             }
             //例外が発生した場合
             catch (Exception ex)

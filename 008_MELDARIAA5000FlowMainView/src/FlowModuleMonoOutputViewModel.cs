@@ -35,15 +35,15 @@ namespace MELDARIA.A5000.FlowMainView
             try
             {
                 //PEQ用ボックスビューモデル
-                PEQViewModel = dlgGetSPVBoxViewModel(ChInfo, BoxType.OutputEQ) as PEQBoxViewModel;
+                PEQViewModel = dlgGetSPVBoxViewModel(ChInfo, BoxType.OUT_FILTER) as PEQBoxViewModel;
                 //SPEQ用ボックスビューモデル
-                SPEQViewModel = dlgGetSPVBoxViewModel(ChInfo, BoxType.SPEqualizer) as SPEQBoxViewModel;
+                SPEQViewModel = dlgGetSPVBoxViewModel(ChInfo, BoxType.SP_FILTER) as SPEQBoxViewModel;
                 //Volume用ボックスビューモデル
-                VolumeViewModel = dlgGetSPVBoxViewModel(ChInfo, BoxType.VolumeControl) as VolumeBoxViewModel;
+                VolumeViewModel = dlgGetSPVBoxViewModel(ChInfo, BoxType.VOLUME) as VolumeBoxViewModel;
                 //MasterVR用ボックスビューモデル
-                MasterVRViewModel = dlgGetSPVBoxViewModel(ChInfo, BoxType.Volume) as VolumeBoxViewModel;
+                MasterVRViewModel = dlgGetSPVBoxViewModel(ChInfo, BoxType.MASTER_VOLUME) as VolumeBoxViewModel;
                 //MeterKind用ボックスビューモデル
-                MeterViewModel = dlgGetSPVBoxViewModel(ChInfo, BoxType.Meter) as MonoMeterBoxViewModel;
+                MeterViewModel = dlgGetSPVBoxViewModel(ChInfo, BoxType.METER) as MonoMeterBoxViewModel;
             }
             //例外が発生した場合
             catch (Exception ex)

@@ -67,10 +67,10 @@ namespace MELDARIA.A5000.MainWindowComponents
                 {
                     switch (this.DataObj.HiImpStatus)
                     {
-                        case HIIMP_STATUS.通常:
+                        case HIIMP_STATUS.LOW:
                             return Application.Current.MainWindow.FindResource("Free_Gray_Stop_Brush") as Brush;
-                        // The 短絡 state is shown green, while unlisted impedance states show red.
-                        case HIIMP_STATUS.短絡:
+                        // The HI state is shown green, while unlisted impedance states show red.
+                        case HIIMP_STATUS.HI:
                             return Application.Current.MainWindow.FindResource("LED_Green") as Brush; 
                         default:
                             return Application.Current.MainWindow.FindResource("LED_Red") as Brush;
@@ -103,11 +103,11 @@ namespace MELDARIA.A5000.MainWindowComponents
                 {
                     switch (this.DataObj.HiImpStatus)
                     {
-                        // The 通常 state is labelled "4ohm" and 短絡 "100V,70V"; unlisted states fall
+                        // The LOW state is labelled "4ohm" and HI "100V,70V"; unlisted states fall
                         // through to an empty string.
-                        case HIIMP_STATUS.通常:
+                        case HIIMP_STATUS.LOW:
                             return "4ohm";
-                        case HIIMP_STATUS.短絡:
+                        case HIIMP_STATUS.HI:
                             return "100V,70V";
                         default:
                             break;

@@ -41,14 +41,14 @@ namespace MELDARIA.A5000.MainWindowComponents
         {
             get
             {
-                return ViewSettings.Instance.GetViewStateData(ManagedViewKind.ContentsView);
+                return ViewSettings.Instance.GetViewStateData(ManagedViewKind.Contents);
             }
         }
         private ViewStateDataObj PopupSubStateObj
         {
             get
             {
-                return ViewSettings.Instance.GetViewStateData(ManagedViewKind.SubContentsView);
+                return ViewSettings.Instance.GetViewStateData(ManagedViewKind.PopupSub);
             }
         }
         public bool IsContentsViewFloating

@@ -70,11 +70,11 @@ namespace MELDARIA.A5000.MainWindowComponents
                     // resources; a missing key gives null.
                     switch (this.DataObj.ConnectStatus)
                     {
-                        case ConnectState.NON:
+                        case ConnectState.Offline:
                             return Application.Current.MainWindow.FindResource("Free_Gray_Stop_Brush") as Brush;
-                        case ConnectState.GOOD:
+                        case ConnectState.Online:
                             return Application.Current.MainWindow.FindResource("LED_Green") as Brush; 
-                        // Any connection state other than NON or GOOD shows red.
+                        // Any connection state other than Offline or Online shows red.
                         default:
                             return Application.Current.MainWindow.FindResource("LED_Red") as Brush;
                     }
@@ -83,11 +83,11 @@ namespace MELDARIA.A5000.MainWindowComponents
                 {
                     switch (this.DataObj.FanStatus)
                     {
-                        case FanState.GOOD:
+                        case FanState.Normal:
                             return Application.Current.MainWindow.FindResource("LED_Green") as Brush;
-                        case FanState.LOCK:
+                        case FanState.Error:
                             return Application.Current.MainWindow.FindResource("LED_Red") as Brush;
-                        // Fan states other than GOOD and LOCK show gray, unlike the connection
+                        // Fan states other than Normal and Error show gray, unlike the connection
                         // case where unknown states show red.
                         default:
                             return Application.Current.MainWindow.FindResource("Free_Gray_Stop_Brush") as Brush;

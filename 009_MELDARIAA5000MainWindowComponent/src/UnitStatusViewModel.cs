@@ -165,7 +165,7 @@ namespace MELDARIA.A5000.MainWindowComponents
             }
         }
         /// <summary>
-        /// Only an explicit DisConnected hides the status items. Every other state, including ones
+        /// Only an explicit Offline hides the status items. Every other state, including ones
         /// added later, shows them. Hidden keeps their layout space, where Collapsed would not.
         /// </summary>
         public Visibility StatusItemVisible
@@ -175,11 +175,11 @@ namespace MELDARIA.A5000.MainWindowComponents
                 ConnectState ctState = DataDynamic.Instance.GetConnectState();
                 switch (ctState)
                 {
-                    case ConnectState.DisConnected:
+                    case ConnectState.Offline:
                         // Uses Hidden rather than Collapsed, so the surrounding layout does not
                         // shift when the connection drops.
                         return Visibility.Hidden;
-                    case ConnectState.Connected:
+                    case ConnectState.Online:
                     default:
                         return Visibility.Visible;
                 }

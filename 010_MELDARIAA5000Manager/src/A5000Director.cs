@@ -76,7 +76,7 @@ namespace MELDARIA.A5000.Manager
                 if(this._LevelMonitorViewModel == null && this._assSPVView != null)
                 {
                     this._LevelMonitorViewModel = new LevelMonitorViewModel(
-                            nInfo => this._assSPVView.GetSPVBoxViewModel(nInfo, BoxType.MONO_METER) as MeterBoxViewModelBase);
+                            nInfo => this._assSPVView.GetSPVBoxViewModel(nInfo, BoxType.METER) as MeterBoxViewModelBase);
                 
                 }
 
@@ -129,7 +129,7 @@ namespace MELDARIA.A5000.Manager
 
             this.MainWndViewModel.AttachMainViews(dlgCreateMainViewModel); 
 
-            DataDynamic.Instance.MainViewKindStatusObj.ViewKind = MainViewKind.FlowMainView;
+            DataDynamic.Instance.MainViewKindStatusObj.ViewKind = MainViewKind.Flow;
         }
 
         /// <summary>

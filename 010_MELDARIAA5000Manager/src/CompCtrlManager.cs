@@ -1,5 +1,4 @@
 using System;
-using MELDARIA.A5000.MVVMHelper;
 using GHelper = MELDARIA.WPFHelper.LoggingHelper;
 
 namespace MELDARIA.A5000.Manager

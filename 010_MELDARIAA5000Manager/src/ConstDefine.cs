@@ -69,6 +69,12 @@ namespace MELDARIA.A5000.Manager
 	}
 
 
+    /// <summary>DSPチャンネル番号</summary>
+    public static class DspChNo
+    {
+        public const int CH0 = 0;
+    }
+
     public enum StaticKindENUM
     {
         UnitName = 0,

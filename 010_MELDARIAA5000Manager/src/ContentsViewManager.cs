@@ -1,7 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Windows;
-using DataMaster;
 using MELDARIA.A5000.Data;
 using MELDARIA.A5000.FlowMainView;
 using MELDARIA.A5000.MonitorView;
@@ -125,7 +124,7 @@ namespace MELDARIA.A5000.Manager
             {
                 // Visibility is read from the shared view settings each time rather than cached,
                 // so menu toggles take effect on the next notification.
-                var ViewState = ViewSettings.Instance.GetViewStateData(ManagedViewKind.ContentsView);
+                var ViewState = ViewSettings.Instance.GetViewStateData(ManagedViewKind.Contents);
 
                 //フラグがfalseは表示は、閉じる（falseを返却しちゃう）
                 if (!(ViewState.Visible)) { return false; }

@@ -131,6 +131,51 @@ namespace MELDARIA.A5000.Manager
             get { return Dispatcher.CurrentDispatcher; }   
         }
         #region Internal Data Method
+        /// <summary>접속 시작 (결과는 NotifyOnConnect로 통지)</summary>
+        public bool BeginConnect()
+        {
+            try
+            {
+                if (!NewConnectionReady)
+                {
+                    return false;
+                }
+                _ReceiveQueue.Clear();
+                IsDisconnected = false;
+                _TCPClient = new TCPAsyncClient(OnConnect, OnReceive, OnClose);
+                _TCPClient.BeginConnect(TargetIPAddress, PortNo);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                LoggingHelper.ErrorLog(ex);
+                DeleteResource();
+                IsDisconnected = true;
+                return false;
+            }
+        }
+        /// <summary>접속 결과</summary>
+        private void OnConnect(TCPAsyncClient client, bool bSuccess)
+        {
+            try
+            {
+                if (_TCPClient != client)
+                {
+                    return;
+                }
+                if (!bSuccess)
+                {
+                    // A failed client reports no close, so it is dropped here to allow the next BeginConnect.
+                    DeleteResource();
+                    IsDisconnected = true;
+                }
+                NotifyOnConnect(bSuccess);
+            }
+            catch (Exception ex)
+            {
+                LoggingHelper.ErrorLog(ex);
+            }
+        }
         /// <summary>연결 해제 Timeout</summary>
         protected virtual void OnDisconnectTimeout(object sender, EventArgs e)
         {

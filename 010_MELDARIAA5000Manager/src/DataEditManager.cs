@@ -38,6 +38,9 @@ namespace MELDARIA.A5000.Manager
 
             /// <summary>取得結果：処理完了待ち</summary>
             public const int RESULT_COMPLETION = +1;
+
+            /// <summary>ログ情報のFTPファイル名</summary>
+            public const string LOG_FILE_NAME = "log.dat";
         }
 
         // シーケンスの種類
@@ -168,7 +171,7 @@ namespace MELDARIA.A5000.Manager
                         // Single throws when no item, or more than one item, is in STARTSEQUENCE.
                         // The empty catch below then swallows it, and no completion is queued.
                         // Exactly one item must be mid-sequence when this file arrives.
-                        var syncItem = DataDynamic.Instance.SyncDataList.Single((item) => item.Status == CONNECTSTATUS.STARTSEQUENCE);
+                        var syncItem = DataDynamic.Instance.SyncDataList.Single((item) => item.Status == CONNECTSTATUS.Updating);
                         if (syncItem != null)
                         {
                             syncItem.SetDataToBuffer(mDatas);
@@ -210,7 +213,7 @@ namespace MELDARIA.A5000.Manager
                     {
                         // Same rule as the plain receive path: exactly one STARTSEQUENCE item must
                         // exist, or the exception is swallowed and nothing is queued.
-                        var syncItem = DataDynamic.Instance.SyncDataList.Single((item) => item.Status == CONNECTSTATUS.STARTSEQUENCE);
+                        var syncItem = DataDynamic.Instance.SyncDataList.Single((item) => item.Status == CONNECTSTATUS.Updating);
                         if (syncItem != null)
                         {
                             syncItem.SetDataToBuffer(mDatas);
@@ -482,7 +485,7 @@ namespace MELDARIA.A5000.Manager
 
             // While the disconnect timeout is running, no ACK timer is started. The disconnect
             // timer alone decides when the link is dropped.
-            if (this._TimeoutDisconnectTimer.IsEnabled(TIMEOUT_TIMER_KEY.TIMER_KEY_DISCONNECT) == false)
+            if (this._TimeoutDisconnectTimer.IsEnabled(1) == false)
             {
                 // Ack受信タイムアウトタイマ開始
                 this._TimeoutTimer.Start(TIMEOUT.WAITACK, Constant.WAIT_ACK);
@@ -582,9 +585,9 @@ namespace MELDARIA.A5000.Manager
                 // throw a NullReferenceException. That exception reaches the caller of
                 // ProcessSend.
                 case DataEditCommand.QueryVolume:                     // 0xb0 Volumeパラメータ問い合わせ 全データ要求に対応
-                    param.CreateQueryEditData(ms, BOXNO.VOLUME);
-                    param.CreateQueryEditData(ms, BOXNO.VOLUME_MONI);
-                    param.CreateQueryEditData(ms, BOXNO.VOLUME_METER);
+                    param.CreateQueryEditData(ms, BOXNO.BT_IN_VR);
+                    param.CreateQueryEditData(ms, BOXNO.BT_RM_VR);
+                    param.CreateQueryEditData(ms, BOXNO.BT_MASTER_VR);
                     if (ms.Length > 0)
                     {
                         // Each query entry is 3 bytes, so 12 bytes of query data give a count of
@@ -594,9 +597,9 @@ namespace MELDARIA.A5000.Manager
                     }
                     break;
                 case DataEditCommand.QueryFilter:                     // 0xb1 Filterパラメータ問い合わせ 全データ要求に対応
-                    param.CreateQueryEditData(ms, BOXNO.FILTER_IN);
-                    param.CreateQueryEditData(ms, BOXNO.FILTER_OUT);
-                    param.CreateQueryEditData(ms, BOXNO.FILTER_MON);
+                    param.CreateQueryEditData(ms, BOXNO.BT_IN_FILTER);
+                    param.CreateQueryEditData(ms, BOXNO.BT_OUT_FILTER);
+                    param.CreateQueryEditData(ms, BOXNO.BT_SP_FILTER);
                     if (ms.Length > 0)
                     {
                         // Filter query entries are 4 bytes each. For example, 20 bytes give a
@@ -605,80 +608,80 @@ namespace MELDARIA.A5000.Manager
                     }
                     break;
                 case DataEditCommand.QueryFBS:                        // 0xb2 FBSパラメータ問い合わせ 全データ要求に対応
-                    param.CreateQueryEditData(ms, BOXNO.FBS);
+                    param.CreateQueryEditData(ms, BOXNO.BT_FBS);
                     if (ms.Length > 0)
                     {
                         dataNum = int.Parse((ms.Length / 3).ToString());
                     }
                     break;
                 case DataEditCommand.QueryComp:                       // 0xb3  Compパラメータ問い合わせ 全データ要求に対応
-                    param.CreateQueryEditData(ms, BOXNO.COMP);
+                    param.CreateQueryEditData(ms, BOXNO.BT_IN_COMP);
                     if (ms.Length > 0)
                     {
                         dataNum = int.Parse((ms.Length / 3).ToString());
                     }
                     break;
                 case DataEditCommand.QueryGate:                       // 0xb4  Gateパラメータ問い合わせ 全データ要求に対応
-                    param.CreateQueryEditData(ms, BOXNO.GATE);
+                    param.CreateQueryEditData(ms, BOXNO.BT_GATE);
                     if (ms.Length > 0)
                     {
                         dataNum = int.Parse((ms.Length / 3).ToString());
                     }
                     break;
                 case DataEditCommand.QueryMute:
-                    param.CreateQueryEditData(ms, BOXNO.MUTE);
+                    param.CreateQueryEditData(ms, BOXNO.BT_IN_MUTE);
                     if (ms.Length > 0)
                     {
                         dataNum = int.Parse((ms.Length / 3).ToString());
                     }
                     break;
                 case DataEditCommand.UpdateVolume:                    // 0xc0 Volumeパラメータ設定
-                    param.CreateSendEditData(ms, BOXNO.VOLUME_METER);
+                    param.CreateSendEditData(ms, BOXNO.BT_MASTER_VR);
                     if (ms.Length > 0)
                     {
                         // The entry size comes from A5000Unit.GetUpdateEditParamLength for the
                         // box. Only VOLUME_METER data is written here, but VOLUME's entry length
                         // is used as the divisor.
-                        dataNum = int.Parse((ms.Length / A5000Unit.GetUpdateEditParamLength(BOXNO.VOLUME)).ToString());
+                        dataNum = int.Parse((ms.Length / A5000Unit.GetUpdateEditParamLength(BOXNO.BT_IN_VR)).ToString());
                     }
                     break;
                 case DataEditCommand.UpdateFilter:                    // 0xc1 Filterパラメータ設定
-                    param.CreateSendEditData(ms, BOXNO.FILTER_IN);
-                    param.CreateSendEditData(ms, BOXNO.FILTER_OUT);
-                    param.CreateSendEditData(ms, BOXNO.FILTER_MON);
+                    param.CreateSendEditData(ms, BOXNO.BT_IN_FILTER);
+                    param.CreateSendEditData(ms, BOXNO.BT_OUT_FILTER);
+                    param.CreateSendEditData(ms, BOXNO.BT_SP_FILTER);
                     if (ms.Length > 0)
                     {
                         // All three filter boxes are divided by the FILTER_IN entry length, so
                         // they share one record size.
-                        dataNum = int.Parse((ms.Length / A5000Unit.GetUpdateEditParamLength(BOXNO.FILTER_IN)).ToString());
+                        dataNum = int.Parse((ms.Length / A5000Unit.GetUpdateEditParamLength(BOXNO.BT_IN_FILTER)).ToString());
                     }
                     break;
                 case DataEditCommand.UpdateFBS:                       // 0xc2 FBSパラメータ設定
-                    param.CreateSendEditData(ms, BOXNO.FBS);
+                    param.CreateSendEditData(ms, BOXNO.BT_FBS);
                     if (ms.Length > 0)
                     {
-                        dataNum = int.Parse((ms.Length / A5000Unit.GetUpdateEditParamLength(BOXNO.FBS)).ToString());
+                        dataNum = int.Parse((ms.Length / A5000Unit.GetUpdateEditParamLength(BOXNO.BT_FBS)).ToString());
                     }
                     break;
                 case DataEditCommand.UpdateComp:                      // 0xc3 Compパラメータ設定
-                    param.CreateSendEditData(ms, BOXNO.COMP);
+                    param.CreateSendEditData(ms, BOXNO.BT_IN_COMP);
                     if (ms.Length > 0)
                     {
-                        dataNum = int.Parse((ms.Length / A5000Unit.GetUpdateEditParamLength(BOXNO.COMP)).ToString());
+                        dataNum = int.Parse((ms.Length / A5000Unit.GetUpdateEditParamLength(BOXNO.BT_IN_COMP)).ToString());
                     }
                     break;
                 case DataEditCommand.UpdateGate:                      // 0xc4 Gateパラメータ設定
-                    param.CreateSendEditData(ms, BOXNO.GATE);
+                    param.CreateSendEditData(ms, BOXNO.BT_GATE);
                     if (ms.Length > 0)
                     {
-                        dataNum = int.Parse((ms.Length / A5000Unit.GetUpdateEditParamLength(BOXNO.GATE)).ToString());
+                        dataNum = int.Parse((ms.Length / A5000Unit.GetUpdateEditParamLength(BOXNO.BT_GATE)).ToString());
                     }
                     break;
                 case DataEditCommand.UpdateMute:                      // Muteパラメータ設定
-                    param.CreateSendEditData(ms, BOXNO.MUTE);
+                    param.CreateSendEditData(ms, BOXNO.BT_IN_MUTE);
                     if (ms.Length > 0)
                     {
-                        dataNum = int.Parse((ms.Length / A5000Unit.GetUpdateEditParamLength(BOXNO.MUTE)).ToString());
+                        dataNum = int.Parse((ms.Length / A5000Unit.GetUpdateEditParamLength(BOXNO.BT_IN_MUTE)).ToString());
                     }
                     break;
                 case DataEditCommand.QueryDataParam:                  // 0xb5-0xbb  送信(パラメータ項目問い合わせ)
@@ -701,14 +704,14 @@ namespace MELDARIA.A5000.Manager
 
                         switch (boxItem)
                         {
-                            case BOXNO.VOLUME:                                   // 0xb0 Volumeパラメータ問い合わせ 全データ要求に対応
-                            case BOXNO.VOLUME_MONI:
-                            case BOXNO.VOLUME_METER:
+                            case BOXNO.BT_IN_VR:                                   // 0xb0 Volumeパラメータ問い合わせ 全データ要求に対応
+                            case BOXNO.BT_RM_VR:
+                            case BOXNO.BT_MASTER_VR:
                                 reqData.Command = DataEditCommand.QueryVolume;
                                 break;
-                            case BOXNO.FILTER_IN:                                // 0xb1 Filterパラメータ問い合わせ 全データ要求に対応
-                            case BOXNO.FILTER_OUT:
-                            case BOXNO.FILTER_MON:
+                            case BOXNO.BT_IN_FILTER:                                // 0xb1 Filterパラメータ問い合わせ 全データ要求に対応
+                            case BOXNO.BT_OUT_FILTER:
+                            case BOXNO.BT_SP_FILTER:
                                 reqData.Command = DataEditCommand.QueryFilter;
                                 if (ms.Length > 0)
                                 {
@@ -717,16 +720,16 @@ namespace MELDARIA.A5000.Manager
                                     dataNum = int.Parse((ms.Length / 4).ToString());
                                 }
                                 break;
-                            case BOXNO.FBS:                                      // 0xb2 FBSパラメータ問い合わせ 全データ要求に対応
+                            case BOXNO.BT_FBS:                                      // 0xb2 FBSパラメータ問い合わせ 全データ要求に対応
                                 reqData.Command = DataEditCommand.QueryFBS;
                                 break;
-                            case BOXNO.COMP:                                     // 0xb3  Compパラメータ問い合わせ 全データ要求に対応
+                            case BOXNO.BT_IN_COMP:                                     // 0xb3  Compパラメータ問い合わせ 全データ要求に対応
                                 reqData.Command = DataEditCommand.QueryComp;
                                 break;
-                            case BOXNO.GATE:                                     // 0xb4  Gateパラメータ問い合わせ 全データ要求に対応
+                            case BOXNO.BT_GATE:                                     // 0xb4  Gateパラメータ問い合わせ 全データ要求に対応
                                 reqData.Command = DataEditCommand.QueryGate;
                                 break;
-                            case BOXNO.MUTE:
+                            case BOXNO.BT_IN_MUTE:
                                 reqData.Command = DataEditCommand.QueryMute;
                                 break;
                         }
@@ -755,26 +758,26 @@ namespace MELDARIA.A5000.Manager
 
                         switch (boxItem)
                         {
-                            case BOXNO.VOLUME:                               // 0xc0 Volumeパラメータ設定
-                            case BOXNO.VOLUME_MONI:
-                            case BOXNO.VOLUME_METER:
+                            case BOXNO.BT_IN_VR:                               // 0xc0 Volumeパラメータ設定
+                            case BOXNO.BT_RM_VR:
+                            case BOXNO.BT_MASTER_VR:
                                 reqData.Command = DataEditCommand.UpdateVolume;
                                 break;
-                            case BOXNO.FILTER_IN:                            // 0xc1 Filterパラメータ設定
-                            case BOXNO.FILTER_OUT:
-                            case BOXNO.FILTER_MON:
+                            case BOXNO.BT_IN_FILTER:                            // 0xc1 Filterパラメータ設定
+                            case BOXNO.BT_OUT_FILTER:
+                            case BOXNO.BT_SP_FILTER:
                                 reqData.Command = DataEditCommand.UpdateFilter;
                                 break;
-                            case BOXNO.FBS:                                  // 0xc2 FBSパラメータ設定
+                            case BOXNO.BT_FBS:                                  // 0xc2 FBSパラメータ設定
                                 reqData.Command = DataEditCommand.UpdateFBS;
                                 break;
-                            case BOXNO.COMP:                                 // 0xc3  Compパラメータ設定
+                            case BOXNO.BT_IN_COMP:                                 // 0xc3  Compパラメータ設定
                                 reqData.Command = DataEditCommand.UpdateComp;
                                 break;
-                            case BOXNO.GATE:                                 // 0xc4  Gateパラメータ設定
+                            case BOXNO.BT_GATE:                                 // 0xc4  Gateパラメータ設定
                                 reqData.Command = DataEditCommand.UpdateGate;
                                 break;
-                            case BOXNO.MUTE:                                 // Muteパラメータ設定
+                            case BOXNO.BT_IN_MUTE:                                 // Muteパラメータ設定
                                 reqData.Command = DataEditCommand.UpdateMute;
                                 break;
                         }
@@ -799,7 +802,7 @@ namespace MELDARIA.A5000.Manager
                         var result = DataStatic.UnitBaseData.GetUNITBASE(UNITBASE.UNITNAME);
                         // The send flag is reset once the value has been read into the frame, so
                         // the flag is cleared even if the send later fails.
-                        DataStatic.Instance.ResetSendFlagMaster(DataStaticMaster.UNITBASE_MASTER);
+                        DataStatic.Instance.ResetSendFlagMaster(DataStaticMaster.UnitName);
                         result.ForEach((item) => { bw.Write(item); });
 
                         dataNum = result.Count;
@@ -807,8 +810,8 @@ namespace MELDARIA.A5000.Manager
                     }
                 case DataEditCommand.UpdateControlPortNo:              // 0xe1 コントロールポート番号更新設定
                     {
-                        var result = DataStatic.UnitBaseData.GetUNITBASE(UNITBASE.CONTROLPORT);
-                        DataStatic.Instance.ResetSendFlagMaster(DataStaticMaster.UNITBASE_CONTROLPORT);
+                        var result = DataStatic.UnitBaseData.GetUNITBASE(UNITBASE.CTRLPORTNO);
+                        DataStatic.Instance.ResetSendFlagMaster(DataStaticMaster.ControlPortNo);
                         result.ForEach((item) => { bw.Write(item); });
 
                         dataNum = result.Count;
@@ -816,8 +819,8 @@ namespace MELDARIA.A5000.Manager
                     }
                 case DataEditCommand.UpdatePrimaryReference:            // 0xe2 周波数情報出力制御更新設定
                     {
-                        var result = DataStatic.UnitBaseData.GetUNITBASE(UNITBASE.PRIMARYREFERENCE);
-                        DataStatic.Instance.ResetSendFlagMaster(DataStaticMaster.UNITBASE_PRIMARYREFERENCE);
+                        var result = DataStatic.UnitBaseData.GetUNITBASE(UNITBASE.PRIMARY_REFERENCE);
+                        DataStatic.Instance.ResetSendFlagMaster(DataStaticMaster.PrimaryReference);
                         result.ForEach((item) => { bw.Write(item); });
 
                         dataNum = result.Count;
@@ -828,7 +831,7 @@ namespace MELDARIA.A5000.Manager
                         var target = (byte)reqData.Parameter[0];
 
                         var result = DataStatic.ChannelNameData.GetChannelName(target);
-                        DataStatic.Instance.ResetSendFlagMaster(DataStaticMaster.CHANNEL_NAME_MASTER);
+                        DataStatic.Instance.ResetSendFlagMaster(DataStaticMaster.ChannelName);
                         result.ForEach((item) => { bw.Write(item); });
 
                         dataNum = result.Count;
@@ -839,7 +842,7 @@ namespace MELDARIA.A5000.Manager
                         var preset_no = (byte)reqData.Parameter[0];
 
                         var result = DataStatic.PresetInfoData.GetPresetInfo(preset_no);
-                        DataStatic.Instance.ResetSendFlagMaster(DataStaticMaster.PRESET_INFO_MASTER);
+                        DataStatic.Instance.ResetSendFlagMaster(DataStaticMaster.PresetInfo);
                         result.ForEach((item) => { bw.Write(item); });
 
                         dataNum = result.Count;
@@ -859,14 +862,14 @@ namespace MELDARIA.A5000.Manager
                     {
                         // Exactly one sync item must be in STARTSEQUENCE, or Single throws.
                         // Nothing in this method catches that exception.
-                        var syncItem = DataDynamic.Instance.SyncDataList.Single((item) => item.Status == CONNECTSTATUS.STARTSEQUENCE);
+                        var syncItem = DataDynamic.Instance.SyncDataList.Single((item) => item.Status == CONNECTSTATUS.Updating);
                         ms.WriteByte((byte)syncItem.SynItem);
                         dataNum = 1;
                         break;
                     }
                 case DataEditCommand.NotifyStoreDataSendComplete:    // 0xf2 保存データ送信完了通知
                     {
-                        var syncItem = DataDynamic.Instance.SyncDataList.Single((item) => item.Status == CONNECTSTATUS.STARTSEQUENCE);
+                        var syncItem = DataDynamic.Instance.SyncDataList.Single((item) => item.Status == CONNECTSTATUS.Updating);
                         ms.WriteByte((byte)syncItem.SynItem);
 
                         // The local date is sent as an 8-byte UTC file time after
@@ -906,6 +909,30 @@ namespace MELDARIA.A5000.Manager
             // ftpユーザ情報
             FTPClient.User = "ftp";
             FTPClient.Password = "<FTP_PASSWORD>";
+        }
+
+        /// <summary>
+        /// ユニットのファイルをFTP受信します
+        /// </summary>
+        private void BeginFTPDownload(string sFileName, EventHandler<FTPResultEventArgs> dlgCompleted)
+        {
+            this.PrepareFTP();
+
+            FTPClient ftp = new FTPClient();
+            ftp.NotifyResult += dlgCompleted;
+            ftp.BeginDownload(this.FtpBaseUrl + sFileName);
+        }
+
+        /// <summary>
+        /// ユニットへファイルをFTP送信します
+        /// </summary>
+        private void BeginFTPUpload(string sFileName, byte[] aryData, EventHandler<FTPResultEventArgs> dlgCompleted)
+        {
+            this.PrepareFTP();
+
+            FTPClient ftp = new FTPClient();
+            ftp.NotifyResult += dlgCompleted;
+            ftp.BeginUpload(this.FtpBaseUrl + sFileName, aryData);
         }
         #endregion
 
@@ -1035,12 +1062,12 @@ namespace MELDARIA.A5000.Manager
                 case SEQUENCETYPE.SYNCHRONIZE:
                     {
                         // 編集開始済みのデータを未取得状態に戻す
-                        var syncItemList = DataDynamic.Instance.SyncDataList.Where((item) => item.Status == CONNECTSTATUS.STARTSEQUENCE);
+                        var syncItemList = DataDynamic.Instance.SyncDataList.Where((item) => item.Status == CONNECTSTATUS.Updating);
                         // Items that were mid-transfer go back to UNACQUIRED, so a later sync
                         // retries them instead of leaving them stuck in STARTSEQUENCE.
                         foreach (var item in syncItemList)
                         {
-                            item.Status = CONNECTSTATUS.UNACQUIRED;
+                            item.Status = CONNECTSTATUS.Different;
                         }
 
                         _parent.OnSynchronizeComplete(this, Constant.RESULT_FAILURE, DIRECTION.NONE);
@@ -1240,6 +1267,330 @@ namespace MELDARIA.A5000.Manager
                     break;
             }
         }
+
+        /// <summary>
+        /// データ受信 (1件のメッセージが複数回の受信にまたがる場合は解析途中のパーサを保持して再開)
+        /// </summary>
+        protected override void NotifyOnReceive(FIFOQueue fq)
+        {
+            DataEditMessageParser parser = this._editMessageParser;
+            if (parser == null)
+            {
+                parser = new DataEditMessageParser();
+            }
+            if (parser.Parsing(fq))
+            {
+                this._editMessageParser = null;
+
+                // Ack受信タイマを停止
+                this._TimeoutTimer.Stop(TIMEOUT.WAITACK);
+
+                this.DebugOnReceive(parser);
+                this.OnReceiveEdit(parser);
+
+                // 次の要求を送出
+                this.DispatcherForGUI.BeginInvoke(DispatcherPriority.Normal, new Action(OnRequestSendorQuery));
+
+                // 残りのデータは次の周回で解析
+                if (fq.GetCount() > 0)
+                {
+                    this.DispatcherForGUI.BeginInvoke(DispatcherPriority.Normal, new Action<FIFOQueue>(this.NotifyOnReceiveAsync), fq);
+                }
+            }
+            else
+            {
+                this._editMessageParser = parser;
+            }
+        }
+
+        /// <summary>
+        /// 応答を反映し、シーケンスを進めます
+        /// </summary>
+        private void OnReceiveEdit(DataEditMessageParser msg)
+        {
+            // 応答済みの要求は、以降の切断でエラー通知しない
+            EditRequestData req = this._CurrentCommand;
+            this._CurrentCommand = null;
+
+            switch (msg.Command)
+            {
+                case DataEditCommand.QueryPCConnection:                // 0x10 PC間接続問合せ
+                    if (this._SeqType == SEQUENCETYPE.CHECKCONNECT)
+                    {
+                        this.SeqType = SEQUENCETYPE.SEQUENCECLEAR;
+                        _parent.OnCheckConnectionComplete(this, Constant.RESULT_SUCCESS);
+                    }
+                    break;
+                case DataEditCommand.QueryVersionNo:                   // 0x11 バージョン問合せ
+                    DataDynamic.VersionData.SetVersion(msg.Data);
+                    break;
+                case DataEditCommand.QueryEditStatus:                  // 0x12 編集状態問合せ
+                    DataDynamic.EditStatusData.SetEditStatus(msg.Data);
+                    this.RequestNext(DataEditCommand.QueryPresetNo, SEQUENCETYPE.CHECKSYNC, SEQUENCETYPE.BACKUP_FTP);
+                    break;
+                case DataEditCommand.QueryPresetNo:                    // 0x13 プリセット番号に対応したステータス問合せ
+                    DataDynamic.PresetNoData.SetPresetNo(msg.Data);
+                    this.RequestNext(DataEditCommand.QueryStoreDataFinalUpdateTime, SEQUENCETYPE.CHECKSYNC, SEQUENCETYPE.BACKUP_FTP);
+                    break;
+                case DataEditCommand.QueryFBSExecStatus:               // 0x14 FBS使用状態問合せ
+                    DataDynamic.FBSClearData.SetFBSClearStatus(msg.Data);
+                    this.RequestNext(DataEditCommand.QueryMuteStatus, SEQUENCETYPE.SYNCHRONIZESTATUS);
+                    break;
+                case DataEditCommand.QueryMuteStatus:                  // 0x15 Mute使用状態問合せ
+                    DataDynamic.MuteStatusData.SetMuteStatus(msg.Data);
+                    this.RequestNext(DataEditCommand.QueryContactClosureStatus, SEQUENCETYPE.SYNCHRONIZESTATUS);
+                    break;
+                case DataEditCommand.QueryContactClosureStatus:        // 0x16 無電圧接点警報ステータス問合せ
+                    DataDynamic.ContactStatus.SetContactStatus(msg.Data);
+                    this.RequestNext(DataEditCommand.QueryUnitStatus, SEQUENCETYPE.SYNCHRONIZESTATUS);
+                    break;
+                case DataEditCommand.QueryUnitStatus:                  // 0x17 ユニットステータス状態問合せ
+                    DataDynamic.UnitStatusData.SetUnitStatus(msg.Data);
+                    this.RequestNext(DataEditCommand.QueryDIPSWStatus, SEQUENCETYPE.SYNCHRONIZESTATUS);
+                    break;
+                case DataEditCommand.QueryDIPSWStatus:                 // 0x18 DIPSWステータス問合せ
+                    DataDynamic.DIPSWData.SetDIPSWStatus(msg.Data);
+                    if (this._SeqType == SEQUENCETYPE.SYNCHRONIZESTATUS)
+                    {
+                        this.SeqType = SEQUENCETYPE.SEQUENCECLEAR;
+                        _parent.OnSynchronizeStatusComplete(this, Constant.RESULT_SUCCESS);
+                    }
+                    break;
+                case DataEditCommand.UpdatePCConnection:               // 0xa0 PC間接続更新指令
+                    _parent.OnUpdatePcConnectionComplete(this, Constant.RESULT_SUCCESS);
+                    break;
+                case DataEditCommand.ExecuteStaticStore:               // 0xa1 スタティック保存指令
+                    if (req != null) { _parent.OnStoreStaticComplete(this, Constant.RESULT_SUCCESS, (byte)req.Parameter[0]); }
+                    break;
+                case DataEditCommand.ExecuteStore:                     // 0xa2 プリセット保存指令
+                    if (req != null) { _parent.OnStorePresetComplete(this, Constant.RESULT_SUCCESS, (byte)req.Parameter[0]); }
+                    break;
+                case DataEditCommand.UpdatePresetNo:                   // 0xa3 プリセット呼出指令
+                    if (req != null) { _parent.OnLoadPresetComplete(this, Constant.RESULT_SUCCESS, (byte)req.Parameter[0]); }
+                    break;
+                case DataEditCommand.ExecuteFBSClear:                  // 0xa4 FBSクリア指令
+                    if (req != null) { _parent.OnClearFbsComplete(this, Constant.RESULT_SUCCESS, (byte)req.Parameter[0], (byte)req.Parameter[1]); }
+                    break;
+                case DataEditCommand.DisableEdit:                      // 0xa5 編集ロックアンロック指令
+                    _parent.OnSetEditModeComplete(this, Constant.RESULT_SUCCESS);
+                    break;
+                case DataEditCommand.QueryVolume:                      // 0xb0-0xb5 パラメータ問い合わせ
+                case DataEditCommand.QueryFilter:
+                case DataEditCommand.QueryFBS:
+                case DataEditCommand.QueryComp:
+                case DataEditCommand.QueryGate:
+                case DataEditCommand.QueryMute:
+                    this.ApplyEditParamData(msg.Command, msg.Data);
+                    this.OnControlComplete(msg.Command, true, req);
+                    break;
+                case DataEditCommand.UpdateVolume:                     // 0xc0-0xc5 パラメータ設定
+                case DataEditCommand.UpdateFilter:
+                case DataEditCommand.UpdateFBS:
+                case DataEditCommand.UpdateComp:
+                case DataEditCommand.UpdateGate:
+                case DataEditCommand.UpdateMute:
+                    this.OnControlComplete(msg.Command, false, req);
+                    break;
+                case DataEditCommand.QueryUnitName:                    // 0xd2 ユニット名称問い合わせ
+                    DataStatic.UnitBaseData.SetUNITBASE(msg.Data, UNITBASE.UNITNAME);
+                    _parent.OnDownloadStaticComplete(this, Constant.RESULT_SUCCESS, StaticKindENUM.UnitName);
+                    break;
+                case DataEditCommand.QueryControlPortNo:               // 0xd3 コントロールPORTNo問い合わせ
+                    DataStatic.UnitBaseData.SetUNITBASE(msg.Data, UNITBASE.CTRLPORTNO);
+                    _parent.OnDownloadStaticComplete(this, Constant.RESULT_SUCCESS, StaticKindENUM.ControlPortNo);
+                    break;
+                case DataEditCommand.QueryPrimaryReference:            // 0xd4 周波数情報出力制御問い合わせ
+                    DataStatic.UnitBaseData.SetUNITBASE(msg.Data, UNITBASE.PRIMARY_REFERENCE);
+                    _parent.OnDownloadStaticComplete(this, Constant.RESULT_SUCCESS, StaticKindENUM.PrimaryReference);
+                    break;
+                case DataEditCommand.QueryChannelName:                 // 0xd0 チャンネル名称問い合わせ
+                    DataStatic.ChannelNameData.SetChannelName(msg.Data);
+                    _parent.OnDownloadStaticComplete(this, Constant.RESULT_SUCCESS, StaticKindENUM.ChannelName);
+                    break;
+                case DataEditCommand.QueryPresetInfo:                  // 0xd1 プリセット内容問い合わせ
+                    DataStatic.PresetInfoData.SetPresetInfo(msg.Data);
+                    _parent.OnDownloadStaticComplete(this, Constant.RESULT_SUCCESS, StaticKindENUM.PresetInfo);
+                    break;
+                case DataEditCommand.UpdateUnitName:                   // 0xe0 ユニット名称更新設定
+                    _parent.OnUploadStaticComplete(this, Constant.RESULT_SUCCESS, StaticKindENUM.UnitName);
+                    break;
+                case DataEditCommand.UpdateControlPortNo:              // 0xe1 コントロールポート番号更新設定
+                    _parent.OnUploadStaticComplete(this, Constant.RESULT_SUCCESS, StaticKindENUM.ControlPortNo);
+                    break;
+                case DataEditCommand.UpdatePrimaryReference:           // 0xe2 周波数情報出力制御更新設定
+                    _parent.OnUploadStaticComplete(this, Constant.RESULT_SUCCESS, StaticKindENUM.PrimaryReference);
+                    break;
+                case DataEditCommand.UpdateChannelName:                // 0xe3 チャンネル名称更新設定
+                    _parent.OnUploadStaticComplete(this, Constant.RESULT_SUCCESS, StaticKindENUM.ChannelName);
+                    break;
+                case DataEditCommand.UpdatePresetInfo:                 // 0xe4 プリセット内容更新設定
+                    _parent.OnUploadStaticComplete(this, Constant.RESULT_SUCCESS, StaticKindENUM.PresetInfo);
+                    break;
+                case DataEditCommand.QueryStoreDataFinalUpdateTime:    // 0xf0 MasterData 最終更新日時 問合せ
+                    DataDynamic.TimeStampData.SetTimeStamp(msg.Data);
+                    if (this._SeqType == SEQUENCETYPE.CHECKSYNC)
+                    {
+                        // タイムスタンプ(カウンタ)の差で同期の要否を決める
+                        foreach (var item in DataDynamic.Instance.SyncDataList.Where((item) => item.SynItem != SyncItem.MainUnit))
+                        {
+                            item.Status = item.IsDifferent() ? CONNECTSTATUS.Different : CONNECTSTATUS.OK;
+                        }
+                        this.SeqType = SEQUENCETYPE.SEQUENCECLEAR;
+                        _parent.OnCheckSyncComplete(this, Constant.RESULT_SUCCESS);
+                    }
+                    else if (this._SeqType == SEQUENCETYPE.BACKUP_FTP)
+                    {
+                        // 全項目を未取得にしてバックアップを開始
+                        DIRECTION direction = DIRECTION.NONE;
+                        foreach (var item in DataDynamic.Instance.SyncDataList.Where((item) => item.SynItem != SyncItem.MainUnit))
+                        {
+                            item.Status = CONNECTSTATUS.Different;
+                            direction = item.Direction;
+                        }
+                        _parent.OnFTPItemBackupComplete(this, Constant.RESULT_SUCCESS, direction);
+                    }
+                    break;
+                case DataEditCommand.QueryStoreDataReadyForRecieve:    // 0xf1 保存データ受信準備完了通知
+                    {
+                        DataDynamic.TimeStampData.SetTimeStamp(msg.Data);
+                        var syncItem = DataDynamic.Instance.SyncDataList.Single((item) => item.Status == CONNECTSTATUS.Updating);
+                        if (this._SeqType == SEQUENCETYPE.BACKUP_FTP)
+                        {
+                            this.BeginFTPDownload(syncItem.RemoteFileName, this.OnFTPItemBackupReciveCompleted);
+                        }
+                        else
+                        {
+                            this.BeginFTPDownload(syncItem.RemoteFileName, this.OnFTPReciveComplete);
+                        }
+                        break;
+                    }
+                case DataEditCommand.NotifyStoreDataRecieveComplete:   // 0xf3 保存データ受信完了通知
+                    {
+                        var syncItem = DataDynamic.Instance.SyncDataList.Single((item) => item.Status == CONNECTSTATUS.Updating);
+                        syncItem.Status = CONNECTSTATUS.OK;
+
+                        // 次の項目はコールバック内で開始される
+                        var seqType = this._SeqType;
+                        this.SeqType = SEQUENCETYPE.SEQUENCECLEAR;
+                        if (seqType == SEQUENCETYPE.BACKUP_FTP)
+                        {
+                            _parent.OnFTPItemBackupComplete(this, Constant.RESULT_SUCCESS, DIRECTION.UNITtoPC);
+                        }
+                        else
+                        {
+                            _parent.OnSynchronizeComplete(this, Constant.RESULT_SUCCESS, DIRECTION.UNITtoPC);
+                        }
+                        break;
+                    }
+                case DataEditCommand.NotifyStoreDataSendComplete:      // 0xf2 保存データ送信完了通知
+                    {
+                        var syncItem = DataDynamic.Instance.SyncDataList.Single((item) => item.Status == CONNECTSTATUS.Updating);
+                        syncItem.Status = CONNECTSTATUS.OK;
+
+                        // 最後の項目の後は保存完了通知(0xf4)の応答でシーケンスを終える
+                        if (this._SeqType == SEQUENCETYPE.BACKUP_FTP)
+                        {
+                            _parent.OnFTPItemBackupComplete(this, Constant.RESULT_SUCCESS, DIRECTION.PCtoUNIT);
+                        }
+                        else
+                        {
+                            _parent.OnSynchronizeComplete(this, Constant.RESULT_SUCCESS, DIRECTION.PCtoUNIT);
+                        }
+                        break;
+                    }
+                case DataEditCommand.NotifyStoreDataSaveComplete:      // 0xf4 保存データ保存完了通知
+                    {
+                        var seqType = this._SeqType;
+                        this.SeqType = SEQUENCETYPE.SEQUENCECLEAR;
+                        if (seqType == SEQUENCETYPE.BACKUP_FTP)
+                        {
+                            _parent.OnFTPItemBackupComplete(this, Constant.RESULT_COMPLETION, DIRECTION.PCtoUNIT);
+                        }
+                        else if (seqType == SEQUENCETYPE.SYNCHRONIZE)
+                        {
+                            _parent.OnSynchronizeComplete(this, Constant.RESULT_COMPLETION, DIRECTION.PCtoUNIT);
+                        }
+                        break;
+                    }
+                case DataEditCommand.QueryLogFileDataReadyForRecieve:  // 0xf5 ログ情報FTP受信準備完了通知
+                    this.BeginFTPDownload(Constant.LOG_FILE_NAME, this.OnFTPLogReciveCompleted);
+                    break;
+                case DataEditCommand.NotifyLogFileDataRecieveComplete: // 0xf6 ログ情報FTP受信完了通知
+                    this.SeqType = SEQUENCETYPE.SEQUENCECLEAR;
+                    _parent.OnFTPLogReceiveComplete(this, Constant.RESULT_SUCCESS);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// 指定のシーケンス中なら次の要求をキューに積みます(送出は受信処理の後)
+        /// </summary>
+        private void RequestNext(DataEditCommand command, params SEQUENCETYPE[] aryCheckSeqType)
+        {
+            if (aryCheckSeqType.Contains(this._SeqType))
+            {
+                this._requestCmdQueue.Enqueue(new EditRequestData(command));
+            }
+        }
+
+        /// <summary>
+        /// パラメータの応答後、BOX指定の要求なら完了を通知し、
+        /// 現在値同期中なら次のグループ(Volume→Filter→FBS→Comp→Gate→Mute)を要求します
+        /// </summary>
+        private void OnControlComplete(DataEditCommand command, bool bQuery, EditRequestData req)
+        {
+            if (req != null && req.Parameter.Length > 0)
+            {
+                if (bQuery)
+                {
+                    _parent.OnDownloadControlComplete(this, Constant.RESULT_SUCCESS, (BOXNO)req.Parameter[0]);
+                }
+                else
+                {
+                    _parent.OnUploadControlComplete(this, Constant.RESULT_SUCCESS, (BOXNO)req.Parameter[0]);
+                }
+            }
+            else if (this._SeqType == SEQUENCETYPE.SYNCHRONIZECURRENT || this._SeqType == SEQUENCETYPE.BACKUP_CURRENT)
+            {
+                DataEditCommand firstCommand = bQuery ? DataEditCommand.QueryVolume : DataEditCommand.UpdateVolume;
+                DataEditCommand lastCommand = bQuery ? DataEditCommand.QueryMute : DataEditCommand.UpdateMute;
+                if (command < lastCommand)
+                {
+                    // グループのコマンド値は連番
+                    this._requestCmdQueue.Enqueue(new EditRequestData(command + 1));
+
+                    if (this._SeqType == SEQUENCETYPE.BACKUP_CURRENT)
+                    {
+                        // FTP項目分(最大 Static1 * 3 %)に続けて進捗を通知。送信は+100
+                        int nFTPPercent = (int)SyncItem.Static1 * 3;
+                        int nPercent = nFTPPercent + (command - firstCommand + 1) * (100 - nFTPPercent) / (lastCommand - firstCommand + 1);
+                        _parent.OnCurrentBackupProgressState(this, bQuery ? nPercent : nPercent + 100);
+                    }
+                }
+                else if (this._SeqType == SEQUENCETYPE.SYNCHRONIZECURRENT)
+                {
+                    this.SeqType = SEQUENCETYPE.SEQUENCECLEAR;
+                    _parent.OnSynchronizeCurrentComplete(this, Constant.RESULT_SUCCESS);
+                }
+                else
+                {
+                    this.SeqType = SEQUENCETYPE.SEQUENCECLEAR;
+                    _parent.OnCurrentBackupComplete(this, Constant.RESULT_SUCCESS);
+                }
+            }
+        }
+
+        /// <summary>
+        /// 問合せ応答のパラメータをユニットへ適用します
+        /// </summary>
+        private void ApplyEditParamData(DataEditCommand command, List<byte[]> lstData)
+        {
+            var param = A5000Document.GetDocument().Unit.UnitParamEditData;
+            foreach (BOXNO boxNo in BoxNoEnumeration(command).Where((box) => box != BOXNO.BT_NOUSE))
+            {
+                param.ApplyEditData(boxNo, lstData);
+            }
+        }
         #endregion
 
         #region 公開API
@@ -1267,7 +1618,7 @@ namespace MELDARIA.A5000.Manager
                 // All items are reset to NONE first, so the status reply decides afresh what needs
                 // syncing.
                 item.Direction = DIRECTION.NONE;
-                item.Status = CONNECTSTATUS.NONE;
+                item.Status = CONNECTSTATUS.Checking;
             }
 
             this._requestCmdQueue.Enqueue(new EditRequestData(DataEditCommand.QueryEditStatus));
@@ -1288,10 +1639,21 @@ namespace MELDARIA.A5000.Manager
             this.SeqType = SEQUENCETYPE.SYNCHRONIZE;
 
             // 状態をFTP通信中へ
-            syncItem.Status = CONNECTSTATUS.STARTSEQUENCE;
+            syncItem.Status = CONNECTSTATUS.Updating;
 
             this._requestCmdQueue.Enqueue(new EditRequestData(DataEditCommand.QueryStoreDataReadyForRecieve));
             this.DispatcherForGUI.BeginInvoke(DispatcherPriority.Normal, new Action(OnRequestSendorQuery));
+        }
+
+        // 同期送信
+        public void SynchronizeSend(DataSyncInfo syncItem)
+        {
+            this.SeqType = SEQUENCETYPE.SYNCHRONIZE;
+
+            // 状態をFTP通信中へ
+            syncItem.Status = CONNECTSTATUS.Updating;
+
+            this.BeginFTPUpload(syncItem.RemoteFileName, syncItem.GetData(), this.OnFTPSendComplete);
         }
 
         // 現在値同期送信
@@ -1578,10 +1940,20 @@ namespace MELDARIA.A5000.Manager
             this.SeqType = SEQUENCETYPE.BACKUP_FTP;
 
             // 状態をFTP通信中へ
-            syncItem.Status = CONNECTSTATUS.STARTSEQUENCE;
+            syncItem.Status = CONNECTSTATUS.Updating;
 
             this._requestCmdQueue.Enqueue(new EditRequestData(DataEditCommand.QueryStoreDataReadyForRecieve));
             this.DispatcherForGUI.BeginInvoke(DispatcherPriority.Normal, new Action(OnRequestSendorQuery));
+        }
+
+        public void BackupFTPItemSend(DataSyncInfo syncItem)
+        {
+            this.SeqType = SEQUENCETYPE.BACKUP_FTP;
+
+            // 状態をFTP通信中へ
+            syncItem.Status = CONNECTSTATUS.Updating;
+
+            this.BeginFTPUpload(syncItem.RemoteFileName, syncItem.GetData(), this.OnFTPSendComplete);
         }
 
         public void SendFTPBackupData()
@@ -1591,8 +1963,8 @@ namespace MELDARIA.A5000.Manager
             // リフレッシュ
             foreach (var item in DataDynamic.Instance.SyncDataList)
             {
-                item.Direction = DIRECTION.SEND;
-                item.Status = CONNECTSTATUS.NONE;
+                item.Direction = DIRECTION.PCtoUNIT;
+                item.Status = CONNECTSTATUS.Checking;
             }
 
             this._requestCmdQueue.Enqueue(new EditRequestData(DataEditCommand.QueryEditStatus));
@@ -1609,8 +1981,8 @@ namespace MELDARIA.A5000.Manager
             // リフレッシュ
             foreach (var item in  DataDynamic.Instance.SyncDataList)
             {
-                item.Direction = DIRECTION.RECIVE;
-                item.Status = CONNECTSTATUS.NONE;
+                item.Direction = DIRECTION.UNITtoPC;
+                item.Status = CONNECTSTATUS.Checking;
             }
 
             this._requestCmdQueue.Enqueue(new EditRequestData(DataEditCommand.QueryEditStatus));
@@ -1622,9 +1994,9 @@ namespace MELDARIA.A5000.Manager
         // 対象がなければNullで返ります。
         public DataSyncInfo GetNextBackupDataSyncInfo()
         {
-            // SyncItem.NONE is the main-unit entry and is never returned. This method returns null
+            // SyncItem.MainUnit is the main-unit entry and is never returned. This method returns null
             // when no UNACQUIRED item remains.
-            var syncInfo = DataDynamic.Instance.SyncDataList.FirstOrDefault((item) => item.SynItem != SyncItem.NONE && item.Status == CONNECTSTATUS.UNACQUIRED);
+            var syncInfo = DataDynamic.Instance.SyncDataList.FirstOrDefault((item) => item.SynItem != SyncItem.MainUnit && item.Status == CONNECTSTATUS.Different);
             return syncInfo;
         }
         #endregion dataBackupManager.cs処理
@@ -1634,8 +2006,8 @@ namespace MELDARIA.A5000.Manager
         {
             // Single requires exactly one NONE entry in the list. The main unit is marked
             // UNACQUIRED while any other item is still UNACQUIRED, and ERROR once none is.
-            var info =   DataDynamic.Instance.SyncDataList.Single((item) => item.SynItem == SyncItem.NONE);
-            info.Status = DataDynamic.Instance.SyncDataList.Where((item) => item.SynItem != SyncItem.NONE).Any((item) => item.Status == CONNECTSTATUS.UNACQUIRED) ? CONNECTSTATUS.UNACQUIRED : CONNECTSTATUS.ERROR;
+            var info =   DataDynamic.Instance.SyncDataList.Single((item) => item.SynItem == SyncItem.MainUnit);
+            info.Status = DataDynamic.Instance.SyncDataList.Where((item) => item.SynItem != SyncItem.MainUnit).Any((item) => item.Status == CONNECTSTATUS.Different) ? CONNECTSTATUS.Different : CONNECTSTATUS.ERROR;
         }
 
         #region バックアップ・復元(ネットワークバックアップ対応)
@@ -1690,36 +2062,36 @@ namespace MELDARIA.A5000.Manager
         #region 静的メソッド
         /// <summary>
         /// This gives the boxes that a group query command covers. The sequence always ends with
-        /// BOXNO.NONE, so a command with no group yields only NONE.
+        /// BOXNO.BT_NOUSE, so a command with no group yields only NONE.
         /// </summary>
         public static IEnumerable<BOXNO> BoxNoEnumeration(DataEditCommand command)
         {
             switch (command)
             {
                 case DataEditCommand.QueryVolume:
-                    yield return BOXNO.VOLUME;
-                    yield return BOXNO.VOLUME_MONI;
-                    yield return BOXNO.VOLUME_METER;
+                    yield return BOXNO.BT_IN_VR;
+                    yield return BOXNO.BT_RM_VR;
+                    yield return BOXNO.BT_MASTER_VR;
                     break;
                 case DataEditCommand.QueryFilter:
-                    yield return BOXNO.FILTER_IN;
-                    yield return BOXNO.FILTER_OUT;
-                    yield return BOXNO.FILTER_MON;
+                    yield return BOXNO.BT_IN_FILTER;
+                    yield return BOXNO.BT_OUT_FILTER;
+                    yield return BOXNO.BT_SP_FILTER;
                     break;
                 case DataEditCommand.QueryFBS:
-                    yield return BOXNO.FBS;
+                    yield return BOXNO.BT_FBS;
                     break;
                 case DataEditCommand.QueryComp:
-                    yield return BOXNO.COMP;
+                    yield return BOXNO.BT_IN_COMP;
                     break;
                 case DataEditCommand.QueryGate:
-                    yield return BOXNO.GATE;
+                    yield return BOXNO.BT_GATE;
                     break;
                 case DataEditCommand.QueryMute:
-                    yield return BOXNO.MUTE;
+                    yield return BOXNO.BT_IN_MUTE;
                     break;
             }
-            yield return BOXNO.NONE;
+            yield return BOXNO.BT_NOUSE;
         }
         #endregion
     }

@@ -172,7 +172,7 @@ namespace MELDARIA.A5000.Manager
                     Action<List<byte[]>, DataStatusMaster> dlgApplyStatusLog = DataLog.Instance.ApplyStatusDataAsync;
                     // Log and status data are applied on their owners' dispatchers, so they run
                     // asynchronously and after this method returns.
-                    DataLog.Instance.Dispatcher.BeginInvoke(DispatcherPriority.Normal, dlgApplyStatusLog, lstData, DataStatusMaster.Log);
+                    DataLog.Instance.Dispatcher.BeginInvoke(DispatcherPriority.Normal, dlgApplyStatusLog, lstData, DataStatusMaster.RealTimeLog);
                     break;
                 case DataStatusCommand.NotifyFBSClear:
                 case DataStatusCommand.LevelStatus:
@@ -190,26 +190,26 @@ namespace MELDARIA.A5000.Manager
                 // A change notice only marks the affected boxes for re-query; the data itself is
                 // fetched later.
                 case DataStatusCommand.ChangeVolume:
-                        A5000Document.GetDocument().Unit.SetQueryFlag(BOXNO.VOLUME, lstData);
-                        A5000Document.GetDocument().Unit.SetQueryFlag(BOXNO.SSC, lstData);
-                        A5000Document.GetDocument().Unit.SetQueryFlag(BOXNO.SIGCHECK, lstData);
+                        A5000Document.GetDocument().Unit.SetQueryFlag(BOXNO.BT_IN_VR, lstData);
+                        A5000Document.GetDocument().Unit.SetQueryFlag(BOXNO.BT_RM_VR, lstData);
+                        A5000Document.GetDocument().Unit.SetQueryFlag(BOXNO.BT_MASTER_VR, lstData);
                     break;
                 case DataStatusCommand.ChangeFilter:
-                        A5000Document.GetDocument().Unit.SetQueryFlag(BOXNO.LCF, lstData);
-                        A5000Document.GetDocument().Unit.SetQueryFlag(BOXNO.PEQ, lstData);
-                        A5000Document.GetDocument().Unit.SetQueryFlag(BOXNO.FBS, lstData);
+                        A5000Document.GetDocument().Unit.SetQueryFlag(BOXNO.BT_IN_FILTER, lstData);
+                        A5000Document.GetDocument().Unit.SetQueryFlag(BOXNO.BT_OUT_FILTER, lstData);
+                        A5000Document.GetDocument().Unit.SetQueryFlag(BOXNO.BT_SP_FILTER, lstData);
                     break;
                 case DataStatusCommand.ChangeFBS:
-                    A5000Document.GetDocument().Unit.SetQueryFlag(BOXNO.FBSDETAIL, lstData);
+                    A5000Document.GetDocument().Unit.SetQueryFlag(BOXNO.BT_FBS, lstData);
                     break;
                 case DataStatusCommand.ChangeComp:
-                    A5000Document.GetDocument().Unit.SetQueryFlag(BOXNO.COMP, lstData);
+                    A5000Document.GetDocument().Unit.SetQueryFlag(BOXNO.BT_IN_COMP, lstData);
                     break;
                 case DataStatusCommand.ChangeGate:
-                    A5000Document.GetDocument().Unit.SetQueryFlag(BOXNO.GATE, lstData);
+                    A5000Document.GetDocument().Unit.SetQueryFlag(BOXNO.BT_GATE, lstData);
                     break;
                 case DataStatusCommand.ChangeMute:
-                    A5000Document.GetDocument().Unit.SetQueryFlag(BOXNO.MUTE, lstData);
+                    A5000Document.GetDocument().Unit.SetQueryFlag(BOXNO.BT_IN_MUTE, lstData);
                     break;
                 case DataStatusCommand.EnableNotifyChangeFBS:
                 default:

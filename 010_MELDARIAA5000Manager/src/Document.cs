@@ -9,8 +9,6 @@ using System.Windows.Threading;
 using MELDARIA.A5000.Data;
 using MELDARIA.WPFHelper;
 
-using Properties = MELDARIA.A5000.Data.Properties;
-
 namespace MELDARIA.A5000.Manager
 {
     #region Doc
@@ -43,7 +41,7 @@ namespace MELDARIA.A5000.Manager
                 _MainWindow = wndMain;
                 this.New();
 
-                _MainWindow.Title = string.Format("{0} - " + Properties.Resources.PRODUCT_NAME, this.FileTitle);
+                _MainWindow.Title = string.Format("{0} - " + Data.Properties.Resources.PRODUCT_NAME, this.FileTitle);
 
                 DataParam.CurrentDataChanged += new EventHandler<NotifyChangePresetMemoryEventArgs>(DataParam_CurrentDataChanged);
                 DataStatic.StaticDataModified += new EventHandler(DataStatic_StaticDataModified);
@@ -229,7 +227,7 @@ namespace MELDARIA.A5000.Manager
         {
             if (DataParam.Instance.IsEditing == false)
             {
-                return EditEndResult.NONE;
+                return EditEndResult.Nocare;
             }
 
             // isDirectStore is always false here, so the offline branch always asks the user.
@@ -241,23 +239,23 @@ namespace MELDARIA.A5000.Manager
                 {
                     switch (editEndQuestionDlg.ResultEditEnd)
                     {
-                        case EditEndResult.YES:
+                        case EditEndResult.Store:
                             StoreToMemory(DataStatic.CurrentMemoryNo, false);
-                            return EditEndResult.YES;
+                            return EditEndResult.Store;
 
-                        case EditEndResult.NONE:
-                            return EditEndResult.NONE;
+                        case EditEndResult.Nocare:
+                            return EditEndResult.Nocare;
 
-                        case EditEndResult.NO:
+                        case EditEndResult.Trash:
                             if (this.ChangeMemory(DataStatic.CurrentMemoryNo, false, false, true/*sent to UNIT*/) == false)
                             {
                                 // 変更操作に失敗した場合は、編集中に戻す.
                                 break;
                             }
-                            return EditEndResult.NO;
+                            return EditEndResult.Trash;
 
-                        case EditEndResult.CANCEL:
-                            return EditEndResult.CANCEL;
+                        case EditEndResult.Cancel:
+                            return EditEndResult.Cancel;
                     }
                 }
             }
@@ -267,17 +265,17 @@ namespace MELDARIA.A5000.Manager
                 {
                     // 現在のプリセットメモリが編集中です。更新(Update)しますか？
                     // ０以外の場合は、指定したプリセットメモリに格納されます。
-                    string s = Properties.Resources.DOC_MES_DATAEDITING + "\n" +
-                        Properties.Resources.DOC_MES_STOREMEMORY_Q + "\n" +
-                        Properties.Resources.DOC_MES_IFNOSTORE;
+                    string s = Data.Properties.Resources.DOC_MES_DATAEDITING + "\n" +
+                        Data.Properties.Resources.DOC_MES_STOREMEMORY_Q + "\n" +
+                        Data.Properties.Resources.DOC_MES_IFNOSTORE;
                     // The message placeholder is filled with the current memory number.
                     string message = string.Format(s, DataStatic.CurrentMemoryNo);
-                    MessageBoxResult result = MessageBox.Show(MainWindow, message, Properties.Resources.PRODUCT_NAME, MessageBoxButton.YesNoCancel, MessageBoxImage.Question);
+                    MessageBoxResult result = MessageBox.Show(MainWindow, message, Data.Properties.Resources.PRODUCT_NAME, MessageBoxButton.YesNoCancel, MessageBoxImage.Question);
                     switch (result)
                     {
                         case MessageBoxResult.Yes:
                             StoreToMemory(DataStatic.CurrentMemoryNo, false);
-                            return EditEndResult.YES;
+                            return EditEndResult.Store;
 
                         case MessageBoxResult.No:
                             if (this.ChangeMemory(DataStatic.CurrentMemoryNo, false, false, true/*sent to UNIT*/) == false)
@@ -285,19 +283,19 @@ namespace MELDARIA.A5000.Manager
                                 // 変更操作に失敗した場合は、編集中に戻す.
                                 break;
                             }
-                            return EditEndResult.NO;
+                            return EditEndResult.Trash;
                     }
                 }
                 else
                 {
                     if (this.ChangeMemory(DataStatic.CurrentMemoryNo, true, false, true/*sent to UNIT*/) == true)
                     {
-                        return EditEndResult.NO;
+                        return EditEndResult.Trash;
                     }
                 }
             }
 
-            return EditEndResult.CANCEL;
+            return EditEndResult.Cancel;
         }
         #endregion
 
@@ -342,8 +340,8 @@ namespace MELDARIA.A5000.Manager
                 {
                     s = "Untitled";
                 }
-                string text = string.Format(Properties.Resources.DOC_MES_SAVE_CHANGES_Q, s);
-                MessageBoxResult result = MessageBox.Show(_MainWindow, text, Properties.Resources.PRODUCT_NAME, MessageBoxButton.YesNoCancel, MessageBoxImage.Warning);
+                string text = string.Format(Data.Properties.Resources.DOC_MES_SAVE_CHANGES_Q, s);
+                MessageBoxResult result = MessageBox.Show(_MainWindow, text, Data.Properties.Resources.PRODUCT_NAME, MessageBoxButton.YesNoCancel, MessageBoxImage.Warning);
 
                 switch (result)
                 {
@@ -394,13 +392,13 @@ namespace MELDARIA.A5000.Manager
             {
                 switch (QueryEditEnd())
                 {
-                    case EditEndResult.YES:
-                    case EditEndResult.NO:
+                    case EditEndResult.Store:
+                    case EditEndResult.Trash:
                         // BeginInvokeさせる
                         PrepareToPendingEndConnect(new Action<bool>(CloseAsync), withoutConfirm/*withoutConfirm*/);
                         return;
 
-                    case EditEndResult.CANCEL:
+                    case EditEndResult.Cancel:
                         return;
 
                     // NONE means no edit was pending, so the connection is ended at once and the
@@ -421,7 +419,7 @@ namespace MELDARIA.A5000.Manager
             this.IsModified = false;
 
             // The title uses FileTitle after FilePath was cleared, so it shows "Untitled".
-            _MainWindow.Title = string.Format("{0} - " + Properties.Resources.PRODUCT_NAME_SHORT, this.FileTitle);
+            _MainWindow.Title = string.Format("{0} - " + Data.Properties.Resources.PRODUCT_NAME_SHORT, this.FileTitle);
 
             DataStatic.DeleteStatic();
 
@@ -443,21 +441,21 @@ namespace MELDARIA.A5000.Manager
             Unit = new A5000Unit();
 
             // ユニットの生成によりデータが読み込まれるのでデータ値を更新する
-            if (nPurpose == UnitCreatePurpose.Editing)
+            if (nPurpose == UnitCreatePurpose.New)
             {
                 DataStatic.Instance.WriteToDataArray();
             }
 
             switch (nPurpose)
             {
-                case UnitCreatePurpose.Editing:
+                case UnitCreatePurpose.New:
                     DataParam.Instance.RefreshTimeStamp();
                     break;
 
                 case UnitCreatePurpose.Open:
                     break;
 
-                case UnitCreatePurpose.Temp:
+                case UnitCreatePurpose.BulkReceive:
                     break;
             }
 
@@ -465,13 +463,13 @@ namespace MELDARIA.A5000.Manager
 
             // Only Editing and Temp show a wait dialog here; Open relies on OpenFile, which shows
             // its own reading message.
-            if (nPurpose == UnitCreatePurpose.Editing)
+            if (nPurpose == UnitCreatePurpose.New)
             {
-                this.ShowWaitForFinishDlg(Properties.Resources.MES_CREATINGUNIT);
+                this.ShowWaitForFinishDlg(Data.Properties.Resources.MES_CREATINGUNIT);
             }
-            else if (nPurpose == UnitCreatePurpose.Temp)
+            else if (nPurpose == UnitCreatePurpose.BulkReceive)
             {
-                this.ShowWaitForFinishDlg(Properties.Resources.MES_PREPARATION);
+                this.ShowWaitForFinishDlg(Data.Properties.Resources.MES_PREPARATION);
             }
         }
 
@@ -590,7 +588,7 @@ namespace MELDARIA.A5000.Manager
             try
             {
                 this.CloseWaitForFinishDlg();
-                _MainWindow.Title = string.Format("{0} - " + Properties.Resources.PRODUCT_NAME_SHORT, this.FileTitle);
+                _MainWindow.Title = string.Format("{0} - " + Data.Properties.Resources.PRODUCT_NAME_SHORT, this.FileTitle);
             }
             catch (Exception ex)
             {
@@ -610,10 +608,10 @@ namespace MELDARIA.A5000.Manager
             Action<string> action = this.SubFileSave;
             action.BeginInvoke(sFilePath, this.CallbackFileSave, Dispatcher.CurrentDispatcher);
 
-            this.ShowWaitForFinishDlg(Properties.Resources.MES_SAVINGFILE);
+            this.ShowWaitForFinishDlg(Data.Properties.Resources.MES_SAVINGFILE);
             // The title is built from the previous FilePath, since the background save has not set
             // the new one yet; EndFileSave rebuilds it after completion.
-            _MainWindow.Title = string.Format("{0} - " + Properties.Resources.PRODUCT_NAME_SHORT, this.FileTitle);
+            _MainWindow.Title = string.Format("{0} - " + Data.Properties.Resources.PRODUCT_NAME_SHORT, this.FileTitle);
             return true;
         }
         #endregion
@@ -641,9 +639,9 @@ namespace MELDARIA.A5000.Manager
 
             // The trailing "|" plus the extra one appended below end the filter with an empty
             // pair; the filter string format depends on that exact layout.
-            string s1 = string.Format("{0} Files (*.{1})|*.{2}|", Properties.Resources.PRODUCT_NAME_SHORT, Properties.Resources.FILE_EXTENTION, Properties.Resources.FILE_EXTENTION);
+            string s1 = string.Format("{0} Files (*.{1})|*.{2}|", Data.Properties.Resources.PRODUCT_NAME_SHORT, Data.Properties.Resources.FILE_EXTENTION, Data.Properties.Resources.FILE_EXTENTION);
             string s2 = s1 + "|";
-            string s3 = Properties.Resources.FILE_EXTENTION;
+            string s3 = Data.Properties.Resources.FILE_EXTENTION;
 
             saveFileDialog.Filter = s2;
             saveFileDialog.DefaultExt = s3;
@@ -678,7 +676,7 @@ namespace MELDARIA.A5000.Manager
                 Action<string> action = this.FileLoadAsync;
                 action.BeginInvoke(sFilePath, this.CallbackFileLoad, Dispatcher.CurrentDispatcher);
 
-                this.ShowWaitForFinishDlg(Properties.Resources.MES_READINGFILE);
+                this.ShowWaitForFinishDlg(Data.Properties.Resources.MES_READINGFILE);
                 return true;
             }
             return false;
@@ -706,7 +704,7 @@ namespace MELDARIA.A5000.Manager
                     string s1 = System.Text.Encoding.ASCII.GetString(binaryReader.ReadBytes(DataConst.g_szTypeName.Length));
                     if (s1 != "DocA5000")
                     {
-                        throw new InvalidFileFormatException(Properties.Resources.DOC_MES_FAILED_FILEOPEN + "\n" + Properties.Resources.DOC_MES_NOTSUPPORTED_FILE);
+                        throw new InvalidFileFormatException(Data.Properties.Resources.DOC_MES_FAILED_FILEOPEN + "\n" + Data.Properties.Resources.DOC_MES_NOTSUPPORTED_FILE);
                     }
 
                     _FileVersion = binaryReader.ReadUInt32();
@@ -718,11 +716,11 @@ namespace MELDARIA.A5000.Manager
                     // versions are accepted and converted later in CorrespondOldVersionData.
                     if (_FileVersion > DataConst.FileVersion)
                     {
-                        throw new InvalidFileFormatException(Properties.Resources.DOC_MES_FAILED_FILEOPEN + "\n" +
+                        throw new InvalidFileFormatException(Data.Properties.Resources.DOC_MES_FAILED_FILEOPEN + "\n" +
                                                              string.Format("File Version {0}", _FileVersion) + "\n" +
-                                                             Properties.Resources.DOC_MES_NOTSUPPORTED_FILEVERSION + "\n" +
-                                                             Properties.Resources.DETECTNEWERVERMSG2 + "\n" +
-                                                             Properties.Resources.URLFORNEWESTVERSION);
+                                                             Data.Properties.Resources.DOC_MES_NOTSUPPORTED_FILEVERSION + "\n" +
+                                                             Data.Properties.Resources.DETECTNEWERVERMSG2 + "\n" +
+                                                             Data.Properties.Resources.URLFORNEWESTVERSION);
                     }
 
                     this.AutoConnect = Convert.ToBoolean(binaryReader.ReadInt32());
@@ -761,7 +759,7 @@ namespace MELDARIA.A5000.Manager
                 if (caughtError != null)
                 {
                     Action showReadOnlyMessage = delegate {
-                        MessageBox.Show(this._MainWindow, Properties.Resources.MES_READONLYFILE, Properties.Resources.PRODUCT_NAME, MessageBoxButton.OK, MessageBoxImage.Hand);
+                        MessageBox.Show(this._MainWindow, Data.Properties.Resources.MES_READONLYFILE, Data.Properties.Resources.PRODUCT_NAME, MessageBoxButton.OK, MessageBoxImage.Hand);
                     };
                     this._MainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, showReadOnlyMessage);
                 }
@@ -778,7 +776,7 @@ namespace MELDARIA.A5000.Manager
                 _MainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, closeDocument);
                 if (caughtError == null)
                 {
-                    Action showErrorMessage = () => MessageBox.Show(this._MainWindow, e.Message, Properties.Resources.PRODUCT_NAME, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                    Action showErrorMessage = () => MessageBox.Show(this._MainWindow, e.Message, Data.Properties.Resources.PRODUCT_NAME, MessageBoxButton.OK, MessageBoxImage.Exclamation);
                     this._MainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, showErrorMessage);
                 }
                 LoggingHelper.ErrorLog(e);
@@ -829,9 +827,9 @@ namespace MELDARIA.A5000.Manager
         {
             System.Windows.Forms.OpenFileDialog openDlg = new System.Windows.Forms.OpenFileDialog();
 
-            string s1 = string.Format("{0} Files (*.{1})|*.{2}|", Properties.Resources.PRODUCT_NAME_SHORT, Properties.Resources.FILE_EXTENTION, Properties.Resources.FILE_EXTENTION);
+            string s1 = string.Format("{0} Files (*.{1})|*.{2}|", Data.Properties.Resources.PRODUCT_NAME_SHORT, Data.Properties.Resources.FILE_EXTENTION, Data.Properties.Resources.FILE_EXTENTION);
             string s2 = s1 + "|";
-            string s3 = Properties.Resources.FILE_EXTENTION;
+            string s3 = Data.Properties.Resources.FILE_EXTENTION;
 
             openDlg.Filter = s2;
             openDlg.DefaultExt = s3;
@@ -865,7 +863,7 @@ namespace MELDARIA.A5000.Manager
 
                 A5000Director.Instance.NotifyUnitViewSetupChanged();
 
-                _MainWindow.Title = string.Format("{0} - " + Properties.Resources.PRODUCT_NAME_SHORT, this.FileTitle);
+                _MainWindow.Title = string.Format("{0} - " + Data.Properties.Resources.PRODUCT_NAME_SHORT, this.FileTitle);
             }
         }
 
@@ -916,12 +914,12 @@ namespace MELDARIA.A5000.Manager
             if (bConfirm)
             {
                 string text;
-                text = Properties.Resources.DOC_MES_TRASH_EDITINGDATA + "\n";
+                text = Data.Properties.Resources.DOC_MES_TRASH_EDITINGDATA + "\n";
                 // 編集中のデータは消えてしまいます
                 // プリセットNo.を変更してもよろしいですか？
-                text += Properties.Resources.DOC_MES_AREYOUSURE_Q;
+                text += Data.Properties.Resources.DOC_MES_AREYOUSURE_Q;
 
-                MessageBoxResult result = MessageBox.Show(_MainWindow, text, Properties.Resources.PRODUCT_NAME, MessageBoxButton.OKCancel, MessageBoxImage.Warning);
+                MessageBoxResult result = MessageBox.Show(_MainWindow, text, Data.Properties.Resources.PRODUCT_NAME, MessageBoxButton.OKCancel, MessageBoxImage.Warning);
                 if (result != MessageBoxResult.OK)
                 {
                     _MainWindow.Focus();
@@ -988,9 +986,9 @@ namespace MELDARIA.A5000.Manager
             if (bConfirm)
             {
                 MessageBoxResult result = MessageBox.Show(_MainWindow,
-                    string.Format(Properties.Resources.DOC_MES_STOREMEMORY + "\n" +
-                    Properties.Resources.DOC_MES_AREYOUSURE_Q, nMemoryNo), // 現在のｺﾝﾄﾛｰﾙメモリをプリセットメモリＮｏ．{0}に格納します。よろしいですか？
-                    Properties.Resources.PRODUCT_NAME, MessageBoxButton.OKCancel, MessageBoxImage.Warning);
+                    string.Format(Data.Properties.Resources.DOC_MES_STOREMEMORY + "\n" +
+                    Data.Properties.Resources.DOC_MES_AREYOUSURE_Q, nMemoryNo), // 現在のｺﾝﾄﾛｰﾙメモリをプリセットメモリＮｏ．{0}に格納します。よろしいですか？
+                    Data.Properties.Resources.PRODUCT_NAME, MessageBoxButton.OKCancel, MessageBoxImage.Warning);
                 if (result != MessageBoxResult.OK)
                 {
                     return false;

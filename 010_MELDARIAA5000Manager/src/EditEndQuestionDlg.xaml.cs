@@ -58,7 +58,7 @@ namespace MELDARIA.A5000.Manager
 
                 // The same memory number is put into both the store and the trash captions, so
                 // both name the memory that will be affected.
-                String sButtonMemNo = DataStatic.CurrentMemoryNo;
+                String sButtonMemNo = DataStatic.CurrentMemoryNo.ToString();
 
                 this.m_btnStore.Content = String.Format(MELDARIA.A5000.Data.Properties.Resources.EDITEND_STORE, sButtonMemNo);
                 this.m_btnTrash.Content = String.Format(MELDARIA.A5000.Data.Properties.Resources.EDITEND_TRASH, sButtonMemNo);

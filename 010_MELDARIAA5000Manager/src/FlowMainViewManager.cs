@@ -38,7 +38,7 @@ namespace MELDARIA.A5000.Manager
                     // The cast gives null if that channel and type resolve to another manager; the
                     // main view model is then built with no volume contents.
                     var volManager = assSPV.GetSPVManager(
-                        ChannelInfo.GetChannelInfo(ChKind.OUTPUT, DspChNo.CH0), BoxType.VOL) as VolumeCtrlManager;
+                        ChannelInfo.GetChannelInfo(ChKind.Output, DspChNo.CH0), BoxType.VOLUME) as VolumeCtrlManager;
 
                     IContentsViewModel vmVol = null;
                     if (volManager != null)
@@ -77,16 +77,16 @@ namespace MELDARIA.A5000.Manager
 
                         foreach (var info in ChannelInfo.ChannelInfoEnumeration(chKind))
                         {
-                            var boxEntity = BoxEntity.GetBoxEntity(info.ChKind, info.Channel, BoxType.INPUT);
+                            var boxEntity = BoxEntity.GetBoxEntity(info.ChKind, info.Channel, BoxType.NONE);
                             // Stays null for any channel kind other than INPUT or OUTPUT, and is
                             // still added as null below.
                             FlowModuleViewModelBase flowModule = null;
                             switch (info.ChKind)
                             {
-                                case ChKind.INPUT:
+                                case ChKind.Input:
                                     flowModule = new FlowModuleMonoInputViewModel(boxEntity, GetBoxViewModel);
                                     break;
-                                case ChKind.OUTPUT:
+                                case ChKind.Output:
                                     flowModule = new FlowModuleMonoOutputViewModel(boxEntity, GetBoxViewModel);
                                     break;
                             }

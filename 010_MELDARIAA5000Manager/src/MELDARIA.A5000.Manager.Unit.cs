@@ -86,15 +86,15 @@ namespace MELDARIA.A5000.Manager
 		static A5000Unit()
 		{
 			//Initialize : BoxType - List<IParamData>
-			_CurrentDataObjCollectionDictionary[BoxType.PEQ] = new List<IParamData>();
-			_CurrentDataObjCollectionDictionary[BoxType.Comp] = new List<IParamData>();
-			_CurrentDataObjCollectionDictionary[BoxType.Gate] = new List<IParamData>();
+			_CurrentDataObjCollectionDictionary[BoxType.IN_FILTER] = new List<IParamData>();
+			_CurrentDataObjCollectionDictionary[BoxType.COMP] = new List<IParamData>();
+			_CurrentDataObjCollectionDictionary[BoxType.GATE] = new List<IParamData>();
 			_CurrentDataObjCollectionDictionary[BoxType.FBS] = new List<IParamData>();
-			_CurrentDataObjCollectionDictionary[BoxType.Vol] = new List<IParamData>();
-			_CurrentDataObjCollectionDictionary[BoxType.SPGFrq] = new List<IParamData>();
-			_CurrentDataObjCollectionDictionary[BoxType.META] = new List<IParamData>();
-			_CurrentDataObjCollectionDictionary[BoxType.Mute] = new List<IParamData>();
-			_CurrentDataObjCollectionDictionary[BoxType.SPEQ] = new List<IParamData>();
+			_CurrentDataObjCollectionDictionary[BoxType.VOLUME] = new List<IParamData>();
+			_CurrentDataObjCollectionDictionary[BoxType.OUT_FILTER] = new List<IParamData>();
+			_CurrentDataObjCollectionDictionary[BoxType.MASTER_VOLUME] = new List<IParamData>();
+			_CurrentDataObjCollectionDictionary[BoxType.MUTE] = new List<IParamData>();
+			_CurrentDataObjCollectionDictionary[BoxType.SP_FILTER] = new List<IParamData>();
 
 			//ここからはDataInfoで作成したものをそのままぶち込んでく
 			#region A5000Unit ObjCollectionDictionary Add
@@ -105,35 +105,35 @@ namespace MELDARIA.A5000.Manager
 			{
 				foreach (int nChNo in DataConst.MaxChannelEnumeration(nChKind))
 				{
-					BoxEntity entBox = BoxEntity.GetBoxEntity(nChKind, nChNo, BoxType.Vol);//VR_F
+					BoxEntity entBox = BoxEntity.GetBoxEntity(nChKind, nChNo, BoxType.VOLUME);//VR_F
 
-					_CurrentDataObjCollectionDictionary[BoxType.Vol].Add(new VolumeDataObj(entBox, nFaderKind));//IFaderDataObj
+					_CurrentDataObjCollectionDictionary[BoxType.VOLUME].Add(new VolumeDataObj(entBox, nFaderKind));//IFaderDataObj
 				}
 			};
 
 			//Input
-			SetUpVolObj.Invoke(ChKind.Input, VRKind.Input);
-			SetUpVolObj.Invoke(ChKind.Output, VRKind.BGM);
+			SetUpVolObj.Invoke(ChKind.Input, VRKind.IN_VR);
+			SetUpVolObj.Invoke(ChKind.Output, VRKind.RM_VR);
 
-			_CurrentDataObjCollectionDictionary[BoxType.META].Add(new VolumeDataObj(BoxEntity.GetBoxEntity(ChKind.Output, 0, BoxType.META), VRKind.OMNI));
+			_CurrentDataObjCollectionDictionary[BoxType.MASTER_VOLUME].Add(new VolumeDataObj(BoxEntity.GetBoxEntity(ChKind.Output, 0, BoxType.MASTER_VOLUME), VRKind.MASTER_VR));
 			#endregion BoxType Vol
 
 			#region BoxType Comp
 			foreach (int nChNo in DataConst.MonoInputIsMonoChannelEnumeration())
 			{
-				_CurrentDataObjCollectionDictionary[BoxType.Comp].Add(new CompDataObj(BoxEntity.GetBoxEntity(ChKind.Input, nChNo, BoxType.Comp)));//Comp
+				_CurrentDataObjCollectionDictionary[BoxType.COMP].Add(new CompDataObj(BoxEntity.GetBoxEntity(ChKind.Input, nChNo, BoxType.COMP)));//Comp
 
 				//090203 private set; を付けたのでインスタンスを作成してAddする。
-				_CurrentDataObjCollectionDictionary[BoxType.Gate].Add(new GateDataObj(BoxEntity.GetBoxEntity(ChKind.Input, nChNo, BoxType.Gate)));//Gate
+				_CurrentDataObjCollectionDictionary[BoxType.GATE].Add(new GateDataObj(BoxEntity.GetBoxEntity(ChKind.Input, nChNo, BoxType.GATE)));//Gate
 			}
 			#endregion BoxType Comp
 
 			#region BoxType Mute_HPF
 			// The Mute object is tied to the first Gate object, so the Comp/Gate block must run
 			// before this and must add at least one Gate.
-			_CurrentDataObjCollectionDictionary[BoxType.Mute].Add(
+			_CurrentDataObjCollectionDictionary[BoxType.MUTE].Add(
 				new MELDARIA.A5000.Data.MuteDataObj(
-					BoxEntity.GetBoxEntity(ChKind.Input, 0, BoxType.Mute), _CurrentDataObjCollectionDictionary[BoxType.Gate][0] as GateDataObj));//Mu＿HPF
+					BoxEntity.GetBoxEntity(ChKind.Input, 0, BoxType.MUTE), _CurrentDataObjCollectionDictionary[BoxType.GATE][0] as GateDataObj));//Mu＿HPF
 
 			#endregion BoxType Mute_Hpf
 
@@ -174,8 +174,8 @@ namespace MELDARIA.A5000.Manager
 				}
 			};
 
-			SetPEQObj.Invoke(ChKind.Input, BoxType.PEQ);//input
-			SetPEQObj.Invoke(ChKind.Output, BoxType.SPGFrq);//output
+			SetPEQObj.Invoke(ChKind.Input, BoxType.IN_FILTER);//input
+			SetPEQObj.Invoke(ChKind.Output, BoxType.OUT_FILTER);//output
 
 
 			#region BoxType SPEQ
@@ -185,14 +185,14 @@ namespace MELDARIA.A5000.Manager
 
 				foreach (int nChNo in DataConst.MaxChannelEnumeration(nChKind))
 				{
-					objSPEQChnl = new SPEQChnlDataObj(BoxEntity.GetBoxEntity(nChKind, nChNo, BoxType.SPEQ));
+					objSPEQChnl = new SPEQChnlDataObj(BoxEntity.GetBoxEntity(nChKind, nChNo, BoxType.SP_FILTER));
 
 					foreach (EQPointDataObj dataObj in objSPEQChnl.EQPointList)
 					{
-						_CurrentDataObjCollectionDictionary[BoxType.SPEQ].Add(dataObj);
+						_CurrentDataObjCollectionDictionary[BoxType.SP_FILTER].Add(dataObj);
 					}
 
-					_CurrentSPEQChnlDataObjDictionary[BoxEntity.GetBoxEntity(nChKind, nChNo, BoxType.SPEQ)] = objSPEQChnl;
+					_CurrentSPEQChnlDataObjDictionary[BoxEntity.GetBoxEntity(nChKind, nChNo, BoxType.SP_FILTER)] = objSPEQChnl;
 				}
 			};
 
@@ -223,7 +223,7 @@ namespace MELDARIA.A5000.Manager
 					// handlers, so their edits never set the DataParam send master or IsEditing.
 					// Only the first element of each list is checked, which means an empty list
 					// throws here.
-					if ((paramData != null) && paramData.BoxNo != BOXNO.M06 && paramData.BoxNo != BOXNO.M09)
+					if ((paramData != null) && paramData.BoxNo != BOXNO.BT_IN_VR && paramData.BoxNo != BOXNO.BT_RM_VR)
 					{
 						_dicCurrentDataObj[x].ForEach(obj =>
 						{
@@ -409,9 +409,9 @@ namespace MELDARIA.A5000.Manager
 			switch (nBoxType)
 			{
 			case BoxType.FBS:
-			case BoxType.SPGFrq:
-			case BoxType.PEQ:
-			case BoxType.SPEQ:
+			case BoxType.OUT_FILTER:
+			case BoxType.IN_FILTER:
+			case BoxType.SP_FILTER:
 				return GetCurrentEQDataObjCollection(nBoxType);
 			default:
 				break;
@@ -452,16 +452,16 @@ namespace MELDARIA.A5000.Manager
 			switch (nBoxType)
 			{
 			case BoxType.FBS:
-			case BoxType.SPGFrq:
-			case BoxType.PEQ:
-			case BoxType.SPEQ:
+			case BoxType.OUT_FILTER:
+			case BoxType.IN_FILTER:
+			case BoxType.SP_FILTER:
 
 				lstObj = new List<IBoxDataObjBase>();
 
 				switch (nBoxType)
 				{
-				case BoxType.PEQ:
-				case BoxType.SPGFrq:
+				case BoxType.IN_FILTER:
+				case BoxType.OUT_FILTER:
 					//SPGはいらんかった　Ｑとレベルのリストが一つになる
 					foreach (IBoxDataObjBase objPEQChnl in _CurrentPEQChnlDataObjDictionary.Values)
 					{
@@ -474,7 +474,7 @@ namespace MELDARIA.A5000.Manager
 						lstObj.Add(objFBSChnl);
 					}
 					break;
-				case BoxType.SPEQ:
+				case BoxType.SP_FILTER:
 					foreach (IBoxDataObjBase objSPEQChnl in _CurrentSPEQChnlDataObjDictionary.Values)
 					{
 						lstObj.Add(objSPEQChnl);
@@ -559,15 +559,15 @@ namespace MELDARIA.A5000.Manager
 
 			switch (nCurrentBoxType)//BoxType
 			{
-			case BoxType.PEQ:
-			case BoxType.Comp:
-			case BoxType.Gate:
+			case BoxType.IN_FILTER:
+			case BoxType.COMP:
+			case BoxType.GATE:
 			case BoxType.FBS:
-			case BoxType.Mute:
-			case BoxType.Vol:
-			case BoxType.SPGFrq:
-			case BoxType.SPEQ:
-			case BoxType.META:
+			case BoxType.MUTE:
+			case BoxType.VOLUME:
+			case BoxType.OUT_FILTER:
+			case BoxType.SP_FILTER:
+			case BoxType.MASTER_VOLUME:
 				if (_CurrentDataObjCollectionDictionary.ContainsKey(nCurrentBoxType))
 				{
 					return _CurrentDataObjCollectionDictionary[nCurrentBoxType];
@@ -585,14 +585,14 @@ namespace MELDARIA.A5000.Manager
 
 			switch (daInfo.PARAMETER)
 			{
-			case PARAMETER.COMMON:
-			case PARAMETER.CUE:
-			case PARAMETER.MSTR:
+			case PARAMETER.MUTE:
+			case PARAMETER.GATE:
+			case PARAMETER.VOLUME:
 				//ボックス一つ分
 				return _CurrentDataObjDictionary[daInfo.BOXNO];
-			case PARAMETER.CHNL:
-			case PARAMETER.GRUP:
-			case PARAMETER.SPEQ:
+			case PARAMETER.FILTER:
+			case PARAMETER.COMP:
+			case PARAMETER.FBS:
 				foreach (IParamData objParam in _CurrentDataObjDictionary[daInfo.BOXNO])
 				{
 					if (objParam.ChArea == daInfo.CHAREA && objParam.BoxNo == daInfo.BOXNO)
@@ -686,9 +686,9 @@ namespace MELDARIA.A5000.Manager
 						{
 							switch (nBoxNo)
 							{
-							case BOXNO.M01:	//Sir_HPF
-							case BOXNO.M07:	//GateMute
-							case BOXNO.M08:	//SPGFreq
+							case BOXNO.BT_IN_FILTER:	//Sir_HPF
+							case BOXNO.BT_OUT_FILTER:	//GateMute
+							case BOXNO.BT_SP_FILTER:	//SPGFreq
 								if (aryData.Length < 4)
 								{
 									//プログラム側の編集パラメータと送られてきたパラメータが適合しているか
@@ -697,7 +697,7 @@ namespace MELDARIA.A5000.Manager
 								// These boxes carry an extra byte at index 2 that must equal 2 for
 								// M08 and 1 for M01 and M07. Offset then moves to index 3, which
 								// is why they need at least 4 bytes.
-								Byte aryBoxNo = Convert.ToByte(nBoxNo == BOXNO.M08 ? 2 : 1);
+								Byte aryBoxNo = Convert.ToByte(nBoxNo == BOXNO.BT_SP_FILTER ? 2 : 1);
 
 								foreach (IParamData paramData in lstObj)
 								{
@@ -736,7 +736,7 @@ namespace MELDARIA.A5000.Manager
 
 					// Only box M04 triggers a requery of WPF command CanExecute after its edits
 					// are applied.
-					if (nBoxNo == BOXNO.M04)
+					if (nBoxNo == BOXNO.BT_FBS)
 					{
 						CommandManager.InvalidateRequerySuggested();	//必要なんかな？
 					}

@@ -45,8 +45,8 @@ namespace MELDARIA.A5000.Manager
         #endregion
 
         #region public properties
-        public ViewStateDataObj StateDataObj { get { return ViewSettings.Instance.GetViewStateData(ManagedViewKind.MainViewMain); } }
-        public ViewRectBoundsDataObj RectDataobj { get { return ViewSettings.Instance.GetViewRectData(ManagedViewKind.MainViewMain); } } 
+        public ViewStateDataObj StateDataObj { get { return ViewSettings.Instance.GetViewStateData(ManagedViewKind.MainWindow); } }
+        public ViewRectBoundsDataObj RectDataobj { get { return ViewSettings.Instance.GetViewRectData(ManagedViewKind.MainWindow); } } 
         
         public MenuViewModel MenuViewContent //overall functional menu Item
         {

@@ -36,13 +36,13 @@ namespace MELDARIA.A5000.Manager
             {
                 // Defaults are an input-type graph with vertical grid lines; only the PEQ_EVAC box
                 // type changes them.
-                GraphTypeMode nGraphType = GraphTypeMode.Input;
+                GraphTypeMode nGraphType = GraphTypeMode.IN_EQ;
                 bool bIsDispVerticalGridLine = true;
 
                 // 6.2.0避難所追加
-                if (objData.BoxEntity.BoxType == BoxType.PEQ_EVAC)
+                if (objData.BoxEntity.BoxType == BoxType.OUT_FILTER)
                 {
-                    nGraphType = GraphTypeMode.OutPut;
+                    nGraphType = GraphTypeMode.OUT_EQ;
                     bIsDispVerticalGridLine = false;
                 }
 

@@ -38,8 +38,8 @@ namespace MELDARIA.A5000.Manager
                     {
                         // Meter boxes cannot be selected, so only non-meter boxes feed box
                         // selection into TargetBoxManager.
-                        if (box.BoxType != BoxType.Meter16 &&
-                            box.BoxType != BoxType.Meter8)
+                        if (box.BoxType != BoxType.METER &&
+                            box.BoxType != BoxType.METER)
                         {
                             objActive.NotifyBoxSelectEvent
                                 += TargetBoxManager.Instance._NotifyBoxSelectedEventHandler;
@@ -117,26 +117,26 @@ namespace MELDARIA.A5000.Manager
 
                     switch (nBoxType)
                     {
-                        case BoxType.PEQIn:
-                        case BoxType.PEQOut:
+                        case BoxType.IN_FILTER:
+                        case BoxType.OUT_FILTER:
                             manager = new PEQCtrlManager(objData as PEQChnlDataObj);
                             break;
-                        case BoxType.Comp:
+                        case BoxType.COMP:
                             manager = new CompCtrlManager(objData as CompDataObj);
                             break;
-                        case BoxType.Gate:
+                        case BoxType.GATE:
                             manager = new GateCtrlManager(objData as GateDataObj);
                             break;
                         case BoxType.FBS:
                             manager = new FBSCtrlManager(objData as FBSChnlDataObj);
                             break;
-                        case BoxType.SPEQ:
+                        case BoxType.SP_FILTER:
                             manager = new SPEQCtrlManager(objData as SPEQChnlDataObj);
                             break;
-                        case BoxType.Mute:
+                        case BoxType.MUTE:
                             // Mute needs a gate object; the first gate is used, and the mute
                             // manager is created only when more than one gate exists.
-                            var listGate = Unit.GetCurrentDataObjCollection(BoxType.Gate);
+                            var listGate = Unit.GetCurrentDataObjCollection(BoxType.GATE);
 
                             if (listGate.Count > 1)
                             {
@@ -145,8 +145,8 @@ namespace MELDARIA.A5000.Manager
                                     listGate[0] as GateDataObj);
                             }
                             break;
-                        case BoxType.Volume:
-                        case BoxType.Volume2:
+                        case BoxType.MASTER_VOLUME:
+                        case BoxType.VOLUME:
                             manager = new VolumeCtrlManager(objData as VolumeDataObj);
                             break;
                     }
@@ -180,7 +180,7 @@ namespace MELDARIA.A5000.Manager
                     listMeterManager.Add(new MeterCtrlManager(entBox));
                 }
 
-                _SPVManagersDictionary.Add(BoxType.Meter16, listMeterManager);
+                _SPVManagersDictionary.Add(BoxType.METER, listMeterManager);
             }
         }
 
@@ -202,7 +202,7 @@ namespace MELDARIA.A5000.Manager
 
                     // Mute matches on ChKind only; one MuteCtrlManager serves channels 0 to 3
                     // through four separate models.
-                    if (nBoxType == BoxType.Mute)
+                    if (nBoxType == BoxType.MUTE)
                     {
                         //Mute의 경우 Manager 객체가 하나이긴 하나
                         //내부적으로 하나의 객체가 하위에 3개의 객체를 보유하고 있기 때문에

@@ -114,7 +114,7 @@ namespace MELDARIA.A5000.Manager
             {
                 //常時表示時なら、Popupが有効
                 return MELDARIA.A5000.Data.ViewSettings.Instance.GetViewStateData(
-                        MELDARIA.A5000.Data.ManagedViewKind.Popup
+                        MELDARIA.A5000.Data.ManagedViewKind.PopupSub
                     ).Visible;
             }
         }

@@ -87,19 +87,19 @@ namespace MELDARIA.A5000.Manager
             // previous box on first use.
             if (this.ActiveTargetBox == null)
             {
-                this.ActiveTargetBox = BoxEntity.GetBoxEntity(ChKind.NONE, 0, BoxType.NONE);
+                this.ActiveTargetBox = BoxEntity.GetBoxEntity(ChKind.None, 0, BoxType.NONE);
             }
             // Selects source channel 0's PEQ as the default; this raises a change event because it
             // differs from the NONE placeholder.
-            this.ChangeAciveTargetBox(BoxEntity.GetBoxEntity(ChKind.SOURCE, 0, BoxType.PEQ), false);
+            this.ChangeAciveTargetBox(BoxEntity.GetBoxEntity(ChKind.Input, 0, BoxType.IN_FILTER), false);
 
             if (this.ActiveMeterBox == null)
             {
                 // Meters keep a separate selection, seeded the same way before the default meter
                 // is chosen.
-                this.ActiveMeterBox = BoxEntity.GetBoxEntity(ChKind.NONE, 0, BoxType.NONE);
+                this.ActiveMeterBox = BoxEntity.GetBoxEntity(ChKind.None, 0, BoxType.NONE);
             }
-            this.ChangeAciveTargetBox(BoxEntity.GetBoxEntity(ChKind.SOURCE_METER, 0, BoxType.MONO_METER), false);
+            this.ChangeAciveTargetBox(BoxEntity.GetBoxEntity(ChKind.Input, 0, BoxType.METER), false);
         }
 
         /// <summary>選択中のボックスを切替える</summary>

@@ -5,7 +5,6 @@ using System.Net.Sockets;
 using System.Threading;
 using MELDARIA.WPFHelper;
 using MELDARIA.A5000.Data;
-using MELDARIA.A5000.UDP;
 
 namespace MELDARIA.A5000.Manager
 {
@@ -279,12 +278,12 @@ namespace MELDARIA.A5000.Manager
             if (IsAlreadyDisposed) return;
             // Single requires exactly one NATIVE row in SyncDataList and throws otherwise. The
             // NATIVE row takes part in the Any check here, unlike in OnSynchronizeComplete.
-            if (resultCode == (int)DataEditManager.RESULT.OK)
+            if (resultCode == DataEditManager.Constant.RESULT_SUCCESS)
             {
                 // Native GUI State Set
-                DataDynamic.Instance.SyncDataList.Single(item => item.SynItem == SyncItem.NATIVE).Status = 
-                    DataDynamic.Instance.SyncDataList.Any(item => item.Status == CONNECTSTATUS.NOT_SYNCED)
-                    ? CONNECTSTATUS.NOT_SYNCED : CONNECTSTATUS.SYNCED;
+                DataDynamic.Instance.SyncDataList.Single(item => item.SynItem == SyncItem.MainUnit).Status = 
+                    DataDynamic.Instance.SyncDataList.Any(item => item.Status == CONNECTSTATUS.Different)
+                    ? CONNECTSTATUS.Different : CONNECTSTATUS.OK;
             }
 
             if (this.NotifyCheckSyncComplete != null)
@@ -312,12 +311,12 @@ namespace MELDARIA.A5000.Manager
                 // The NATIVE row is skipped because its status is derived from the others and is
                 // never transferred itself.
                 DataSyncInfo syncInfo = DataDynamic.Instance.SyncDataList.FirstOrDefault(
-                    item => item.SynItem != SyncItem.NATIVE &&
-                    item.Status == CONNECTSTATUS.NOT_SYNCED);
+                    item => item.SynItem != SyncItem.MainUnit &&
+                    item.Status == CONNECTSTATUS.Different);
 
                 if (syncInfo == null) return false;
 
-                if (syncInfo.Direction == DIRECTION.PC_TO_UNIT)
+                if (syncInfo.Direction == DIRECTION.PCtoUNIT)
                 {
                     // This compares the item's enum value with the unit's current memory number.
                     // If the memory being overwritten on the unit is the current one,
@@ -374,7 +373,7 @@ namespace MELDARIA.A5000.Manager
 
                 if (syncInfo == null) return false;
 
-                if (syncInfo.Direction == DIRECTION.PC_TO_UNIT)
+                if (syncInfo.Direction == DIRECTION.PCtoUNIT)
                 {
                     // synchronize to unit
                     this.EditCommProc.BackupFTPItemSend(syncInfo);
@@ -409,14 +408,14 @@ namespace MELDARIA.A5000.Manager
         {
             if (IsAlreadyDisposed) return;
 
-            if (resultCode == (int)DataEditManager.RESULT.OK)
+            if (resultCode == DataEditManager.Constant.RESULT_SUCCESS)
             {
                 // SynchronizeNext returns true once it has started another item. That item's
                 // completion calls back into this method, so the items are sent one per round trip
                 // until none is left NOT_SYNCED.
                 if (SynchronizeNext()) return;
 
-                if (diretion == DIRECTION.PC_TO_UNIT)
+                if (diretion == DIRECTION.PCtoUNIT)
                 {
                     // When nothing is left to send to the unit, the write-complete command ends
                     // the run instead of finishing here directly.
@@ -427,10 +426,10 @@ namespace MELDARIA.A5000.Manager
                     // When nothing is left to fetch from the unit, this re-enters with COMPLETE so
                     // the final branch below updates the NATIVE status and tells the UI. The
                     // direction passed here only matters for the OK branch.
-                    this.OnSynchronizeComplete(sender, (int)DataEditManager.RESULT.COMPLETE, DIRECTION.UNIT_TO_PC);
+                    this.OnSynchronizeComplete(sender, DataEditManager.Constant.RESULT_COMPLETION, DIRECTION.UNITtoPC);
                 }
             }
-            else if (resultCode == (int)DataEditManager.RESULT.COMPLETE && this.NotifySynchronizeComplete != null)
+            else if (resultCode == DataEditManager.Constant.RESULT_COMPLETION && this.NotifySynchronizeComplete != null)
             {
                 try
                 {
@@ -441,12 +440,12 @@ namespace MELDARIA.A5000.Manager
                     // NATIVE is a summary row. It becomes SYNC_COMPLETE only when no other row is
                     // NOT_SYNCED, so the UI can tell a finished run from a plain status check,
                     // which sets SYNCED.
-                    DataDynamic.Instance.SyncDataList.Single(item => item.SynItem == SyncItem.NATIVE).Status =
-                        DataDynamic.Instance.SyncDataList.Where(item => item.SynItem != SyncItem.NATIVE).Any(
-                        item => item.Status == CONNECTSTATUS.NOT_SYNCED) ? CONNECTSTATUS.NOT_SYNCED : CONNECTSTATUS.SYNC_COMPLETE;
+                    DataDynamic.Instance.SyncDataList.Single(item => item.SynItem == SyncItem.MainUnit).Status =
+                        DataDynamic.Instance.SyncDataList.Where(item => item.SynItem != SyncItem.MainUnit).Any(
+                        item => item.Status == CONNECTSTATUS.Different) ? CONNECTSTATUS.Different : CONNECTSTATUS.Done;
 
                     this.NotifySynchronizeComplete.Invoke(this, new NotifyTransactionEventArgs(sender as DataEditManager,
-                        (int)DataEditManager.RESULT.OK));
+                        DataEditManager.Constant.RESULT_SUCCESS));
                 }
                 catch (Exception ex)
                 {
@@ -726,7 +725,7 @@ namespace MELDARIA.A5000.Manager
                 // The follow-up current sync runs only on success while editing. Any other result,
                 // including a failed load, ends the current-memory flow at once with that result
                 // code.
-                if (resultCode == (int)DataEditManager.RESULT.OK && DataParam.Instance.IsEditing)
+                if (resultCode == DataEditManager.Constant.RESULT_SUCCESS && DataParam.Instance.IsEditing)
                 {
                     // Synchronize Current Unit to PC
                     // データ設定後, EDNR を取得し、SYNCHRONIZE CURRENT 完了を待つ
@@ -891,7 +890,7 @@ namespace MELDARIA.A5000.Manager
         public void OnFTPItemBackupComplete(object sender, int resultCode, DIRECTION diretion)
         {
             if (IsAlreadyDisposed) return;
-            if (resultCode == (int)DataEditManager.RESULT.OK)
+            if (resultCode == DataEditManager.Constant.RESULT_SUCCESS)
             {
                 // A true result means another backup item has just been started, so its completion
                 // will call back into this method.
@@ -906,7 +905,7 @@ namespace MELDARIA.A5000.Manager
                         // unit. For example, item value 5 gives 15 when receiving and 115 when
                         // sending.
                         int progMax = (int)syncInfo.SynItem * 3;
-                        if (diretion == DIRECTION.PC_TO_UNIT)
+                        if (diretion == DIRECTION.PCtoUNIT)
                         {
                             progMax+= 100;
                         }
@@ -916,19 +915,19 @@ namespace MELDARIA.A5000.Manager
                 }
                 else
                 {                    
-                    if (diretion == DIRECTION.PC_TO_UNIT)
+                    if (diretion == DIRECTION.PCtoUNIT)
                     {
                         SendWriteComplete();
                     }
                     else
                     {
                         //送る方はSendWriteCompleted　受ける方はOnBackupComplete(後処理)
-                        this.OnFTPItemBackupComplete(sender, (int)DataEditManager.RESULT.COMPLETE, DIRECTION.UNIT_TO_PC);
+                        this.OnFTPItemBackupComplete(sender, DataEditManager.Constant.RESULT_COMPLETION, DIRECTION.UNITtoPC);
                     }
 
                 }
             }
-            else if (resultCode == (int)DataEditManager.RESULT.COMPLETE && this.NotifyFTPBackupReceiveComplete != null)
+            else if (resultCode == DataEditManager.Constant.RESULT_COMPLETION && this.NotifyFTPBackupReceiveComplete != null)
             {
                 try
                 {
@@ -937,7 +936,7 @@ namespace MELDARIA.A5000.Manager
                     // finished.
                     this.EditCommProc.CheckBackupMainUnitStatus();
                     this.NotifyFTPBackupReceiveComplete.Invoke(this, new NotifyTransactionEventArgs(sender as DataEditManager,
-                        (int)DataEditManager.RESULT.OK));
+                        DataEditManager.Constant.RESULT_SUCCESS));
                 }
                 catch (Exception ex)
                 {
@@ -958,7 +957,7 @@ namespace MELDARIA.A5000.Manager
                 100));
 
             this.NotifyCurrentBackupReceiveComplete.Invoke(this, new NotifyTransactionEventArgs(sender as DataEditManager,
-                (int)DataEditManager.RESULT.OK));
+                DataEditManager.Constant.RESULT_SUCCESS));
 
         }
 
@@ -970,7 +969,7 @@ namespace MELDARIA.A5000.Manager
         public void OnFTPLogReceiveComplete(object sender, int resultCode)
         {
             if (IsAlreadyDisposed) return;
-            if (resultCode == (int)DataEditManager.RESULT.NG)
+            if (resultCode == DataEditManager.Constant.RESULT_FAILURE)
             {
                 return;
             }
@@ -1173,19 +1172,19 @@ namespace MELDARIA.A5000.Manager
                 bool pcIsEditing = DataDynamic.EditStatusData.GetEditStatus();
                 bool isMemoryDifferent = (DataStatic.CurrentMemoryNo != pcMemory);
                 DIRECTION syncDir =
-                    DataDynamic.Instance.SyncDataList.Single(item => item.SynItem == SyncItem.NATIVE).Direction;
+                    DataDynamic.Instance.SyncDataList.Single(item => item.SynItem == SyncItem.MainUnit).Direction;
                 // True only when every row with an enum value from 1 to 16 is SYNCED. An empty set
                 // also counts as true.
                 bool unitEditing =
                     DataDynamic.Instance.SyncDataList.Where(item => (int)item.SynItem >= 1 && (int)item.SynItem <= 16)
-                    .All(item => item.Status == CONNECTSTATUS.SYNCED);
+                    .All(item => item.Status == CONNECTSTATUS.OK);
                 // The unit side wins only while editing, and only when those rows are in sync and
                 // the PC is not editing, or when NATIVE points PC to unit.
                 bool syncToUnit = DataParam.Instance.IsEditing
-                    && ((unitEditing && !pcIsEditing) || (syncDir == DIRECTION.PC_TO_UNIT));
+                    && ((unitEditing && !pcIsEditing) || (syncDir == DIRECTION.PCtoUNIT));
                 // CHECK END
 
-                if (syncToUnit || syncDir == DIRECTION.PC_TO_UNIT)
+                if (syncToUnit || syncDir == DIRECTION.PCtoUNIT)
                 {
                     // 【UnitのMemroyをPCへ適用】
                     //  ユニットへロードプリセット → プリセットを設定項目へ保存を行っていないという仕様のため
@@ -1204,7 +1203,7 @@ namespace MELDARIA.A5000.Manager
                     else
                     {
                         //ロードプリセットしない場合
-                        this.OnLoadPresetComplete(EditCommProc, (int)DataEditManager.RESULT.OK, (byte)DataStatic.CurrentMemoryNo);
+                        this.OnLoadPresetComplete(EditCommProc, DataEditManager.Constant.RESULT_SUCCESS, (byte)DataStatic.CurrentMemoryNo);
                     }
                 }
                 else
@@ -1224,7 +1223,7 @@ namespace MELDARIA.A5000.Manager
                     {
                         // When the PC is not editing, nothing is fetched, and the UI is told at
                         // once that the sync finished with OK.
-                        this.OnSynchronizeCurrentComplete(EditCommProc, (int)DataEditManager.RESULT.OK);
+                        this.OnSynchronizeCurrentComplete(EditCommProc, DataEditManager.Constant.RESULT_SUCCESS);
                     }
 
                 }
@@ -1333,11 +1332,11 @@ namespace MELDARIA.A5000.Manager
                 // Masters not listed here are ignored and still return true. Param2 is not used.
                 switch (Type)
                 {
-                    case MELDARIA.A5000.Data.DataStaticMaster.NAME: BeginUploadStaticUnitName(); break;
-                    case MELDARIA.A5000.Data.DataStaticMaster.NET: BeginUploadStaticControlPortNo(); break;
-                    case MELDARIA.A5000.Data.DataStaticMaster.PRIMARYREF: BeginUploadStaticPrimaryReference(); break;
-                    case MELDARIA.A5000.Data.DataStaticMaster.DANTE: BeginUploadStaticChannelName(Param1); break;
-                    case MELDARIA.A5000.Data.DataStaticMaster.PRESETINFO: BeginUploadPresetInfo(Param1); break;
+                    case MELDARIA.A5000.Data.DataStaticMaster.UnitName: BeginUploadStaticUnitName(); break;
+                    case MELDARIA.A5000.Data.DataStaticMaster.ControlPortNo: BeginUploadStaticControlPortNo(); break;
+                    case MELDARIA.A5000.Data.DataStaticMaster.PrimaryReference: BeginUploadStaticPrimaryReference(); break;
+                    case MELDARIA.A5000.Data.DataStaticMaster.ChannelName: BeginUploadStaticChannelName(Param1); break;
+                    case MELDARIA.A5000.Data.DataStaticMaster.PresetInfo: BeginUploadPresetInfo(Param1); break;
                 }
             }
             catch(Exception ex)
@@ -1367,11 +1366,11 @@ namespace MELDARIA.A5000.Manager
                 // m_disableStaticBindSync.
                 switch (Type)
                 {
-                    case MELDARIA.A5000.Data.DataStaticMaster.NAME: BeginDownloadStaticUnitName(); break;
-                    case MELDARIA.A5000.Data.DataStaticMaster.NET: BeginDownloadStaticControlPortNo(); break;
-                    case MELDARIA.A5000.Data.DataStaticMaster.PRIMARYREF: BeginDownloadStaticPrimaryReference(); break;
-                    case MELDARIA.A5000.Data.DataStaticMaster.DANTE: BeginDownloadStaticChannelName(Param1); break;
-                    case MELDARIA.A5000.Data.DataStaticMaster.PRESETINFO: BeginDownloadStaticPresetInfo(Param1); break;
+                    case MELDARIA.A5000.Data.DataStaticMaster.UnitName: BeginDownloadStaticUnitName(); break;
+                    case MELDARIA.A5000.Data.DataStaticMaster.ControlPortNo: BeginDownloadStaticControlPortNo(); break;
+                    case MELDARIA.A5000.Data.DataStaticMaster.PrimaryReference: BeginDownloadStaticPrimaryReference(); break;
+                    case MELDARIA.A5000.Data.DataStaticMaster.ChannelName: BeginDownloadStaticChannelName(Param1); break;
+                    case MELDARIA.A5000.Data.DataStaticMaster.PresetInfo: BeginDownloadStaticPresetInfo(Param1); break;
                 }
             }
             catch (Exception ex)

@@ -43,7 +43,7 @@ namespace MELDARIA.A5000.MonitorView
                 // only run when the view reads this property.
                 if (_MonoInputLevelModuleViewModel == null)
                 {
-                    _MonoInputLevelModuleViewModel = new LevelModuleViewModel(ChKind.INPUT, _dlgGetMeterViewModel);
+                    _MonoInputLevelModuleViewModel = new LevelModuleViewModel(ChKind.Input, _dlgGetMeterViewModel);
                 }
 
                 return _MonoInputLevelModuleViewModel;
@@ -57,7 +57,7 @@ namespace MELDARIA.A5000.MonitorView
             {
                 if (_MonoOutputLevelModuleViewModel == null)
                 {
-                    _MonoOutputLevelModuleViewModel = new LevelModuleViewModel(ChKind.OUTPUT, _dlgGetMeterViewModel);
+                    _MonoOutputLevelModuleViewModel = new LevelModuleViewModel(ChKind.Output, _dlgGetMeterViewModel);
                 }
 
                 return _MonoOutputLevelModuleViewModel;
@@ -76,10 +76,10 @@ namespace MELDARIA.A5000.MonitorView
 
                 switch( eState )
                 {
-                    case ConnectState.Connected:
+                    case ConnectState.Online:
                         return Visibility.Visible;
-                    case ConnectState.DisConnected:
-                    // Any state other than Connected, including states added later, hides the
+                    case ConnectState.Offline:
+                    // Any state other than Online, including states added later, hides the
                     // meters.
                     default:
                         return Visibility.Hidden;

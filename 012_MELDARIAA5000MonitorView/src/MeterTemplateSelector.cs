@@ -26,13 +26,13 @@ namespace MELDARIA.A5000.MonitorView
                 {
                     switch (meter.BoxEntity.ChKind)
                     {
-                        case ChKind.INPUT:
+                        case ChKind.Input:
                             // FindResource searches upward from the container and throws if the
                             // key is missing, so both template keys must be defined in reachable
                             // resources.
                             return element.FindResource("InputMeter_DataTemplate") as DataTemplate;
 
-                        case ChKind.OUTPUT:
+                        case ChKind.Output:
                             return element.FindResource("OutputMeter_DataTemplate") as DataTemplate;
                     }
                 }

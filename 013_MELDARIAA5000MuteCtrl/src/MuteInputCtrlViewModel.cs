@@ -313,7 +313,7 @@ namespace MELDARIA.A5000.MuteCtrl
             {
                 if( this._YIndViewModel == null )
                 {
-                    this._YIndViewModel = new IndicatorViewModel( GraphMinMaxMode.Level
+                    this._YIndViewModel = new IndicatorViewModel( GraphMinMaxMode.VERTICAL
                                                                 , this.GraphDataObj
                                                                 , true, true, string.Empty );
                 }

@@ -80,7 +80,7 @@ namespace MELDARIA.A5000.PartsCtrl
 
         public BoxType BoxType
         {
-            get { return BoxType.None; }
+            get { return BoxType.NONE; }
         }
 
         public Func<IDataObject, bool> IsEnablePasteFunc

@@ -24,7 +24,7 @@ namespace MELDARIA.A5000.PEQCtrl
             try
             {
                 // 出力CHか
-                if (this.ChKind == ChKind.Out)
+                if (this.ChKind == ChKind.Output)
                 {
                     // 出力EQコントロールビューモデル生成
                     this._EQCtrlViewModel = new OutEQCtrlViewModel(objGraphMinMax, this._data as PEQChnlDataObj, objGraphLineInfo);
@@ -58,7 +58,7 @@ namespace MELDARIA.A5000.PEQCtrl
             get 
             {
                 // 出力CH
-                if (this.ChKind == ChKind.Out)
+                if (this.ChKind == ChKind.Output)
                 {
                     return "OUTPUT EQ";
                 }

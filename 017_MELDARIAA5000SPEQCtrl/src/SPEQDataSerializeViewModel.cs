@@ -125,7 +125,7 @@ namespace MELDARIA.A5000.SPEQCtrl
                                 break;
                             }
                             // SPEQチャンネルのポイントデータを格納して
-                            var obj = new EQPointDataObj(BoxEntity.GetBoxEntity(ChKind.Eq, nOrder, BoxType.SPEQ), nOrder);
+                            var obj = new EQPointDataObj(BoxEntity.GetBoxEntity(ChKind.Output, nOrder, BoxType.SP_FILTER), nOrder);
                             obj.FilterType = Convert.ToInt32(dataPoint.FilterType);
                             // The file stores Bypass, where 1 means bypassed, so it is inverted to
                             // get IsFilterOn.
@@ -246,8 +246,8 @@ namespace MELDARIA.A5000.SPEQCtrl
                 strMessage += String.Format("Order {0}, ", dataPoint.Order);
             }     // if
             // FilterType
-            if (dataPoint.FilterType != Convert.ToUInt16(FILTERKIND.NONE) &&
-                dataPoint.FilterType != Convert.ToUInt16(FILTERKIND.EQ))
+            if (dataPoint.FilterType != Convert.ToUInt16(FILTERKIND.Thru) &&
+                dataPoint.FilterType != Convert.ToUInt16(FILTERKIND.PEQ))
             {
                 strMessage += String.Format("FilterType {0}, ", dataPoint.FilterType);
             }     // if
@@ -257,20 +257,20 @@ namespace MELDARIA.A5000.SPEQCtrl
                 strMessage += String.Format("Bypass {0}, ", dataPoint.Bypass);
             }     // if
             // QIndex
-            if (dataPoint.QIndex < EQDataConst.GetMinQIndex(Convert.ToInt32(FILTERKIND.EQ)) ||
-                dataPoint.QIndex > EQDataConst.GetMaxQIndex(Convert.ToInt32(FILTERKIND.EQ)))
+            if (dataPoint.QIndex < EQDataConst.GetMinQIndex(Convert.ToInt32(FILTERKIND.PEQ)) ||
+                dataPoint.QIndex > EQDataConst.GetMaxQIndex(Convert.ToInt32(FILTERKIND.PEQ)))
             {
                 strMessage += String.Format("QIndex {0}, ", dataPoint.QIndex);
             }     // if
             // Gain
-            if (!(dataPoint.Gain >= (float)EQDataConst.GetMinGain(Convert.ToInt32(FILTERKIND.EQ))) ||
-                !(dataPoint.Gain <= (float)EQDataConst.GetMaxGain(Convert.ToInt32(FILTERKIND.EQ), BOXNO.PA)))
+            if (!(dataPoint.Gain >= (float)EQDataConst.GetMinGain(Convert.ToInt32(FILTERKIND.PEQ))) ||
+                !(dataPoint.Gain <= (float)EQDataConst.GetMaxGain(Convert.ToInt32(FILTERKIND.PEQ), BOXNO.BT_SP_FILTER)))
             {
                 strMessage += String.Format("Gain {0}, ", dataPoint.Gain);
             }     // if
             // Freq
-            if (!(dataPoint.Freq >= (float)EQDataConst.GetMinFreq(Convert.ToInt32(FILTERKIND.EQ))) ||
-                !(dataPoint.Freq <= (float)EQDataConst.GetMaxFreq(Convert.ToInt32(FILTERKIND.EQ))))
+            if (!(dataPoint.Freq >= (float)EQDataConst.GetMinFreq(Convert.ToInt32(FILTERKIND.PEQ))) ||
+                !(dataPoint.Freq <= (float)EQDataConst.GetMaxFreq(Convert.ToInt32(FILTERKIND.PEQ))))
             {
                 strMessage += String.Format("Freq {0}, ", dataPoint.Freq);
             }     // if

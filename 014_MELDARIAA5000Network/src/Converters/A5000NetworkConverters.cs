@@ -40,18 +40,18 @@ namespace MELDARIA.A5000.Network.Converters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            ConnectingStatus status = (ConnectingStatus)value;
+            ConnectingCommStatus status = (ConnectingCommStatus)value;
             switch (status)
             {
-                case ConnectingStatus.OK:
+                case ConnectingCommStatus.OK:
                     return Properties.Resources.OK;
-                case ConnectingStatus.Searching:
+                case ConnectingCommStatus.Searching:
                     return Properties.Resources.MES_CHECKINGCONNECT;
-                case ConnectingStatus.NotFound:
+                case ConnectingCommStatus.NotFound:
                     return Properties.Resources.MES_NOTFOUND;
-                case ConnectingStatus.OlderVersion:
+                case ConnectingCommStatus.OlderVersion:
                     return Properties.Resources.IP_MES_OLDVERSION;
-                case ConnectingStatus.NewerVersion:
+                case ConnectingCommStatus.NewerVersion:
                     return Properties.Resources.IP_MES_NEWVERSION;
             }
             // Status values with no matching text are returned as-is, so WPF shows the enum name.
@@ -113,10 +113,10 @@ namespace MELDARIA.A5000.Network.Converters
             String strDstName = String.Empty;
             switch (result)
             {
-                case DIRECTION.PC:
+                case DIRECTION.PCtoUNIT:
                     strDstName = Properties.Resources.DIRECTION_PC_TO_UNIT;
                     break;
-                case DIRECTION.UNIT:
+                case DIRECTION.UNITtoPC:
                     strDstName = Properties.Resources.DIRECTION_UNIT_TO_PC;
                     break;
                 default:

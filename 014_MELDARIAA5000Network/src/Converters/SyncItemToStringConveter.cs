@@ -24,20 +24,20 @@ namespace MELDARIA.A5000.Network.Converters
         {
             // A direct cast, so a null or non-SyncItem value throws here.
             var tmpInt = (SyncItem)value;
-            if (tmpInt == SyncItem.NONE)
+            if (tmpInt == SyncItem.MainUnit)
             {
                 // NONE stands for the unit itself, so the unit name is shown.
                 var tmpUnitNameObj = DataStatic.Instance.GetUnitNameObj(false);
                 return tmpUnitNameObj.NameText;
             }
-            else if ((int)SyncItem.PRESET_CHANNEL1 <= (int)tmpInt &&
-                (int)tmpInt <= (int)SyncItem.PRESET_KIT)
+            else if ((int)SyncItem.Preset1 <= (int)tmpInt &&
+                (int)tmpInt <= (int)SyncItem.Preset16)
             {
                 // The preset number is the enum value itself, so an item whose value is 3 shows as
                 // preset 3.
                 return string.Format(Resources.COMM_PRESET, (int)tmpInt - 1 + 1);
             }
-            else if ((int)SyncItem.STATIC_CHANNEL1 <= (int)tmpInt)
+            else if ((int)SyncItem.Static1 <= (int)tmpInt)
             {
                 // Static numbers count from 1 starting at value 17, so value 17 shows as static 1
                 // and value 18 as static 2.

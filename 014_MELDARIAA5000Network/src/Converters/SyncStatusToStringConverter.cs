@@ -26,15 +26,15 @@ namespace MELDARIA.A5000.Network.Converters
             var syncStatus = (CONNECTSTATUS)value;
             switch (syncStatus)
             {
-                case CONNECTSTATUS.CHECKING:
+                case CONNECTSTATUS.Checking:
                     return Resources.CONNECTSTATUS_CHECKING;
-                case CONNECTSTATUS.EQUAL:
+                case CONNECTSTATUS.OK:
                     return Resources.CONNECTSTATUS_OK;
-                case CONNECTSTATUS.DIFFERENT:
+                case CONNECTSTATUS.Different:
                     return Resources.CONNECTSTATUS_DIFFERENT;
-                case CONNECTSTATUS.SYNCHRONIZING:
+                case CONNECTSTATUS.Updating:
                     return Resources.CONNECTSTATUS_UPDATING;
-                case CONNECTSTATUS.DONE:
+                case CONNECTSTATUS.Done:
                     return Resources.CONNECTSTATUS_DONE;
                 default:
                     // An unknown status is returned as the enum itself, so the binding shows its

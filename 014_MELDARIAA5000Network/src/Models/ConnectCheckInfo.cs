@@ -1,5 +1,6 @@
 using System.Net;
-using MELDARIA.A5000.Data.DataDynamic;
+using MELDARIA.A5000.Data;
+using static MELDARIA.A5000.Data.DataDynamic;
 using MELDARIA.MVVMHelper;
 
 namespace MELDARIA.A5000.Network.Models
@@ -11,7 +12,7 @@ namespace MELDARIA.A5000.Network.Models
     {
         #region //  インスタンス変数
 
-        private ConnectingStatus _status;
+        private ConnectingCommStatus _status;
         #endregion
 
         #region //  コンストラクタ
@@ -19,7 +20,7 @@ namespace MELDARIA.A5000.Network.Models
         public ConnectCheckInfo(IPAddress ip)
         {
             IPAddress = ip;
-            Status = ConnectingStatus.Searching;
+            Status = ConnectingCommStatus.Searching;
         }
         #endregion
 
@@ -40,11 +41,11 @@ namespace MELDARIA.A5000.Network.Models
                 // Newer, shows the global firmware version rather than one read from this device.
                 switch (Status)
                 {
-                    case ConnectingStatus.Searching:
-                    case ConnectingStatus.NotFound:
+                    case ConnectingCommStatus.Searching:
+                    case ConnectingCommStatus.NotFound:
                         return null;
 
-                    case ConnectingStatus.OK:
+                    case ConnectingCommStatus.OK:
                     default:
                         return VersionData.GetFirmVersion()[0];
                 }
@@ -53,7 +54,7 @@ namespace MELDARIA.A5000.Network.Models
         /// <summary>
         /// 対象機器の状態
         /// </summary>
-        public ConnectingStatus Status
+        public ConnectingCommStatus Status
         {
             get { return _status; }
             set

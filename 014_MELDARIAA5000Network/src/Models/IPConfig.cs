@@ -9,6 +9,7 @@ using System.Windows.Threading;
 using MELDARIA.A5000.Data;
 using MELDARIA.WPFHelper;
 using MELDARIA.A5000.Network.Common;
+using MELDARIA.A5000.Network.Views;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;

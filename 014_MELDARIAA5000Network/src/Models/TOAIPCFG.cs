@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.NetworkInformation;
 using System.Text;
 using MELDARIA.A5000.Network.Common;
+using MELDARIA.A5000.Network.Views;
 using MELDARIA.WPFHelper;
 using MELDARIA.WPFHelper.Properties;
 

@@ -155,7 +155,7 @@ namespace MELDARIA.A5000.Network.Models
                 _ReceiveQueue.Write(aryReceiveData);
                 if (pm.Parsing(_ReceiveQueue))
                 {
-                    if (pm.Command == DataEditCommand.QUERY_DEVICECONFIG)
+                    if (pm.Command == DataEditCommand.QueryVersionNo)
                     {
                         Func<byte[], int, UInt32> func = (data, nStartIndex) =>
                         {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Specialized;
-using Livet.Commands;
 using MELDARIA.A5000.Data;
 using MELDARIA.A5000.Network.Properties;
 using MELDARIA.A5000.Manager;
@@ -74,7 +73,7 @@ namespace MELDARIA.A5000.Network.ViewModels
             {
                 // The direction is set before the handler is attached and the check starts, so
                 // every item already points device to application.
-                Direction = DIRECTION.DEVICE_TO_APPLICATION;
+                Direction = DIRECTION.UNITtoPC;
                 IsSyncProcessing = false;
                 IsAfterSyncCompleted = false;
                 // Attaching before BeginCheckSync means list changes made by the check arrive in
@@ -107,8 +106,8 @@ namespace MELDARIA.A5000.Network.ViewModels
                 {
                     foreach (var syncData in SyncList)
                     {
-                        // Items with SyncItem.NONE are skipped and get no SetData call.
-                        if (syncData.SynItem != SyncItem.NONE)
+                        // Items with SyncItem.MainUnit are skipped and get no SetData call.
+                        if (syncData.SynItem != SyncItem.MainUnit)
                         {
                             syncData.SetData();
                         }
@@ -116,7 +115,7 @@ namespace MELDARIA.A5000.Network.ViewModels
                     // The work area is written back and the connection marked valid only after
                     // every item has its data set.
                     A5000Document.GetDocument().CurrentDataWriteToWorkArea();
-                    DataDynamic.Instance.SetConnectState(ConnectState.VALID);
+                    DataDynamic.Instance.SetConnectState(ConnectState.Online);
                 }
                 //リアルタイム制御通信ポートの通知設定(状態変化時)をOFFにする。
                 TcpNetworkManager.GetInstance().SendEnableNotifyChangeFBS();
@@ -172,7 +171,7 @@ namespace MELDARIA.A5000.Network.ViewModels
             {
                 // All items are marked DIFFERENT before the sync begins, so the list shows them as
                 // pending.
-                syncData.Status = CONNECTSTATUS.DIFFERENT;
+                syncData.Status = CONNECTSTATUS.Different;
             }
             _syncHelper.BeginSync(OnSyncCompleted);
         }

@@ -9,7 +9,6 @@ using System.Windows;
 using System.Windows.Threading;
 using Livet;
 using Livet.Messaging;
-using MVVMHelper;
 using MELDARIA.A5000.Data;
 using MELDARIA.A5000.Manager;
 using MELDARIA.A5000.Network.Common;
@@ -482,11 +481,11 @@ namespace MELDARIA.A5000.Network.ViewModels
           // Show the progress
           switch ((WAITMODE)e.DataTransferState.WaitMode)
           {
-            case WAITMODE.UPDATE:
-            case WAITMODE.WRITE_0:
-            case WAITMODE.WRITE_1:
-            case WAITMODE.WRITE_2:
-            case WAITMODE.WRITE_3:
+            case WAITMODE.NotifySendData:
+            case WAITMODE.QueryCheckStatus:
+            case WAITMODE.CompleteCheckStatus:
+            case WAITMODE.QueryWriteStatus:
+            case WAITMODE.WriteToFlash:
               if (e.DataTransferState.ProgressHelper != null)
               {
                 tisi.StatusString =
@@ -496,7 +495,7 @@ namespace MELDARIA.A5000.Network.ViewModels
               }
               break;
 
-            case WAITMODE.DATA_TRANS:
+            case WAITMODE.QuerySendData:
               tisi.StatusString =
                  Resources.VER_MES_NOTIFYSENDDATA;
               {
@@ -504,15 +503,15 @@ namespace MELDARIA.A5000.Network.ViewModels
               }
 
             // Wait for a while, the device will restart shortly
-            case WAITMODE.INITIALIZE_0:
+            case WAITMODE.Reboot:
               tisi.StatusString =
                 Resources.VER_MES_RESTARTING;
               break;
-            case WAITMODE.PREN_DISCONNECT:
+            case WAITMODE.Done:
               tisi.StatusString =
                  Resources.VER_MES_COMPLETED;
               break;
-            case WAITMODE.DONOT_WORK:
+            case WAITMODE.Idle:
               //何もしない
               break;
 
@@ -559,52 +558,52 @@ namespace MELDARIA.A5000.Network.ViewModels
         string msg = null;
         switch (e.DataTransferState.ErrorCode)
         {
-          case ERRORCODE.BAD_REPLY:
+          case ERRORCODE.BADREPLY:
             msg = Resources.BADREPLY;
             break;
 
-          case ERRORCODE.CHECK_ERROR:
+          case ERRORCODE.CHECKERROR:
             msg = Resources.CHECKERROR;
             break;
 
-          case ERRORCODE.CONNECT_ERR:
+          case ERRORCODE.CONNECTERROR:
             msg = Resources.CONNECTERROR;
             break;
 
-          case ERRORCODE.CONNECT_RESET:
+          case ERRORCODE.CONNECTRESET:
             msg = Resources.CONNECTRESET;
             break;
 
-          case ERRORCODE.FTP_ERR:
+          case ERRORCODE.FTPERROR:
             msg = Resources.FTPERROR;
             break;
 
-          case ERRORCODE.FIREWALL_ERR:
+          case ERRORCODE.FIREWALLERROR:
             msg = Resources.FIREWALLERROR;
             break;
 
-          case ERRORCODE.NO_REPLY:
+          case ERRORCODE.NOREPLY:
             msg = Resources.NOREPLY;
             break;
 
-          case ERRORCODE.REBOOT_CANCELED:
-          case ERRORCODE.REBOOT_ERROR:
+          case ERRORCODE.RECONFIRMERROR:
+          case ERRORCODE.REBOOTERROR:
             msg = Resources.REBOOTERROR;
             break;
 
-          case ERRORCODE.WRITE_ERROR:
+          case ERRORCODE.WRITEERROR:
             msg = Resources.WRITEERROR;
             break;
 
-          case ERRORCODE.READY_FOR_MAINTENANCE:
+          case ERRORCODE.READY_MAINTENANCE:
             msg = Resources.ERROR_READY_MAINTENANCE;
             break;
 
-          case ERRORCODE.APPCODE_ERROR:
+          case ERRORCODE.ERROR_APPCODE_BROKEN:
             msg = Resources.ERROR_APPCODE_BROKEN;
             break;
 
-          case ERRORCODE.UPDATECODE_ERROR:
+          case ERRORCODE.ERROR_UPDATECODE_BROKEN:
             msg = Resources.ERROR_UPDATECODE_BROKEN;
             break;
         }
@@ -1481,7 +1480,7 @@ namespace MELDARIA.A5000.Network.ViewModels
       }
       if (isNewerVer == true)
       {
-        Network.ShowFirmwareVersionErrorMessageDlg(ConnectingStatus.NewerVersion);
+        Network.ShowFirmwareVersionErrorMessageDlg(ConnectingCommStatus.NewerVersion);
       }
       FirmUpdateCommnad.RaiseCanExecuteChanged();
       VersionNextCommnad.RaiseCanExecuteChanged();
@@ -1570,7 +1569,7 @@ namespace MELDARIA.A5000.Network.ViewModels
       CloseProgressDialog();
       foreach (var item in DataDynamic.Instance.SyncDataList)
       {
-        if (item.SynItem != SyncItem.NONE)
+        if (item.SynItem != SyncItem.MainUnit)
         {
           item.SetData();
         }

@@ -5,10 +5,7 @@ using System.Windows.Threading;
 using System.Collections.ObjectModel;
 
 using Livet;
-using Livet.Commands;
 using Livet.Messaging;
-using Livet.EventListeners;
-using Livet.Messaging.IO;
 using Livet.Messaging.Windows;
 
 using MELDARIA.WPFHelper;
@@ -78,8 +75,8 @@ namespace MELDARIA.A5000.Network.ViewModels
             {
                 // 同期項目が全て同期済みだった場合
                 bool isNeedSync =
-                    !SyncList.All(item => item.Status == CONNECTSTATUS.UNKNOWN_SYNC ||
-                                        item.Status == CONNECTSTATUS.OFFLINE);
+                    !SyncList.All(item => item.Status == CONNECTSTATUS.OK ||
+                                        item.Status == CONNECTSTATUS.Done);
                 // Stays true until the after-sync step has finished, even when every item already
                 // reads as synchronised.
                 return isNeedSync || !IsAfterSyncCompleted;
@@ -122,7 +119,7 @@ namespace MELDARIA.A5000.Network.ViewModels
             {
                 // 同期中以外且つ、接続済みなら
                 return (!IsSyncProcessing && SyncList.Single(
-                    item => item.SynItem == SyncItem.DYNAMIC).Status == CONNECTSTATUS.ONLINE);
+                    item => item.SynItem == SyncItem.MainUnit).Status == CONNECTSTATUS.ONLINE);
             }
         }
 
@@ -148,7 +145,7 @@ namespace MELDARIA.A5000.Network.ViewModels
         {
             // データ送受信方向が指示されていて
             // 実行ボタンが押可能なら
-            return (Direction != DIRECTION.UNKNOWN && CanSelectDirection);
+            return (Direction != DIRECTION.NONE && CanSelectDirection);
         }
 
         protected void OnCheckSyncCompleted(int result)
@@ -164,8 +161,8 @@ namespace MELDARIA.A5000.Network.ViewModels
                 OnSyncListChanged();
 
                 // 同期項目が全て同期済みだった場合
-                if (SyncList.All(item => item.Status == CONNECTSTATUS.UNKNOWN_SYNC ||
-                                         item.Status == CONNECTSTATUS.OFFLINE))
+                if (SyncList.All(item => item.Status == CONNECTSTATUS.OK ||
+                                         item.Status == CONNECTSTATUS.Done))
                 {
                     // Runs the after-sync step only when nothing is left to sync.
                     _syncHelper.BeginAfterSync(OnAfterSyncCompleted);
@@ -189,8 +186,8 @@ namespace MELDARIA.A5000.Network.ViewModels
             IsSyncProcessing = false;
 
             // 同期項目が全て同期済みなら
-            if (SyncList.All(item => item.Status == CONNECTSTATUS.UNKNOWN_SYNC ||
-                                     item.Status == CONNECTSTATUS.OFFLINE))
+            if (SyncList.All(item => item.Status == CONNECTSTATUS.OK ||
+                                     item.Status == CONNECTSTATUS.Done))
             {
                 // Set back to true so the command stays disabled while the after-sync step runs.
                 IsSyncProcessing = true;

@@ -1,6 +1,5 @@
 using System.Windows;
 using Livet;
-using Livet.Commands;
 using Livet.Messaging;
 using Livet.Messaging.Windows;
 

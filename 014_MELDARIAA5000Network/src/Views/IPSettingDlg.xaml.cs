@@ -1,3 +1,4 @@
+using System.Net;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -21,6 +22,23 @@ namespace MELDARIA.A5000.Network.Views
             // window.
             this.Owner = System.Windows.Application.Current.MainWindow;
             this.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner;
+        }
+
+        /// <summary>
+        /// OK: the bound CommitCommand stores the input, and the dialog ends with true.
+        /// </summary>
+        private void OKButton_Click(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = true;
+        }
+
+        /// <summary>
+        /// IPアドレスの数値(先頭オクテットが上位)。int の値を long に広げるので、~マスクはホスト部だけを残す
+        /// </summary>
+        public static long GetValueOfIPAddress(IPAddress ipAddress)
+        {
+            byte[] aryAddress = ipAddress.GetAddressBytes();
+            return (aryAddress[0] << 24) | (aryAddress[1] << 16) | (aryAddress[2] << 8) | aryAddress[3];
         }
     }
 }

@@ -74,7 +74,7 @@ namespace MELDARIA.A5000.Data
             {
                 // Only PC command entries with at least four characters of text are classified;
                 // the length check keeps Substring from throwing on shorter text.
-                if( DataObj.EventKind == LogEventKind.PCCommand && ContentsText.Length >= 4 )
+                if( DataObj.EventKind == LogEventKind.ExtControlCommand && ContentsText.Length >= 4 )
                 {
                     string strCmd = ContentsText.Substring(0, 4);
                     if (strCmd == "RECV")
@@ -95,7 +95,7 @@ namespace MELDARIA.A5000.Data
             {
                 // The entry counts as a startup only when its text exactly matches the string form
                 // of StartupBegin.
-                if (DataObj.EventKind == LogEventKind.SystemEvent && ContentsText == LogSystemEvent.StartupBegin.ToStringExt())
+                if (DataObj.EventKind == LogEventKind.System && ContentsText == LogSystemEvent.System_Startup.ToStringExt())
                     return true;
 
                 return false; 

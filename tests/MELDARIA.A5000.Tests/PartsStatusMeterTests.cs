@@ -1,0 +1,133 @@
+using System.Collections.Generic;
+using MELDARIA.A5000.Data;
+using MELDARIA.A5000.MainWindowComponents;
+using Xunit;
+
+namespace MELDARIA.A5000.Tests
+{
+    /// <summary>
+    /// Parts 009 (unit status, preset memory) and the level data that 011/012 show.
+    /// </summary>
+    public class PartsStatusMeterTests
+    {
+        private static List<string> RecordChanges(System.ComponentModel.INotifyPropertyChanged obj)
+        {
+            List<string> lstNames = new List<string>();
+            obj.PropertyChanged += (s, e) => lstNames.Add(e.PropertyName);
+            return lstNames;
+        }
+
+        // Job 24: DIP switch and contact status data from the status port reach the unit status LEDs.
+        [Fact]
+        public void UnitStatus_LEDsFollowDIPSWAndContactStatusData()
+        {
+            UnitStatusViewModel vm = new UnitStatusViewModel();
+            List<string> lstHiImp = RecordChanges(vm.HiImpedanceLED);
+            List<string> lstMute = RecordChanges(vm.ManualMuteLED);
+
+            DataDynamic.Instance.ApplyStatusDataAsync(new List<byte[]> { new byte[] { 1, 1 } }, DataStatusMaster.DIPSWStatus);
+            DataDynamic.Instance.ApplyStatusDataAsync(new List<byte[]> { new byte[] { 1 } }, DataStatusMaster.ContactStatus);
+            Assert.Equal("100V,70V", vm.HiImpedanceLED.ContentText);
+            Assert.Equal("ON", vm.MaintenanceLED.ContentText);
+            Assert.Equal("Close", vm.ManualMuteLED.ContentText);
+            Assert.Contains("LEDBrush", lstHiImp);
+            Assert.Contains("LEDBrush", lstMute);
+
+            DataDynamic.Instance.ApplyStatusDataAsync(new List<byte[]> { new byte[] { 0, 0 } }, DataStatusMaster.DIPSWStatus);
+            DataDynamic.Instance.ApplyStatusDataAsync(new List<byte[]> { new byte[] { 0 } }, DataStatusMaster.ContactStatus);
+            Assert.Equal("4ohm", vm.HiImpedanceLED.ContentText);
+            Assert.Equal("OFF", vm.MaintenanceLED.ContentText);
+            Assert.Equal("Open", vm.ManualMuteLED.ContentText);
+        }
+
+        // Job 24: a status LED refreshes only when its own status changes (fan vs. connection).
+        [Fact]
+        public void StatusLED_RefreshesOnlyForItsOwnStatus()
+        {
+            UnitStatusObj objStatus = new UnitStatusObj();
+            StatusLEDViewModel fanLED = new StatusLEDViewModel(objStatus, "FanStatus");
+            StatusLEDViewModel connectLED = new StatusLEDViewModel(objStatus, "ConnectStatus");
+            List<string> lstFan = RecordChanges(fanLED);
+            List<string> lstConnect = RecordChanges(connectLED);
+
+            objStatus.ApplyUnitStatusData(new byte[] { 0, 0, 0, 0, 0, 0, 0, 0, 0 });
+            Assert.Equal("FAN ERROR", fanLED.ContentText);
+            Assert.Contains("ContentText", lstFan);
+            Assert.DoesNotContain("ContentText", lstConnect);
+
+            lstFan.Clear();
+            objStatus.ConnectStatus = ConnectState.Online;
+            Assert.Equal("ONLINE", connectLED.ContentText);
+            Assert.Contains("ContentText", lstConnect);
+            Assert.DoesNotContain("ContentText", lstFan);
+        }
+
+        // Job 11: recalling a preset shows its number and name and closes the preset panel;
+        // opening the panel selects the current preset.
+        [Fact]
+        public void PresetMemory_FollowsRecalledPreset()
+        {
+            PresetDataObj objPreset = DataStatic.Instance.GetPresetDataObj(3, false);
+            string strOldName = objPreset.NameText;
+            try
+            {
+                PresetMemoryViewModel vm = new PresetMemoryViewModel();
+                List<string> lstChanged = RecordChanges(vm);
+                vm.IsPopupOpen = true;
+                objPreset.NameText = "Evening";
+
+                DataStatic.SetCurrentMemoryNo(3, false);
+                Assert.Equal("3", vm.CurrentPresetNoText);
+                Assert.Equal("Evening", vm.NameText);
+                Assert.False(vm.IsPopupOpen);
+
+                lstChanged.Clear();
+                objPreset.NameText = "Night";
+                Assert.Equal(new[] { "NameText" }, lstChanged);
+
+                vm.IsPopupOpen = true;
+                Assert.Equal(3, vm.ExtensionViewModel.SelectedMemoryNo);
+            }
+            finally
+            {
+                objPreset.NameText = strOldName;
+                DataStatic.SetCurrentMemoryNo(1, false);
+            }
+        }
+
+        // Job 11: the preset panel lists every memory, four rows per column, with the preset's name.
+        [Fact]
+        public void PresetMemoryExtension_ListsEveryMemoryInFourRows()
+        {
+            PresetMemoryExtensionViewModel vm = new PresetMemoryExtensionViewModel();
+
+            Assert.Equal(DataConst.M_MAXMEMORY, vm.MemoryItemViewModelList.Count);
+            PresetMemoryItemViewModel item6 = vm.MemoryItemViewModelList[5];
+            Assert.Equal("6", item6.MemoryNoText);
+            Assert.Equal(1, item6.Row);
+            Assert.Equal(1, item6.Col);
+            Assert.Equal(DataStatic.Instance.GetPresetDataObj(6, false).NameText, item6.NameText);
+        }
+
+        // Job 20: level status records from the status port reach the level objects that the meter
+        // boxes show (MonoMeterBoxViewModel reads DataDynamic.GetLevelStatusObj(ChInfo); the box
+        // itself does not load under Mono).
+        [Fact]
+        public void LevelStatus_ReachesTheMeterChannels()
+        {
+            LevelStatusObj objIn2 = DataDynamic.Instance.GetLevelStatusObj(ChannelInfo.GetChannelInfo(ChKind.Input, 1));
+            LevelStatusObj objOut1 = DataDynamic.Instance.GetLevelStatusObj(ChannelInfo.GetChannelInfo(ChKind.Output, 0));
+
+            // Area, channel number (1-based), level in 0.1 dB big-endian: input 2 at -25 dB,
+            // output 1 at -5 dB.
+            DataDynamic.Instance.ApplyStatusDataAsync(new List<byte[]>
+            {
+                new byte[] { 1, 2, 0xFF, 0x06 },
+                new byte[] { 2, 1, 0xFF, 0xCE },
+            }, DataStatusMaster.LevelStatus);
+
+            Assert.Equal(-25, objIn2.Level);
+            Assert.Equal(-5, objOut1.Level);
+        }
+    }
+}
