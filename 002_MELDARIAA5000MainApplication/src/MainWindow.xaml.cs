@@ -8,7 +8,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Threading;
 using System.Windows.Interop;
-using Microsoft.Windows.Controls.Ribbon;
+using System.Windows.Controls.Ribbon;
 
 using MELDARIA.A5000.ConfigCtrl;
 using MELDARIA.A5000.Data;
@@ -28,7 +28,7 @@ namespace MELDARIA.A5000.MainApplication
 	/// <summary>
 	/// Interaction logic for MainWindow.xaml
 	/// </summary>
-	public partial class MainWindow : Microsoft.Windows.Controls.Ribbon.RibbonWindow
+	public partial class MainWindow : System.Windows.Controls.Ribbon.RibbonWindow
 	{
 		#region member valiables
 
@@ -97,6 +97,16 @@ namespace MELDARIA.A5000.MainApplication
 					_UpdateUnitViewTimer = new DispatcherTimer(DispatcherPriority.SystemIdle);
 					_UpdateUnitViewTimer.Interval = new TimeSpan(0, 0, 3);
 					_UpdateUnitViewTimer.Tick += new EventHandler(UpdateUnitViewTimer_Tick);
+				}
+
+				if (_UpdateCommandUITimer == null)
+				{
+					// Requeries the commands once a second, since connection state changes on
+					// network threads do not make WPF re-run CanExecute; stopped in Closing.
+					_UpdateCommandUITimer = new DispatcherTimer();
+					_UpdateCommandUITimer.Interval = new TimeSpan(0, 0, 1);
+					_UpdateCommandUITimer.Tick += new EventHandler(UpdateCommandUITimer_Tick);
+					_UpdateCommandUITimer.Start();
 				}
 
                 // With runParts false the normal document and view model are created; true runs
@@ -1381,6 +1391,8 @@ namespace MELDARIA.A5000.MainApplication
 				// closed. FinishingFileLoad runs in both cases.
 				bool result = Network.Network.BulkReceive();
 				A5000Document document = A5000Document.GetDocument();
+				// Closes the preparation message that CreateUnit(BulkReceive) showed.
+				document.CloseWaitForFinishDlg();
 
 				if (result)
 				{

@@ -22,11 +22,7 @@ namespace MELDARIA.A5000.EQCtrl
             set { SetValue(CommandProperty, value); }
         }
 
-        /// <summary>
-        /// The default value is null for an enum-typed property, which WPF rejects when the
-        /// property is registered.
-        /// </summary>
-        public static readonly DependencyProperty OpeKindProperty = DependencyProperty.Register("OpeKind", typeof(MELDARIA.UsabilityHelper.OperationKind), typeof(InputEventOperationCommandAction), new UIPropertyMetadata(null));
+        public static readonly DependencyProperty OpeKindProperty = DependencyProperty.Register("OpeKind", typeof(MELDARIA.UsabilityHelper.OperationKind), typeof(InputEventOperationCommandAction), new UIPropertyMetadata(default(MELDARIA.UsabilityHelper.OperationKind)));
         public MELDARIA.UsabilityHelper.OperationKind OpeKind
         {
             get { return (MELDARIA.UsabilityHelper.OperationKind)GetValue(OpeKindProperty); }

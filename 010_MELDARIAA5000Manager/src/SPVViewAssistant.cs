@@ -36,14 +36,10 @@ namespace MELDARIA.A5000.Manager
 
                     if (objActive != null)
                     {
-                        // Meter boxes cannot be selected, so only non-meter boxes feed box
-                        // selection into TargetBoxManager.
-                        if (box.BoxType != BoxType.METER &&
-                            box.BoxType != BoxType.METER)
-                        {
-                            objActive.NotifyBoxSelectEvent
-                                += TargetBoxManager.Instance._NotifyBoxSelectedEventHandler;
-                        }
+                        // Meter boxes feed their selection too: TargetBoxManager keeps it apart
+                        // as the active meter, and the main window opens the level monitor.
+                        objActive.NotifyBoxSelectEvent
+                            += TargetBoxManager.Instance._NotifyBoxSelectedEventHandler;
 
                         TargetBoxManager.Instance.NotifyTargetBoxChangedEvent
                             += objActive._NotifyTargetBoxChangedEventHandler;

@@ -14,6 +14,11 @@ namespace UnitStandIn
         /// <summary>Largest part of the image asked for at once</summary>
         public const int FIRMWARE_CHUNK_SIZE = 0x10000;
 
+        /// <summary>Firmware version that an update installs (the image is opaque to the stand-in)</summary>
+        public uint UpdateVersion { get; set; }
+        /// <summary>The image written by the last completed update</summary>
+        public byte[] FirmwareImage { get; private set; }
+
         private byte _UpdateMode;                  // 0 off, 1 ready (normal update mode)
         private MemoryStream _Image = new MemoryStream();
         private int _RequestedSize;
@@ -120,7 +125,8 @@ namespace UnitStandIn
                         {
                             return new byte[] { 1 };
                         }
-                        FirmwareVersion = ImageVersion(_Image.ToArray());
+                        FirmwareImage = _Image.ToArray();
+                        FirmwareVersion = UpdateVersion;
                         _UpdateMode = 0;
                         reboot = true;
                         return new byte[] { 3 };
@@ -128,12 +134,6 @@ namespace UnitStandIn
                         return new byte[0];
                 }
             }
-        }
-
-        /// <summary>Version that the written image carries</summary>
-        private uint ImageVersion(byte[] image)
-        {
-            return image.Length >= 4 ? ReadUInt32(image, 0) : FirmwareVersion;
         }
     }
 }

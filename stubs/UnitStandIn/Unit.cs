@@ -51,6 +51,7 @@ namespace UnitStandIn
         public Unit()
         {
             FirmwareVersion = 0x01050000;
+            UpdateVersion = 0x01050000;
             DspVersion = 0x01000000;
             PresetNo = 1;
             MacAddress = new byte[] { 0x02, 0x00, 0x00, 0x00, 0x50, 0x00 };

@@ -1,0 +1,146 @@
+// Jobs that talk to the unit, run through the program's own network classes against the A5000 unit stand-in (stubs/UnitStandIn) on 127.0.0.1.
+using System;
+using System.Net;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Threading;
+using MELDARIA.A5000.Data;
+using MELDARIA.A5000.Manager;
+using MELDARIA.A5000.Network.Models;
+using UnitStandIn;
+using Xunit;
+
+namespace MELDARIA.A5000.Tests
+{
+    /// <summary>
+    /// Job 25 (firmware version check and update) end to end. The other unit jobs reach the unit
+    /// through DataEditManager's send or DataStatusManager's receive, which read
+    /// A5000Document.GetDocument() (A5000Document holds a Window) and so throw under Mono.
+    /// </summary>
+    public class UnitStandInJobTests : IDisposable
+    {
+        private readonly Unit _Unit = new Unit();
+
+        public UnitStandInJobTests()
+        {
+            _Unit.Start(IPAddress.Loopback);
+            // the program reaches the unit through its own unit address setting
+            DataStatic.SetUnitIPAddress(IPAddress.Loopback, 0);
+        }
+
+        public void Dispose()
+        {
+            _Unit.Stop();
+        }
+
+        #region helpers
+
+        /// <summary>Runs the body on a thread of its own, whose dispatcher the body pumps (see Pump)</summary>
+        private static void OnProgramThread(Action body)
+        {
+            Exception error = null;
+            var thread = new Thread(() =>
+            {
+                try
+                {
+                    body();
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+            });
+            thread.Start();
+            thread.Join();
+            if (error != null)
+            {
+                ExceptionDispatchInfo.Capture(error).Throw();
+            }
+        }
+
+        /// <summary>Runs the dispatcher until done() holds or the time is up; returns done()</summary>
+        private static bool Pump(Func<bool> done, int timeoutMs)
+        {
+            var frame = new DispatcherFrame();
+            DateTime end = DateTime.UtcNow.AddMilliseconds(timeoutMs);
+            var timer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(20) };
+            timer.Tick += (sender, e) =>
+            {
+                if (done() || DateTime.UtcNow >= end)
+                {
+                    frame.Continue = false;
+                }
+            };
+            timer.Start();
+            Dispatcher.PushFrame(frame);
+            timer.Stop();
+            return done();
+        }
+
+        /// <summary>The version check of the connect job; null when it failed</summary>
+        private static uint? QueryVersion()
+        {
+            bool? success = null;
+            var config = new VersionConfig(DataStatic.GetUnitIPAddress(), (sender, ok) => success = ok);
+            Assert.True(Pump(() => success.HasValue, 15000), "no version result");
+            return success.Value ? config.VersionNo : (uint?)null;
+        }
+
+        #endregion
+
+        [Fact]
+        public void Job25_VersionCheckReadsTheUnitsFirmwareVersion()
+        {
+            OnProgramThread(() =>
+            {
+                uint? version = QueryVersion();
+
+                Assert.Equal(0x01050000u, version);
+                Assert.Equal(VersionComparison.Supported, VersionCheckHelper.CheckVersion(version.Value));
+            });
+        }
+
+        [Fact]
+        public void Job25_FirmwareUpdateOfAnOlderUnitRunsToCompletion()
+        {
+            _Unit.FirmwareVersion = 0x01040000;
+            OnProgramThread(() =>
+            {
+                Assert.Equal(VersionComparison.Older, VersionCheckHelper.CheckVersion(QueryVersion().Value));
+
+                var manager = new FirmUpdateManager();
+                bool completed = false;
+                bool aborted = false;
+                manager.NotifyCompletedEvent += (sender, e) => completed = true;
+                manager.NotifyAbortedEvent += (sender, e) => aborted = true;
+                manager.BeginFirmwareUpdate(DataStatic.GetUnitIPAddress());
+                Pump(() => completed || aborted, 60000);
+
+                Assert.True(completed);
+                Assert.Equal(ERRORCODE.SUCCESS, manager.ErrorCode);
+                Assert.Equal(MELDARIA.A5000.Data.Properties.Resources.firmware, _Unit.FirmwareImage);
+                Assert.Equal(VersionComparison.Supported, VersionCheckHelper.CheckVersion(QueryVersion().Value));
+            });
+        }
+
+        // Without a unit at the address, the version check of the connect job fails and a
+        // firmware update ends at once with a connect error.
+        [Fact]
+        public void NoUnit_VersionCheckFails_AndFirmwareUpdateAbortsWithConnectError()
+        {
+            _Unit.Stop();
+            OnProgramThread(() =>
+            {
+                Assert.Null(QueryVersion());
+
+                var manager = new FirmUpdateManager();
+                bool aborted = false;
+                manager.NotifyAbortedEvent += (sender, e) => aborted = true;
+                manager.BeginFirmwareUpdate(DataStatic.GetUnitIPAddress());
+
+                Assert.True(Pump(() => aborted, 10000));
+                Assert.Equal(ERRORCODE.CONNECTERROR, manager.ErrorCode);
+            });
+        }
+    }
+}
