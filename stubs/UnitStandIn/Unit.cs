@@ -108,21 +108,11 @@ namespace UnitStandIn
             }
         }
 
-        /// <summary>Puts a file into the unit's FTP area</summary>
-        public void PutFile(string name, byte[] data)
+        internal void PutFile(string name, byte[] data)
         {
             lock (_Sync)
             {
                 _Files[name] = data;
-            }
-        }
-
-        /// <summary>Time stamp (FILETIME, -1 for none) of a stored item 1-17</summary>
-        public long GetStamp(int item)
-        {
-            lock (_Sync)
-            {
-                return _Stamps[item - 1];
             }
         }
 

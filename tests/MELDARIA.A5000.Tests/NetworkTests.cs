@@ -6,6 +6,7 @@ using System.Text;
 using MELDARIA.A5000.Data;
 using MELDARIA.A5000.Network.Models;
 using MELDARIA.A5000.Network.ViewModels;
+using MELDARIA.WPFHelper;
 using Xunit;
 
 namespace MELDARIA.A5000.Tests
@@ -116,6 +117,23 @@ namespace MELDARIA.A5000.Tests
             uint version = DataConst.SupportedVersionOfUnit + offset;
 
             Assert.Equal(expected, VersionCheckHelper.CheckVersion(version));
+        }
+
+        [Fact]
+        public void VersionReply_SplitAcrossReads_GivesTheFirmwareVersion()
+        {
+            bool? success = null;
+            VersionConfig config = new VersionConfig(IPAddress.Loopback, (x, isSuccess) => success = isSuccess);
+            TCPAsyncClient client = new TCPAsyncClient((x, y) => { }, (x, y) => { }, x => { });
+            // 'D', QueryVersionNo, contents 9 bytes: 1 item of 8 bytes, the first 4 the firmware version
+            byte[] reply = { 0x44, 0x01, 0x00, 0x09, 0x01, 0x01, 0x05, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
+
+            config.ProcessReceive(client, reply.Take(6).ToArray());
+            Assert.Null(success);
+            config.ProcessReceive(client, reply.Skip(6).ToArray());
+
+            Assert.True(success);
+            Assert.Equal(0x01050000u, config.VersionNo);
         }
 
         [Fact]

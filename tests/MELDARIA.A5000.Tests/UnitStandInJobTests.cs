@@ -13,9 +13,10 @@ using Xunit;
 namespace MELDARIA.A5000.Tests
 {
     /// <summary>
-    /// Job 25 (firmware version check and update) end to end. The other unit jobs reach the unit
-    /// through DataEditManager's send or DataStatusManager's receive, which read
-    /// A5000Document.GetDocument() (A5000Document holds a Window) and so throw under Mono.
+    /// The version check that starts the connect job (6) and the firmware update (25), end to end.
+    /// The other unit jobs reach the unit through DataEditManager's send or DataStatusManager's
+    /// receive, which read A5000Document.GetDocument() (A5000Document holds a Window) and so
+    /// throw under Mono.
     /// </summary>
     public class UnitStandInJobTests : IDisposable
     {
@@ -89,7 +90,7 @@ namespace MELDARIA.A5000.Tests
         #endregion
 
         [Fact]
-        public void Job25_VersionCheckReadsTheUnitsFirmwareVersion()
+        public void Job06And25_VersionCheckReadsTheUnitsFirmwareVersion()
         {
             OnProgramThread(() =>
             {

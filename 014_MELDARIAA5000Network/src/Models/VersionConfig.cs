@@ -21,6 +21,10 @@ namespace MELDARIA.A5000.Network.Models
         /// </summary>
         private FIFOQueue _ReceiveQueue = new FIFOQueue(4096);
         /// <summary>
+        /// 解析途中の受信メッセージパーサ
+        /// </summary>
+        private DataEditMessageParser _ReceiveParser;
+        /// <summary>
         /// TCPクライアント
         /// </summary>
         private TCPAsyncClient _TCPClient;
@@ -149,7 +153,13 @@ namespace MELDARIA.A5000.Network.Models
                 // then fails, no timer is left to report the failure.
                 _TimeoutTimer.Stop(TIMERKEY.RECEIVE);
 
-                DataEditMessageParser pm = new DataEditMessageParser();
+                // The parser is kept until the reply is complete, since it has already read the
+                // header of a reply whose contents are still to come.
+                if (_ReceiveParser == null)
+                {
+                    _ReceiveParser = new DataEditMessageParser();
+                }
+                DataEditMessageParser pm = _ReceiveParser;
                 // Chunks collect in the 4096-byte queue, so a reply split over several reads can
                 // still be parsed once it is complete.
                 _ReceiveQueue.Write(aryReceiveData);
