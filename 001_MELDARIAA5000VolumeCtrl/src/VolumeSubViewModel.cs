@@ -66,6 +66,16 @@ namespace MELDARIA.A5000.VolumeCtrl
             }
         }
         /// <summary>
+        /// FaderKind (A5000Slider reads it for its gain/position conversion)
+        /// </summary>
+        public VRKind FaderKind
+        {
+            get
+            {
+                return DataObj.VRKind;
+            }
+        }
+        /// <summary>
         /// Gain(文字列)
         /// </summary>
         public string GainText

@@ -116,6 +116,7 @@ namespace MELDARIA.A5000.MainApplication
                 if( !runParts)
                 {
                     A5000Document.CreateDocument(this);
+                    A5000Document.GetDocument().FileLoaded += Document_FileLoaded;
 
                     this.DataContext = A5000Director.Instance.MainWndViewModel;
                 }
@@ -682,8 +683,8 @@ namespace MELDARIA.A5000.MainApplication
 
 		/// <summary>
 		/// Order matters: a pending edit or a refused close aborts before the current document is
-		/// closed, and the file is opened only after the close. Auto connect runs after the wait
-		/// cursor is restored, and only when the file opened.
+		/// closed, and the file is opened only after the close. Auto connect runs once the file has
+		/// loaded (Document_FileLoaded).
 		/// </summary>
 		private void OpenFile(string sFilePath)
 		{
@@ -708,8 +709,15 @@ namespace MELDARIA.A5000.MainApplication
 					return;
 				}
 			}
+		}
 
-			if (doc.AutoConnect)
+		/// <summary>
+		/// The file loads in the background after OpenFile has returned, so its auto connect
+		/// setting is read here.
+		/// </summary>
+		private void Document_FileLoaded(object sender, EventArgs e)
+		{
+			if (A5000Document.GetDocument().AutoConnect)
 			{
 				Network.Network.Connect();
 			}

@@ -300,6 +300,8 @@ namespace MELDARIA.A5000.EQCtrl
                     case FILTERKIND.Thru:
                     case FILTERKIND.HPF6:
                     case FILTERKIND.LPF6:
+                    case FILTERKIND.HPF12:
+                    case FILTERKIND.LPF12:
                     case FILTERKIND.APF:
                     case FILTERKIND.Notch:
                         // Kinds listed here have no gain parameter, so the gain control is hidden.

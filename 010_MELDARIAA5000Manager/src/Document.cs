@@ -17,6 +17,8 @@ namespace MELDARIA.A5000.Manager
     {
         #region Fields
         public event EventHandler AutoConnectChanged;
+        /// <summary>Raised on the UI thread when a file opened with OpenFile has finished loading</summary>
+        public event EventHandler FileLoaded;
 
         private TimerHelper _ReconnectTimeoutTimer = new TimerHelper();
         private uint _FileVersion;
@@ -819,6 +821,11 @@ namespace MELDARIA.A5000.Manager
             finally
             {
                 CloseWaitForFinishDlg();
+            }
+
+            if (this.FileLoaded != null)
+            {
+                this.FileLoaded(this, EventArgs.Empty);
             }
         }
 

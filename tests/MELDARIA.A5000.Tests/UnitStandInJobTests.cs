@@ -50,9 +50,9 @@ namespace MELDARIA.A5000.Tests
                 {
                     error = ex;
                 }
-            });
+            }) { IsBackground = true };
             thread.Start();
-            thread.Join();
+            Assert.True(thread.Join(TimeSpan.FromMinutes(3)), "the job did not end");
             if (error != null)
             {
                 ExceptionDispatchInfo.Capture(error).Throw();

@@ -1,9 +1,0 @@
-using Xunit;
-namespace MELDARIA.A5000.Tests
-{
-    public class SmokeTests
-    {
-        [Fact]
-        public void Runs() { Assert.True(true); }
-    }
-}
