@@ -100,11 +100,6 @@ namespace MELDARIA.A5000.Data
         {
             try
             {
-                if (nStatusMaster != DataStatusMaster.RealTimeLog)
-                {
-                    return;
-                }
-
                 string strStatusTime = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
                 foreach (byte[] aryData in lstData)
                 {

@@ -1435,6 +1435,8 @@ namespace MELDARIA.A5000.Manager
                         {
                             item.Status = item.IsDifferent() ? CONNECTSTATUS.Different : CONNECTSTATUS.OK;
                         }
+                        // 本体の行は接続済みを示す(同期方向の選択を可能にする)
+                        DataDynamic.Instance.SyncDataList.Single((item) => item.SynItem == SyncItem.MainUnit).Status = CONNECTSTATUS.ONLINE;
                         this.SeqType = SEQUENCETYPE.SEQUENCECLEAR;
                         _parent.OnCheckSyncComplete(this, Constant.RESULT_SUCCESS);
                     }

@@ -40,7 +40,7 @@ namespace MELDARIA.A5000.Manager
 			FTPClient ftp = new FTPClient();
 			ftp.NotifyProcess += OnFTPSendProcess;
 			ftp.NotifyResult += OnFTPSendResult;
-			ftp.BeginUpload( String.Format( "ftp://{0}/{1}", TargetIPAddress, m_sAppFirmwareData ), File.ReadAllBytes( _TempFileName ) );
+			ftp.BeginUpload( String.Format( "ftp://{0}/{1}", TargetIPAddress, m_sAppFirmwareData ), aryData );
 		}
 
 		#endregion

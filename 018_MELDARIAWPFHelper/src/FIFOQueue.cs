@@ -39,10 +39,6 @@ namespace MELDARIA.WPFHelper
         /// <summary>Removes and returns the oldest nCount bytes</summary>
         public byte[] Read(int nCount)
         {
-            if (nCount > _Count)
-            {
-                throw new InvalidOperationException("FIFOQueue underflow");
-            }
             byte[] data = new byte[nCount];
             int first = Math.Min(nCount, _Buffer.Length - _Head);
             Array.Copy(_Buffer, _Head, data, 0, first);

@@ -8,8 +8,8 @@ namespace MELDARIA.WPFHelper
 {
     /// <summary>
     /// FTP upload and download (FtpWebRequest) with the shared User/Password. The transfer runs
-    /// on a worker thread; NotifyProcess (each chunk) and NotifyResult (the end) are raised on the
-    /// dispatcher of the thread that started it.
+    /// on a worker thread; NotifyProcess (each uploaded chunk) and NotifyResult (the end) are
+    /// raised on the dispatcher of the thread that started it.
     /// </summary>
     public class FTPClient
     {
@@ -23,7 +23,7 @@ namespace MELDARIA.WPFHelper
         /// <summary>FTP password of every transfer</summary>
         public static string Password { get; set; }
 
-        /// <summary>A chunk was transferred (or failed)</summary>
+        /// <summary>A chunk was uploaded (or failed)</summary>
         public event EventHandler<FTPProcessEventArgs> NotifyProcess;
 
         /// <summary>The transfer ended</summary>
@@ -88,12 +88,7 @@ namespace MELDARIA.WPFHelper
                 using (WebResponse response = request.GetResponse())
                 using (Stream stream = response.GetResponseStream())
                 {
-                    byte[] buffer = new byte[CHUNK_SIZE];
-                    int size;
-                    while ((size = stream.Read(buffer, 0, buffer.Length)) > 0)
-                    {
-                        TransferChunk(() => received.Write(buffer, 0, size), size);
-                    }
+                    stream.CopyTo(received);
                 }
                 received.Position = 0;
                 PostResult(new FTPResultEventArgs(true, received, null));

@@ -12,8 +12,6 @@ namespace MELDARIA.WPFHelper
     /// </summary>
     public static class ProfileHelper
     {
-        private static readonly object _Lock = new object();
-
         /// <summary>Full path of the running application's executable</summary>
         public static string GetAppPath()
         {
@@ -30,53 +28,47 @@ namespace MELDARIA.WPFHelper
         /// <summary>Reads a value; returns defaultValue when the file, section or key is absent</summary>
         public static string GetProfileString(string appName, string section, string key, string defaultValue)
         {
-            lock (_Lock)
+            List<string> lines = ReadLines(appName);
+            int nSectionLine = FindSection(lines, section);
+            if (nSectionLine >= 0)
             {
-                List<string> lines = ReadLines(appName);
-                int nSectionLine = FindSection(lines, section);
-                if (nSectionLine >= 0)
+                int nKeyLine = FindKey(lines, nSectionLine, key);
+                if (nKeyLine >= 0)
                 {
-                    int nKeyLine = FindKey(lines, nSectionLine, key);
-                    if (nKeyLine >= 0)
-                    {
-                        string line = lines[nKeyLine];
-                        return line.Substring(line.IndexOf('=') + 1).Trim();
-                    }
+                    string line = lines[nKeyLine];
+                    return line.Substring(line.IndexOf('=') + 1).Trim();
                 }
-                return defaultValue;
             }
+            return defaultValue;
         }
 
         /// <summary>Writes a value, adding the section and key when absent</summary>
         public static void WriteProfileString(string appName, string section, string key, string value)
         {
-            lock (_Lock)
+            List<string> lines = ReadLines(appName);
+            string entry = key + "=" + value;
+            int nSectionLine = FindSection(lines, section);
+            if (nSectionLine < 0)
             {
-                List<string> lines = ReadLines(appName);
-                string entry = key + "=" + value;
-                int nSectionLine = FindSection(lines, section);
-                if (nSectionLine < 0)
+                lines.Add("[" + section + "]");
+                lines.Add(entry);
+            }
+            else
+            {
+                int nKeyLine = FindKey(lines, nSectionLine, key);
+                if (nKeyLine >= 0)
                 {
-                    lines.Add("[" + section + "]");
-                    lines.Add(entry);
+                    lines[nKeyLine] = entry;
                 }
                 else
                 {
-                    int nKeyLine = FindKey(lines, nSectionLine, key);
-                    if (nKeyLine >= 0)
-                    {
-                        lines[nKeyLine] = entry;
-                    }
-                    else
-                    {
-                        lines.Insert(SectionEnd(lines, nSectionLine), entry);
-                    }
+                    lines.Insert(SectionEnd(lines, nSectionLine), entry);
                 }
-
-                string path = GetProfilePath(appName);
-                Directory.CreateDirectory(Path.GetDirectoryName(path));
-                File.WriteAllLines(path, lines);
             }
+
+            string path = GetProfilePath(appName);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllLines(path, lines);
         }
 
         private static string GetProfilePath(string appName)

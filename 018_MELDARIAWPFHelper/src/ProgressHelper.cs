@@ -24,7 +24,7 @@ namespace MELDARIA.WPFHelper
         /// <summary>Completed share in percent (0-100)</summary>
         public int Percentage
         {
-            get { return _Total > 0 ? (int)(_Done * 100 / _Total) : 0; }
+            get { return (int)(_Done * 100 / _Total); }
         }
     }
 }

@@ -45,12 +45,12 @@ namespace MELDARIA.WPFHelper
             _Socket.BeginConnect(address, nPortNo, OnConnect, null);
         }
 
-        /// <summary>Starts sending the data; callback (may be null) runs when the send ends</summary>
+        /// <summary>Starts sending the data; the callback is not used (callers pass null)</summary>
         public void BeginSend(byte[] data, AsyncCallback callback)
         {
             try
             {
-                _Socket.BeginSend(data, 0, data.Length, SocketFlags.None, OnSend, callback);
+                _Socket.BeginSend(data, 0, data.Length, SocketFlags.None, OnSend, null);
             }
             catch (Exception ex)
             {
@@ -185,12 +185,6 @@ namespace MELDARIA.WPFHelper
             {
                 LoggingHelper.ErrorLog(ex);
                 Post(() => Close());
-            }
-
-            AsyncCallback callback = ar.AsyncState as AsyncCallback;
-            if (callback != null)
-            {
-                Post(() => callback(ar));
             }
         }
 

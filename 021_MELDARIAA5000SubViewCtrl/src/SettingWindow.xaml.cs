@@ -61,7 +61,6 @@ namespace MELDARIA.A5000.SubViewCtrl
         {
             try
             {
-                _ViewModel.RequestClose -= ViewModel_RequestClose;
                 IDisposable content = _ViewModel.Content as IDisposable;
                 if (content != null)
                 {

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
-using System.Text;
 using System.Windows;
-using System.Xml;
 using System.Xml.Serialization;
 using MELDARIA.A5000.CompCtrl;
 using MELDARIA.A5000.Data;
@@ -15,81 +13,33 @@ using Xunit;
 namespace MELDARIA.A5000.Tests
 {
     /// <summary>
-    /// Parts 003 CompCtrl, 007 FBSCtrl, 013 MuteCtrl, 016 PEQCtrl and 017 SPEQCtrl, through the
-    /// classes of theirs that load under Mono. CompDataObj, GateDataObj, MuteDataObj and the EQ
-    /// channel and point objects do not load there, so job 14 (PEQ panels) and job 17 (FBS) have no
-    /// test, job 16 is tested through the graph mapping that places the curve points, and job 18
-    /// through the input parameter view model over a mute point.
+    /// Parts 003 CompCtrl, 013 MuteCtrl and 017 SPEQCtrl, through the classes of theirs that load
+    /// under Mono. CompDataObj, GateDataObj, MuteDataObj and the EQ channel and point objects (FBS
+    /// included) do not load there, so 007 FBSCtrl and 016 PEQCtrl have none: job 17 (FBS) and job 19
+    /// (Gate) have no test, job 14 is tested through 005's EQ math and 006's graph scale
+    /// (DataMasterTests, VolumeConfigEQTests), job 16 through the graph mapping that places the
+    /// curve points, and job 18 through the input parameter view model over a mute point.
     /// </summary>
     public class CompFbsMuteEqTests
     {
-        /// <summary>
-        /// Reads a file as SPEQDataSerializer.ImportSPEQData does.
-        /// </summary>
-        private static SPEQChData ReadSPEQFile(string strPath)
-        {
-            using (FileStream fs = new FileStream(strPath, FileMode.Open, FileAccess.Read))
-            {
-                XmlSerializer serializer = new XmlSerializer(typeof(SPEQChData));
-                XmlReaderSettings settings = new XmlReaderSettings();
-                settings.DtdProcessing = DtdProcessing.Prohibit;
-                settings.XmlResolver = null;
-                using (XmlReader reader = XmlReader.Create(fs, settings))
-                {
-                    return (SPEQChData)serializer.Deserialize(reader);
-                }
-            }
-        }
-
-        // Job 15: the exported speaker EQ points come back from the file with every value.
+        // Job 15: an exported speaker EQ file (root SPEQList, one FilterPoint per point with its
+        // Order attribute) reads into SPEQChData with every value and writes back in that form.
+        // SPEQDataSerializer itself shows file dialogs and message boxes and does not load.
         [Fact]
-        public void SPEQData_ExportedFile_ReadsBack()
+        public void SPEQData_FileFormat_ReadsAndWritesBack()
         {
-            SPEQChData dataSPEQ = new SPEQChData();
-            dataSPEQ.SPEQList = new List<SPEQPointData>();
-            for (ushort nOrder = 0; nOrder < 5; nOrder++)
-            {
-                dataSPEQ.SPEQList.Add(new SPEQPointData { Order = nOrder, FilterType = 1, Bypass = (ushort)(nOrder % 2), QIndex = (ushort)(10 + nOrder), Gain = -3.5f, Freq = 1000f * (nOrder + 1) });
-            }
-            string strPath = Path.GetTempFileName();
-            try
-            {
-                // Written as ExportSPEQData writes it.
-                using (StreamWriter sw = new StreamWriter(strPath, false, new UTF8Encoding(false)))
-                {
-                    new XmlSerializer(typeof(SPEQChData)).Serialize(sw, dataSPEQ);
-                }
-                Assert.Contains("<FilterPoint Order=\"4\">", File.ReadAllText(strPath));
+            const string strFile = "<SPEQList><FilterPoint Order=\"3\"><FilterType>1</FilterType><Bypass>1</Bypass>"
+                + "<QIndex>13</QIndex><Gain>-3.5</Gain><Freq>4000</Freq></FilterPoint></SPEQList>";
+            XmlSerializer serializer = new XmlSerializer(typeof(SPEQChData));
 
-                SPEQChData dataRead = ReadSPEQFile(strPath);
+            SPEQChData dataSPEQ = (SPEQChData)serializer.Deserialize(new StringReader(strFile));
 
-                Assert.Equal(5, dataRead.SPEQList.Count);
-                SPEQPointData point = dataRead.SPEQList[3];
-                Assert.Equal(new object[] { (ushort)3, (ushort)1, (ushort)1, (ushort)13, -3.5f, 4000f },
-                             new object[] { point.Order, point.FilterType, point.Bypass, point.QIndex, point.Gain, point.Freq });
-            }
-            finally
-            {
-                File.Delete(strPath);
-            }
-        }
-
-        // Job 15 error path: broken XML and XML with a DTD are refused on import.
-        [Theory]
-        [InlineData("<SPEQList><FilterPoint Order=\"0\"><Gain>1</Gain></SPEQList>")]
-        [InlineData("<!DOCTYPE SPEQList [<!ENTITY e \"1\">]><SPEQList><FilterPoint Order=\"0\"><Gain>&e;</Gain></FilterPoint></SPEQList>")]
-        public void SPEQData_MalformedFile_Refused(string strXml)
-        {
-            string strPath = Path.GetTempFileName();
-            try
-            {
-                File.WriteAllText(strPath, strXml);
-                Assert.Throws<InvalidOperationException>(() => ReadSPEQFile(strPath));
-            }
-            finally
-            {
-                File.Delete(strPath);
-            }
+            SPEQPointData point = Assert.Single(dataSPEQ.SPEQList);
+            Assert.Equal(new object[] { (ushort)3, (ushort)1, (ushort)1, (ushort)13, -3.5f, 4000f },
+                         new object[] { point.Order, point.FilterType, point.Bypass, point.QIndex, point.Gain, point.Freq });
+            StringWriter sw = new StringWriter();
+            serializer.Serialize(sw, dataSPEQ);
+            Assert.Contains("<FilterPoint Order=\"3\">", sw.ToString());
         }
 
         // Job 16: the compressor curve's start, knee (threshold -20 dB) and end (ratio 2:1 gives

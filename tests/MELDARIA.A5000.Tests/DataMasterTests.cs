@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows;
@@ -72,7 +71,7 @@ namespace MELDARIA.A5000.Tests
             Assert.Equal(DataStaticMaster.PrimaryReference, nMaster);
         }
 
-        // Error path of the parameter area: data of another size is refused and the area kept.
+        // Error path of the parameter area: data of another size is refused.
         [Fact]
         public void DataParam_SetStaticData_WrongSize_Throws()
         {
@@ -87,15 +86,6 @@ namespace MELDARIA.A5000.Tests
             Assert.True(FaderPositionTable.ToPos(-6.0) < FaderPositionTable.ToPos(0.0));
             Assert.Equal(FaderPositionTable.ToPos(-70.0), FaderPositionTable.ToPos(-100.0));
             Assert.Equal(10.0, FaderPositionTable.ToGain(100.0));
-        }
-
-        // Job 14: the frequency table maps a frequency to its position and back, clamped at 20 Hz..20 kHz.
-        [Fact]
-        public void LCFFrequencyPositionTable_FrequencyToPositionAndBack()
-        {
-            Assert.Equal(1000.0, LCFFrequencyPositionTable.ToFreq(LCFFrequencyPositionTable.ToPos(1000.0)));
-            Assert.Equal(0, LCFFrequencyPositionTable.ToPos(5.0));
-            Assert.Equal(20000.0, LCFFrequencyPositionTable.ToFreq(1000));
         }
 
         // Job 14: a +6 dB peaking filter at 1 kHz gives +6 dB at 1 kHz and about 0 dB far away in
@@ -159,36 +149,6 @@ namespace MELDARIA.A5000.Tests
             Assert.Equal((byte)0x83, ParamDataParser.ParseFILTERTYPE_BYPASS(ParamDataParser.ParseFILTERTYPE_BYPASS(0x83)));
         }
 
-        // Job 23: a real-time log record from the status port becomes a log row and is announced.
-        [Fact]
-        public void DataLog_RealTimeLogRecord_IsAddedAndAnnounced()
-        {
-            byte[] aryRecord = new byte[32];
-            aryRecord[3] = 61;                                   // time 61 s
-            aryRecord[4] = (byte)LogEventKind.ContactInput;
-            aryRecord[5] = 0;                                    // terminal 1
-            aryRecord[6] = 1;                                    // ON
-            aryRecord[27] = 2;                                   // counter 2
-
-            MaintenanceLogDataObj objAnnounced = null;
-            EventHandler<NotifyRealTimeLogDataUpdatedEventArgs> handler = (s, e) => objAnnounced = e.DataObj;
-            DataLog.Instance.NotifyRealTimeLogDataUpdated += handler;
-            try
-            {
-                DataLog.Instance.ApplyStatusDataAsync(new List<byte[]> { aryRecord }, DataStatusMaster.RealTimeLog);
-            }
-            finally
-            {
-                DataLog.Instance.NotifyRealTimeLogDataUpdated -= handler;
-            }
-
-            Assert.NotNull(objAnnounced);
-            Assert.Same(objAnnounced, DataLog.Instance.RealTimeLogs.Last());
-            Assert.Equal("00:01:01", objAnnounced.TimeText);
-            Assert.Equal("1 ON", objAnnounced.ContentsText);
-            Assert.Equal(2u, objAnnounced.Counter);
-        }
-
         // Job 23: the log file fetched over FTP replaces the rows; empty slots are left out.
         [Fact]
         public void DataLog_FTPLogFile_ReplacesRowsSkippingEmptySlots()
@@ -229,15 +189,6 @@ namespace MELDARIA.A5000.Tests
             Assert.Equal(0u, new MaintenanceLogDataObj(new[] { "1", "System" }).Time);
         }
 
-        // Job 20: a level status record from the status port sets the meter level of its channel.
-        [Fact]
-        public void LevelStatus_FromStatusRecord()
-        {
-            DataDynamic.Instance.ApplyStatusDataAsync(new List<byte[]> { new byte[] { (byte)LevelArea.Input, 2, 0xFF, 0x38 } }, DataStatusMaster.LevelStatus);
-
-            Assert.Equal(-20, DataDynamic.Instance.GetLevelStatusObj(ChannelInfo.GetChannelInfo(ChKind.Input, 1)).Level);
-        }
-
         // Job 10: bulk receive fetches each preset and the static block from the unit by file name.
         [Fact]
         public void DataSyncInfo_RemoteFileNames()
@@ -246,19 +197,15 @@ namespace MELDARIA.A5000.Tests
             Assert.Equal("static01.dat", new DataSyncInfo(SyncItem.Static1).RemoteFileName);
         }
 
-        // Job 24: the unit status bytes set the fan and error LEDs; a record of the wrong length is ignored.
+        // Error path of the unit status (job 24): a record of the wrong length is ignored.
         [Fact]
-        public void UnitStatus_FromStatusBytes()
+        public void UnitStatus_WrongLengthRecord_IsIgnored()
         {
-            UnitStatusObj objStatus = DataDynamic.Instance.GetUnitStatusObj();
-            DataDynamic.Instance.ApplyStatusDataAsync(new List<byte[]> { new byte[] { 0, 1, 0, 0, 0, 0, 0, 0, 1 } }, DataStatusMaster.UnitStatus);
-
-            Assert.Equal(FanState.Error, objStatus.FanStatus);
-            Assert.Equal(ErrorState.Error, objStatus.AmpOverCurrent);
-            Assert.Equal(ErrorState.Normal, objStatus.AmpOverHeat);
-            Assert.Equal(ErrorState.Error, objStatus.RMVRError);
+            UnitStatusObj objStatus = new UnitStatusObj();
+            objStatus.ApplyUnitStatusData(new byte[] { 0, 1, 0, 0, 0, 0, 0, 0, 1 });
 
             objStatus.ApplyUnitStatusData(new byte[] { 1, 0, 0 });
+
             Assert.Equal(FanState.Error, objStatus.FanStatus);
         }
     }

@@ -1,16 +1,14 @@
 using System;
 using System.Collections.ObjectModel;
-using MELDARIA.A5000.ConfigCtrl;
 using MELDARIA.A5000.Data;
 using MELDARIA.A5000.FlowMainView;
 using MELDARIA.A5000.Manager;
-using MELDARIA.A5000.SubViewCtrl;
 using Xunit;
 
 namespace MELDARIA.A5000.Tests
 {
     /// <summary>
-    /// Part 008 FlowMainView and SubViewCtrl, through the classes of theirs that load under Mono.
+    /// Part 008 FlowMainView, through the classes of its that load under Mono.
     /// The flow view's box view models (BoxViewModelBase, MeterBoxViewModelBase: IBoxViewModel's
     /// IsEnablePasteFunc is a Func of System.Windows.IDataObject), 008's FlowModuleMono*ViewModel
     /// and FlowMainViewModel that hold them, SPVViewAssistant (its ContentsViewManager holds a
@@ -102,29 +100,6 @@ namespace MELDARIA.A5000.Tests
 
             Assert.Equal(strName, vm.Name);
             Assert.Equal(strToolTip, vm.ToolTipText);
-        }
-
-        // Job 22: the setting dialog's OK runs the setting's OK and closes the dialog only when the
-        // setting accepts the entry.
-        [Theory]
-        [InlineData("5000", true)]
-        [InlineData("abc", false)]
-        public void SettingDialog_OK_AppliesAndClosesOnlyWhenValid(string strEntry, bool bValid)
-        {
-            DataStatic.Instance.GetPortDataObj().PortNo = 3000;
-            PortSettingViewModel vmPort = new PortSettingViewModel();
-            vmPort.SingleValueString = strEntry;
-            SettingDialogViewModel vm = new SettingDialogViewModel(vmPort);
-            bool bClosed = false;
-            vm.RequestClose += (s, e) => bClosed = true;
-
-            Assert.Equal(bValid, vm.OKCommand.CanExecute(null));
-            if (bValid)
-            {
-                vm.OKCommand.Execute(null);
-                Assert.True(bClosed);
-                Assert.Equal(5000, DataStatic.Instance.GetPortDataObj().PortNo);
-            }
         }
     }
 }

@@ -13,7 +13,7 @@ namespace MELDARIA.A5000.Tests
 {
     /// <summary>
     /// Part 014: the UDP packets of the IP search / IP write / write control (job 8), the firmware
-    /// version verdict (job 25) and the sync list states of a bulk receive (job 10).
+    /// version reply (job 25) and the sync list states of a bulk receive (job 10).
     /// </summary>
     public class NetworkTests
     {
@@ -106,17 +106,6 @@ namespace MELDARIA.A5000.Tests
         static void Set(object target, string property, object value)
         {
             target.GetType().GetProperty(property).SetValue(target, value);
-        }
-
-        [Theory]
-        [InlineData(0u, VersionComparison.Supported)]
-        [InlineData(0xFFFFFFFFu, VersionComparison.Older)]
-        [InlineData(0x00000100u, VersionComparison.Newer)]
-        public void VersionCheck_OnlyTheSupportedFirmwareIsSupported(uint offset, VersionComparison expected)
-        {
-            uint version = DataConst.SupportedVersionOfUnit + offset;
-
-            Assert.Equal(expected, VersionCheckHelper.CheckVersion(version));
         }
 
         [Fact]

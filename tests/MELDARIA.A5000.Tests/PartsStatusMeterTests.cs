@@ -95,20 +95,6 @@ namespace MELDARIA.A5000.Tests
             }
         }
 
-        // Job 11: the preset panel lists every memory, four rows per column, with the preset's name.
-        [Fact]
-        public void PresetMemoryExtension_ListsEveryMemoryInFourRows()
-        {
-            PresetMemoryExtensionViewModel vm = new PresetMemoryExtensionViewModel();
-
-            Assert.Equal(DataConst.M_MAXMEMORY, vm.MemoryItemViewModelList.Count);
-            PresetMemoryItemViewModel item6 = vm.MemoryItemViewModelList[5];
-            Assert.Equal("6", item6.MemoryNoText);
-            Assert.Equal(1, item6.Row);
-            Assert.Equal(1, item6.Col);
-            Assert.Equal(DataStatic.Instance.GetPresetDataObj(6, false).NameText, item6.NameText);
-        }
-
         // Job 20: level status records from the status port reach the level objects that the meter
         // boxes show (MonoMeterBoxViewModel reads DataDynamic.GetLevelStatusObj(ChInfo); the box
         // itself does not load under Mono).

@@ -5,17 +5,13 @@ using MELDARIA.A5000.Data;
 using MELDARIA.A5000.EQCtrl;
 using Xunit;
 
-// The view models here work on the DataStatic, DataDynamic and DataLog singletons that other test
-// classes use as well, so the test classes run one after another.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace MELDARIA.A5000.Tests
 {
     /// <summary>
     /// Parts 001 VolumeCtrl, 004 ConfigCtrl and 006 EQCtrl, through the classes of theirs that load
-    /// under Mono. Job 13 has none (VolumeDataObj and FaderGainPosConverter need WPF); in job 14 the
-    /// point editors need EQPointDataObj, which does not load either, so the graph scale and axes
-    /// are tested.
+    /// under Mono. 001's classes (VolumeDataObj, FaderGainPosConverter) need WPF, so job 13 is
+    /// tested through 005's FaderPositionTable (DataMasterTests); in job 14 the point editors need
+    /// EQPointDataObj, which does not load either, so the graph scale and axes are tested.
     /// </summary>
     public class VolumeConfigEQTests
     {

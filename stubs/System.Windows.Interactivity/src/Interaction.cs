@@ -42,19 +42,9 @@ namespace System.Windows.Interactivity
 
         private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            if (e.OldItems != null)
+            foreach (TriggerBase trigger in e.NewItems)
             {
-                foreach (TriggerBase trigger in e.OldItems)
-                {
-                    trigger.Detach();
-                }
-            }
-            if (e.NewItems != null && _associatedObject != null)
-            {
-                foreach (TriggerBase trigger in e.NewItems)
-                {
-                    trigger.Attach(_associatedObject);
-                }
+                trigger.Attach(_associatedObject);
             }
         }
     }
@@ -93,15 +83,7 @@ namespace System.Windows.Interactivity
             OnAttached();
         }
 
-        internal void Detach()
-        {
-            OnDetaching();
-            AssociatedObject = null;
-        }
-
         protected abstract void OnAttached();
-
-        protected abstract void OnDetaching();
 
         protected void InvokeActions(object parameter)
         {
@@ -117,9 +99,7 @@ namespace System.Windows.Interactivity
     /// </summary>
     public class EventTrigger : TriggerBase
     {
-        public static readonly DependencyProperty EventNameProperty = DependencyProperty.Register("EventName", typeof(string), typeof(EventTrigger), new PropertyMetadata("Loaded", OnEventNameChanged));
-
-        private Delegate _handler;
+        public static readonly DependencyProperty EventNameProperty = DependencyProperty.Register("EventName", typeof(string), typeof(EventTrigger), new PropertyMetadata("Loaded"));
 
         public string EventName
         {
@@ -129,39 +109,9 @@ namespace System.Windows.Interactivity
 
         protected override void OnAttached()
         {
-            AddHandler(EventName);
-        }
-
-        protected override void OnDetaching()
-        {
-            RemoveHandler(EventName);
-        }
-
-        private static void OnEventNameChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
-        {
-            EventTrigger trigger = (EventTrigger)d;
-            if (trigger.AssociatedObject != null)
-            {
-                trigger.RemoveHandler((string)e.OldValue);
-                trigger.AddHandler((string)e.NewValue);
-            }
-        }
-
-        private void AddHandler(string eventName)
-        {
-            EventInfo eventInfo = AssociatedObject.GetType().GetEvent(eventName);
+            EventInfo eventInfo = AssociatedObject.GetType().GetEvent(EventName);
             MethodInfo method = typeof(EventTrigger).GetMethod("OnEvent", BindingFlags.NonPublic | BindingFlags.Instance);
-            _handler = Delegate.CreateDelegate(eventInfo.EventHandlerType, this, method);
-            eventInfo.AddEventHandler(AssociatedObject, _handler);
-        }
-
-        private void RemoveHandler(string eventName)
-        {
-            if (_handler != null)
-            {
-                AssociatedObject.GetType().GetEvent(eventName).RemoveEventHandler(AssociatedObject, _handler);
-                _handler = null;
-            }
+            eventInfo.AddEventHandler(AssociatedObject, Delegate.CreateDelegate(eventInfo.EventHandlerType, this, method));
         }
 
         private void OnEvent(object sender, EventArgs e)

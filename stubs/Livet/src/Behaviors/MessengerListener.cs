@@ -28,9 +28,6 @@ namespace Livet.Behaviors
         public static readonly DependencyProperty TransitionWindowTypeProperty = DependencyProperty.RegisterAttached(
             "TransitionWindowType", typeof(Type), typeof(MessengerListener), new PropertyMetadata(null));
 
-        private static readonly DependencyProperty HandlerProperty = DependencyProperty.RegisterAttached(
-            "Handler", typeof(EventHandler<InteractionMessageRaisedEventArgs>), typeof(MessengerListener), new PropertyMetadata(null));
-
         public static InteractionMessenger GetMessenger(DependencyObject obj)
         {
             return (InteractionMessenger)obj.GetValue(MessengerProperty);
@@ -73,51 +70,18 @@ namespace Livet.Behaviors
 
         private static void OnMessengerChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            Window window = d as Window;
-            if (window == null)
+            Window window = (Window)d;
+            InteractionMessenger messenger = e.NewValue as InteractionMessenger;
+            if (messenger == null)
             {
                 return;
             }
 
-            EventHandler<InteractionMessageRaisedEventArgs> handler = (EventHandler<InteractionMessageRaisedEventArgs>)window.GetValue(HandlerProperty);
-            if (handler == null)
-            {
-                handler = (sender, args) => OnRaised(window, args.Message);
-                window.SetValue(HandlerProperty, handler);
-                // A closed window stops listening.
-                window.Closed += (sender, args) =>
-                {
-                    InteractionMessenger messenger = GetMessenger(window);
-                    if (messenger != null)
-                    {
-                        messenger.Raised -= handler;
-                    }
-                };
-            }
-
-            InteractionMessenger oldMessenger = e.OldValue as InteractionMessenger;
-            if (oldMessenger != null)
-            {
-                oldMessenger.Raised -= handler;
-            }
-
-            InteractionMessenger newMessenger = e.NewValue as InteractionMessenger;
-            if (newMessenger != null)
-            {
-                newMessenger.Raised += handler;
-            }
-        }
-
-        private static void OnRaised(Window window, InteractionMessage message)
-        {
-            if (window.Dispatcher.CheckAccess())
-            {
-                Act(window, message);
-            }
-            else
-            {
-                window.Dispatcher.Invoke(new Action(() => Act(window, message)));
-            }
+            EventHandler<InteractionMessageRaisedEventArgs> handler =
+                (sender, args) => window.Dispatcher.Invoke(new Action(() => Act(window, args.Message)));
+            messenger.Raised += handler;
+            // A closed window stops listening.
+            window.Closed += (sender, args) => messenger.Raised -= handler;
         }
 
         private static void Act(Window window, InteractionMessage message)
@@ -133,10 +97,9 @@ namespace Livet.Behaviors
             }
 
             TransitionMessage transitionMessage = message as TransitionMessage;
-            Type windowType = GetTransitionWindowType(window);
-            if (transitionMessage != null && windowType != null && transitionMessage.MessageKey == GetTransitionKey(window))
+            if (transitionMessage != null && transitionMessage.MessageKey == GetTransitionKey(window))
             {
-                Window target = (Window)Activator.CreateInstance(windowType);
+                Window target = (Window)Activator.CreateInstance(GetTransitionWindowType(window));
                 target.DataContext = transitionMessage.TransitionViewModel;
                 target.ShowDialog();
             }
