@@ -463,7 +463,7 @@ namespace MELDARIA.A5000.Manager
 
             A5000Director.Instance.SetupUnitView();
 
-            // Only Editing and Temp show a wait dialog here; Open relies on OpenFile, which shows
+            // Only New and BulkReceive show a wait dialog here; Open relies on OpenFile, which shows
             // its own reading message.
             if (nPurpose == UnitCreatePurpose.New)
             {
