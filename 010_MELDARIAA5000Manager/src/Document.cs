@@ -600,21 +600,23 @@ namespace MELDARIA.A5000.Manager
 
         /// <summary>
         /// The current data is copied into the work area on the UI thread before the write starts
-        /// in the background. The method always returns true because the write result is known only
-        /// later; failures are logged in SubFileSave and IsModified stays set.
+        /// in the background. The method returns once the write has finished, so a caller may close
+        /// the document after it; it returns false when the write failed (logged in SubFileSave,
+        /// IsModified stays set).
         /// </summary>
         private bool FileSave(string sFilePath)
         {
             this.CurrentDataWriteToWorkArea();
 
             Action<string> action = this.SubFileSave;
-            action.BeginInvoke(sFilePath, this.CallbackFileSave, Dispatcher.CurrentDispatcher);
+            IAsyncResult ar = action.BeginInvoke(sFilePath, this.CallbackFileSave, Dispatcher.CurrentDispatcher);
 
             this.ShowWaitForFinishDlg(Data.Properties.Resources.MES_SAVINGFILE);
             // The title is built from the previous FilePath, since the background save has not set
             // the new one yet; EndFileSave rebuilds it after completion.
             _MainWindow.Title = string.Format("{0} - " + Data.Properties.Resources.PRODUCT_NAME_SHORT, this.FileTitle);
-            return true;
+            action.EndInvoke(ar);
+            return !this.IsModified;
         }
         #endregion
 

@@ -587,12 +587,12 @@ namespace MELDARIA.A5000.Manager
 			{
 			case PARAMETER.MUTE:
 			case PARAMETER.GATE:
-			case PARAMETER.VOLUME:
 				//ボックス一つ分
 				return _CurrentDataObjDictionary[daInfo.BOXNO];
 			case PARAMETER.FILTER:
 			case PARAMETER.COMP:
 			case PARAMETER.FBS:
+			case PARAMETER.VOLUME:
 				foreach (IParamData objParam in _CurrentDataObjDictionary[daInfo.BOXNO])
 				{
 					if (objParam.ChArea == daInfo.CHAREA && objParam.BoxNo == daInfo.BOXNO)
