@@ -38,7 +38,7 @@ namespace MELDARIA.A5000.Manager
                     // The cast gives null if that channel and type resolve to another manager; the
                     // main view model is then built with no volume contents.
                     var volManager = assSPV.GetSPVManager(
-                        ChannelInfo.GetChannelInfo(ChKind.Output, DspChNo.CH0), BoxType.VOLUME) as VolumeCtrlManager;
+                        ChannelInfo.GetChannelInfo(ChKind.Output, DspChNo.CH0), BoxType.MASTER_VOLUME) as VolumeCtrlManager;
 
                     IContentsViewModel vmVol = null;
                     if (volManager != null)
