@@ -904,7 +904,7 @@ namespace MELDARIA.A5000.Manager
         /// <summary>
         /// FTPの準備をします
         /// </summary>
-        private void PrepareFTP()
+        internal static void PrepareFTP()
         {
             // ftpユーザ情報
             FTPClient.User = "ftp";
@@ -916,7 +916,7 @@ namespace MELDARIA.A5000.Manager
         /// </summary>
         private void BeginFTPDownload(string sFileName, EventHandler<FTPResultEventArgs> dlgCompleted)
         {
-            this.PrepareFTP();
+            PrepareFTP();
 
             FTPClient ftp = new FTPClient();
             ftp.NotifyResult += dlgCompleted;
@@ -928,7 +928,7 @@ namespace MELDARIA.A5000.Manager
         /// </summary>
         private void BeginFTPUpload(string sFileName, byte[] aryData, EventHandler<FTPResultEventArgs> dlgCompleted)
         {
-            this.PrepareFTP();
+            PrepareFTP();
 
             FTPClient ftp = new FTPClient();
             ftp.NotifyResult += dlgCompleted;

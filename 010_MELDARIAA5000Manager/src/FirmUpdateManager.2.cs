@@ -36,7 +36,8 @@ namespace MELDARIA.A5000.Manager
 			_TempFileName = Path.Combine( _TempPath, m_sAppFirmwareData );
 			File.WriteAllBytes( _TempFileName, aryData );
 
-			// FTP送信
+			// FTP送信(ログインはデータ送受信と同じ)
+			DataEditManager.PrepareFTP();
 			FTPClient ftp = new FTPClient();
 			ftp.NotifyProcess += OnFTPSendProcess;
 			ftp.NotifyResult += OnFTPSendResult;

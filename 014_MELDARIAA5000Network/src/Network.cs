@@ -81,9 +81,16 @@ namespace MELDARIA.A5000.Network
                     {
                         syncData.Direction = direction;
                     }
+                    var received = DataDynamic.Instance.SyncDataList.Where(item => item.SynItem != SyncItem.MainUnit && item.Status == CONNECTSTATUS.Different).ToList();
                     if (WaitFor(Resources.MES_NOWWORKING, syncHelper.BeginSync) != (int)ResponseValues.OK_SYNS)
                     {
                         throw new ApplicationException("同期異常");
+                    }
+                    // 受信した項目を確定させる
+                    if (direction == DIRECTION.UNITtoPC)
+                    {
+                        received.ForEach(item => item.SetData());
+                        A5000Document.GetDocument().CurrentDataWriteToWorkArea();
                     }
                 }
 

@@ -41,9 +41,9 @@ namespace UnitStandIn
                 List<byte[]> reply = HandleEdit(command, Items(contents));
                 byte[] frame = Frame(command, reply);
                 stream.Write(frame, 0, frame.Length);
-                if (command == 0x13 || command == 0x14)
+                if (command == 0x14)
                 {
-                    PushEditResult(command, reply);
+                    PushStatus(0x02, reply);
                 }
             }
         }
@@ -170,6 +170,7 @@ namespace UnitStandIn
         {
             _Stamps[item - 1] = stamp;
             _Counters[item - 1]++;
+            WriteCounter(item);
         }
 
         private byte[] StampRecord(int item)
@@ -206,17 +207,11 @@ namespace UnitStandIn
             return Fit(record.ToArray(), ReplyItemLength[queryCommand]);
         }
 
-        /// <summary>A recalled preset and a finished FBS clear are also told on the status port</summary>
-        private void PushEditResult(int command, List<byte[]> reply)
+        /// <summary>A preset recalled at the unit itself: the program is told on the status port</summary>
+        public void ChangePreset(byte presetNo)
         {
-            if (command == 0x13)
-            {
-                PushStatus(0x01, reply);
-            }
-            else
-            {
-                PushStatus(0x02, reply);
-            }
+            List<byte[]> reply = HandleEdit(0x13, One(presetNo));
+            PushStatus(0x01, reply);
         }
     }
 }

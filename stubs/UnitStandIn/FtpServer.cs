@@ -9,8 +9,12 @@ namespace UnitStandIn
 {
     public partial class Unit
     {
+        /// <summary>The login the program uses (DataEditManager.PrepareFTP; its password is a placeholder)</summary>
+        private const string FTP_USER = "ftp";
+        private const string FTP_PASSWORD = "<FTP_PASSWORD>";
+
         /// <summary>
-        /// One FTP session: every user and password is let in; files live in the unit's one
+        /// One FTP session: only the program's login is let in; files live in the unit's one
         /// flat directory (a path keeps only its file name).
         /// </summary>
         private void ServeFtp(Socket socket)
@@ -23,6 +27,8 @@ namespace UnitStandIn
                 stream.Write(line, 0, line.Length);
             };
             TcpListener passive = null;
+            string user = null;
+            bool loggedIn = false;
             try
             {
                 reply("220 Unit FTP ready");
@@ -33,10 +39,18 @@ namespace UnitStandIn
                     string verb = (space < 0 ? line : line.Substring(0, space)).ToUpperInvariant();
                     string argument = space < 0 ? string.Empty : line.Substring(space + 1).Trim();
                     string name = argument.Substring(argument.LastIndexOf('/') + 1);
+                    if (!loggedIn && verb != "USER" && verb != "PASS" && verb != "QUIT")
+                    {
+                        reply("530 Not logged in");
+                        continue;
+                    }
                     switch (verb)
                     {
-                        case "USER": reply("331 Password required"); break;
-                        case "PASS": reply("230 Logged in"); break;
+                        case "USER": user = argument; reply("331 Password required"); break;
+                        case "PASS":
+                            loggedIn = user == FTP_USER && argument == FTP_PASSWORD;
+                            reply(loggedIn ? "230 Logged in" : "530 Login incorrect");
+                            break;
                         case "SYST": reply("215 UNIX Type: L8"); break;
                         case "PWD": reply("257 \"/\" is the current directory"); break;
                         case "CWD": reply("250 Directory changed"); break;

@@ -67,6 +67,7 @@ namespace UnitStandIn
                 _Stamps[i] = new DateTime(2020, 1, 1, 0, 0, 0, DateTimeKind.Utc).ToFileTimeUtc();
                 _Counters[i] = 1;
                 _Files[StoreFileName(i + 1)] = new byte[STORE_FILE_SIZE];
+                WriteCounter(i + 1);
             }
         }
 
@@ -98,6 +99,15 @@ namespace UnitStandIn
             return item == STORE_ITEM_COUNT ? "static01.dat" : string.Format("preset{0:D2}.dat", item);
         }
 
+        /// <summary>Counter of a stored item (1-17), raised by each store</summary>
+        public uint GetCounter(int item)
+        {
+            lock (_Sync)
+            {
+                return _Counters[item - 1];
+            }
+        }
+
         /// <summary>A file of the unit's FTP area (null when absent)</summary>
         public byte[] GetFile(string name)
         {
@@ -108,12 +118,29 @@ namespace UnitStandIn
             }
         }
 
+        /// <summary>Keeps a file; a stored item (uploaded without its last 12 bytes) is kept whole with the unit's counter</summary>
         internal void PutFile(string name, byte[] data)
         {
             lock (_Sync)
             {
-                _Files[name] = data;
+                int item = Enumerable.Range(1, STORE_ITEM_COUNT).FirstOrDefault(i => string.Equals(StoreFileName(i), name, StringComparison.OrdinalIgnoreCase));
+                _Files[name] = item == 0 ? data : Fit(data, STORE_FILE_SIZE);
+                if (item != 0)
+                {
+                    WriteCounter(item);
+                }
             }
+        }
+
+        /// <summary>
+        /// The last 12 bytes of a stored item: zeros, with the item's counter at offset 1016 in
+        /// the byte order the program reads it (DataParam/DataStatic.CalcCounter)
+        /// </summary>
+        private void WriteCounter(int item)
+        {
+            byte[] data = _Files[StoreFileName(item)];
+            Array.Clear(data, STORE_FILE_SIZE - 12, 12);
+            BitConverter.GetBytes(_Counters[item - 1]).CopyTo(data, STORE_FILE_SIZE - 8);
         }
 
         /// <summary>Sets one byte of the unit status (0 fan, 1-8 error flags) and reports it on the status port</summary>

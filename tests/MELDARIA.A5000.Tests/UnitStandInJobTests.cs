@@ -1,5 +1,7 @@
 // Jobs that talk to the unit, run through the program's own network classes against the A5000 unit stand-in (stubs/UnitStandIn) on 127.0.0.1.
 using System;
+using System.IO;
+using System.Linq;
 using System.Net;
 using System.Runtime.ExceptionServices;
 using System.Threading;
@@ -7,6 +9,7 @@ using System.Windows.Threading;
 using MELDARIA.A5000.Data;
 using MELDARIA.A5000.Manager;
 using MELDARIA.A5000.Network.Models;
+using MELDARIA.WPFHelper;
 using UnitStandIn;
 using Xunit;
 
@@ -87,6 +90,17 @@ namespace MELDARIA.A5000.Tests
             return success.Value ? config.VersionNo : (uint?)null;
         }
 
+        /// <summary>One FTP transfer of the program's FTP client; its result</summary>
+        private static FTPResultEventArgs Transfer(Action<FTPClient> begin)
+        {
+            FTPResultEventArgs result = null;
+            var ftp = new FTPClient();
+            ftp.NotifyResult += (sender, e) => result = e;
+            begin(ftp);
+            Assert.True(Pump(() => result != null, 15000), "no FTP result");
+            return result;
+        }
+
         #endregion
 
         [Fact]
@@ -121,6 +135,28 @@ namespace MELDARIA.A5000.Tests
                 Assert.Equal(ERRORCODE.SUCCESS, manager.ErrorCode);
                 Assert.Equal(MELDARIA.A5000.Data.Properties.Resources.firmware, _Unit.FirmwareImage);
                 Assert.Equal(VersionComparison.Supported, VersionCheckHelper.CheckVersion(QueryVersion().Value));
+            });
+        }
+
+        // Jobs 6/10: an area the program sent to the unit (without its last 12 bytes) comes back
+        // whole on a later receive, with the unit's counter where the program reads it.
+        [Fact]
+        public void Job06And10_AreaSentToTheUnit_ComesBackWholeWithTheUnitsCounter()
+        {
+            OnProgramThread(() =>
+            {
+                DataSyncInfo preset1 = DataDynamic.Instance.SyncDataList.Single(item => item.SynItem == SyncItem.Preset1);
+                string url = "ftp://" + DataStatic.GetUnitIPAddress() + "/" + preset1.RemoteFileName;
+                DataParam.Instance.SetStaticData(Enumerable.Range(0, 1024).Select(i => (byte)(i * 7 + 1)).ToArray(), 1);
+                byte[] arySent = preset1.GetData();
+                DataEditManager.PrepareFTP();
+                Assert.True(Transfer(ftp => ftp.BeginUpload(url, arySent)).IsSuccess);
+
+                preset1.SetDataToBuffer(((MemoryStream)Transfer(ftp => ftp.BeginDownload(url)).ReceivedStream).ToArray());
+                preset1.SetData();
+
+                Assert.Equal(arySent, DataParam.Instance.GetStaticData(1));
+                Assert.Equal(_Unit.GetCounter(1), DataStatic.Instance.GetCounter(1));
             });
         }
 
