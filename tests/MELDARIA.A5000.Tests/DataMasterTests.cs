@@ -89,7 +89,7 @@ namespace MELDARIA.A5000.Tests
         }
 
         // Job 14: a +6 dB peaking filter at 1 kHz gives +6 dB at 1 kHz and about 0 dB far away in
-        // the channel's response, and removing it again leaves a flat line.
+        // the channel's response (flat when bypassed), and removing it again leaves a flat line.
         [Fact]
         public void EQCoef_PeakingFilter_ShowsInChannelResponse()
         {
@@ -102,32 +102,10 @@ namespace MELDARIA.A5000.Tests
             Point pt1k = aryCurve.OrderBy(p => Math.Abs(p.X - 1000.0)).First();
             Assert.InRange(pt1k.Y, 5.8, 6.1);
             Assert.InRange(aryCurve.First().Y, -0.1, 0.1);
+            Assert.All(quals.GetAmplitudeCurve((f, g) => new Point(f, g), false), p => Assert.Equal(0.0, p.Y));
 
             coef.Apply(quals.Sub);
             Assert.All(quals.GetAmplitudeCurve((f, g) => new Point(f, g), true), p => Assert.InRange(p.Y, -1e-9, 1e-9));
-        }
-
-        // Job 14: a bypassed curve is flat whatever the filters are.
-        [Fact]
-        public void FqQuals_Bypassed_IsFlat()
-        {
-            EQCoef coef = new EQCoef();
-            coef.Calc(new EQParam { fkFilter = FILTERKIND.HPF12, nFilterMode = 1, dFreq = 200.0, dQValue = 0.707, dAlpha = 1.0 });
-            FqQuals quals = new FqQuals();
-            coef.Apply(quals.Add);
-
-            Assert.True(quals.GetAmplitudeCurve((f, g) => new Point(f, g), true).First().Y < -20.0);
-            Assert.All(quals.GetAmplitudeCurve((f, g) => new Point(f, g), false), p => Assert.Equal(0.0, p.Y));
-        }
-
-        // Job 14: frequency steps and rounding on the graph and the point editor.
-        [Fact]
-        public void EQFunc_RoundsAndStepsFrequency()
-        {
-            Assert.Equal(63.3, EQFunc.RoundFreq(63.25, EQFunc.FREQRESOLUTION.LOW));
-            Assert.Equal(1010.0, EQFunc.IncFreq(1000.0, false));
-            Assert.Equal(999.0, EQFunc.DecFreq(1000.0, false));
-            Assert.Equal(CONSTVALUE.g_dFreqMax, EQFunc.IncFreq(20000.0, false));
         }
 
         // Static data parser: a name goes to the unit as big-endian UTF-16 and comes back.

@@ -160,9 +160,9 @@ namespace MELDARIA.A5000.Tests
         public void StatusPort_LevelAndUnitStatus_ReachMeterAndUnitStatusData()
         {
             FIFOQueue fq = new FIFOQueue(8192);
-            // Output channel 1 at -12.5 dB (0xFF83 = -125 tenths, shown in whole dB), then a unit
-            // status with the amp over heat.
-            fq.Write(Reply((byte)DataStatusCommand.LevelStatus, new byte[] { (byte)LevelArea.Output, 1, 0xFF, 0x83 }));
+            // Output channel 1 at -12.5 dB (0xFF83 = -125 tenths, shown in whole dB) and input
+            // channel 2 at -25 dB, then a unit status with the amp over heat.
+            fq.Write(Reply((byte)DataStatusCommand.LevelStatus, new byte[] { (byte)LevelArea.Output, 1, 0xFF, 0x83 }, new byte[] { (byte)LevelArea.Input, 2, 0xFF, 0x06 }));
             fq.Write(Reply((byte)DataStatusCommand.UnitStatus, new byte[] { 1, 0, 1, 0, 0, 0, 0, 0, 0 }));
 
             while (fq.GetCount() > 0)
@@ -173,6 +173,7 @@ namespace MELDARIA.A5000.Tests
             }
 
             Assert.Equal(-12, DataDynamic.Instance.GetLevelStatusObj(ChannelInfo.GetChannelInfo(ChKind.Output, 0)).Level);
+            Assert.Equal(-25, DataDynamic.Instance.GetLevelStatusObj(ChannelInfo.GetChannelInfo(ChKind.Input, 1)).Level);
             Assert.Equal(ErrorState.Error, DataDynamic.Instance.GetUnitStatusObj().AmpOverHeat);
             Assert.Equal(FanState.Normal, DataDynamic.Instance.GetUnitStatusObj().FanStatus);
         }

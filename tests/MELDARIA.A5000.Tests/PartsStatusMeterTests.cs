@@ -6,7 +6,7 @@ using Xunit;
 namespace MELDARIA.A5000.Tests
 {
     /// <summary>
-    /// Parts 009 (unit status, preset memory) and the level data that 011/012 show.
+    /// Part 009 (unit status, preset memory).
     /// </summary>
     public class PartsStatusMeterTests
     {
@@ -93,27 +93,6 @@ namespace MELDARIA.A5000.Tests
                 objPreset.NameText = strOldName;
                 DataStatic.SetCurrentMemoryNo(1, false);
             }
-        }
-
-        // Job 20: level status records from the status port reach the level objects that the meter
-        // boxes show (MonoMeterBoxViewModel reads DataDynamic.GetLevelStatusObj(ChInfo); the box
-        // itself does not load under Mono).
-        [Fact]
-        public void LevelStatus_ReachesTheMeterChannels()
-        {
-            LevelStatusObj objIn2 = DataDynamic.Instance.GetLevelStatusObj(ChannelInfo.GetChannelInfo(ChKind.Input, 1));
-            LevelStatusObj objOut1 = DataDynamic.Instance.GetLevelStatusObj(ChannelInfo.GetChannelInfo(ChKind.Output, 0));
-
-            // Area, channel number (1-based), level in 0.1 dB big-endian: input 2 at -25 dB,
-            // output 1 at -5 dB.
-            DataDynamic.Instance.ApplyStatusDataAsync(new List<byte[]>
-            {
-                new byte[] { 1, 2, 0xFF, 0x06 },
-                new byte[] { 2, 1, 0xFF, 0xCE },
-            }, DataStatusMaster.LevelStatus);
-
-            Assert.Equal(-25, objIn2.Level);
-            Assert.Equal(-5, objOut1.Level);
         }
     }
 }

@@ -56,8 +56,8 @@ namespace MELDARIA.A5000.Network.Models
         /// </summary>
         public VersionConfig(IPAddress ipAddress, Action<VersionConfig, bool> dlgResult)
         {
-            // Create is not shown; only the logging and rethrow around it are. The rethrow uses
-            // "throw ex", which resets the stack trace to this constructor.
+            // Create is in VersionConfig.Connect.cs. The rethrow uses "throw ex", which resets the
+            // stack trace to this constructor.
             try
             {
                 Create(ipAddress, dlgResult);
