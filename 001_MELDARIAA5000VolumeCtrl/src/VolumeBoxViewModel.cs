@@ -87,6 +87,10 @@ namespace MELDARIA.A5000.VolumeCtrl
                 {
                     // Any state other than YES counts as disconnected. Hidden, not Collapsed,
                     // keeps the box's layout space.
+                    if (StatusObj == null)
+                    {
+                        return Visibility.Hidden;
+                    }
                     switch (StatusObj.ConnectStatus)
                     {
                         case ConnectState.Online:
