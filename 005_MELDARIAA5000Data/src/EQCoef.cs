@@ -481,8 +481,8 @@ namespace MELDARIA.A5000.Data
                 eqParam.dGain = 18;
             }
 
-            // Zero gain gives a pass-through set. This also avoids an index of -1 in the lookup.
-            if (eqParam.dGain <= 0)
+            // A gain that rounds to zero half-dB steps gives a pass-through set. This also avoids an index of -1 in the lookup.
+            if (Convert.ToInt32(eqParam.dGain * 2) <= 0)
             {
                 m_coef.Reset();
                 return;
