@@ -211,10 +211,10 @@ namespace MELDARIA.A5000.Data
                 }
 
                 //ISONは最上位ビット
-                byte btIson = Convert.ToByte(bStat);
+                byte btIson = Convert.ToByte(!bStat);
                 // The top bit of _FILTERTYPE_BYPASS is a bypass flag, and IsFilterOn reads it
-                // inverted. Thru (0) stores 0x00 and any other type stores 0x80 | type. So
-                // choosing a real filter type leaves the point bypassed until IsFilterOn is set.
+                // inverted. Thru (0) stores 0x80 and any other type stores the type alone. So
+                // choosing a real filter type leaves the point on.
                 byte btTmp = Convert.ToByte(btIson << 7);
                 byte btTmp1 = Convert.ToByte(btTmp | nFilter);
                 _FILTERTYPE_BYPASS = Convert.ToByte(btTmp1);
@@ -1187,11 +1187,10 @@ namespace MELDARIA.A5000.Data
             _GAIN = ParamDataParser.ParseFilterGAIN(aryGain);
             _QINDEX = aryData[15];
 
-            // The recalculation and notification run before _DISABLED is updated, so the
-            // coefficients use the previous disabled state.
-            NotifyClearParamDataPropertyChanged();
-
+            // _DISABLED is updated before the recalculation and notification, so the
+            // coefficients use the new disabled state.
             _DISABLED = aryData[4];
+            NotifyClearParamDataPropertyChanged();
             _PROTECTLEVEL = aryData[5];
             OnNotifyPropertyChanged("IsDisabled");
             OnNotifyPropertyChanged("ProtectionLevel");
