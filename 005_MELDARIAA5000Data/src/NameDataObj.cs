@@ -227,9 +227,8 @@ namespace MELDARIA.A5000.Data
         {
             if (objConfigData is NameDataObj)
             {
-                // Shares the source's array rather than copying it, so later in-place edits to one
-                // show in the other.
-                this.Name = (objConfigData as NameDataObj).Name;
+                // Copies the source's array, so later in-place edits to one do not show in the other.
+                this.Name = (ushort[])(objConfigData as NameDataObj).Name.Clone();
             }
         }
 
@@ -353,7 +352,7 @@ namespace MELDARIA.A5000.Data
 
         public void PasteAllParameters(PresetDataObj objData)
         {
-            this.Name = objData.Name;
+            this.Name = (ushort[])objData.Name.Clone();
         }
 
         #endregion
