@@ -117,12 +117,12 @@ namespace MELDARIA.A5000.Data {
         /// <param name="data">反映するデータ</param>
         public void ApplyEditData(List<byte[]> data) {
             byte[] ary = data[0];
-            // Reversing changes the caller's array in place. ToUInt32 needs at least 4 bytes,
-            // unlike the 2-byte array sent.
+            // Reversing changes the caller's array in place. ToUInt16 reads the 2-byte array
+            // sent.
             if (BitConverter.IsLittleEndian) {
                 Array.Reverse(ary);
             }
-            uint nPort = BitConverter.ToUInt32(ary, 0);
+            uint nPort = BitConverter.ToUInt16(ary, 0);
             SetData(nPort, false);
         }
         #endregion
