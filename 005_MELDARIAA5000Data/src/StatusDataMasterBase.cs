@@ -141,7 +141,7 @@ namespace MELDARIA.A5000.Data
         {
             // Reinterprets the 32-bit pattern as an IEEE single instead of converting it
             // numerically: 0x3F800000 gives 1.0f.
-            var u32Data = Convert.ToUInt32(obj);
+            var u32Data = obj is Int32 ? unchecked((UInt32)(Int32)obj) : Convert.ToUInt32(obj);
             var byteArr = BitConverter.GetBytes(u32Data);
             return BitConverter.ToSingle(byteArr, 0);
         }
