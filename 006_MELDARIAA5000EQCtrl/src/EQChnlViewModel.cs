@@ -134,6 +134,9 @@ namespace MELDARIA.A5000.EQCtrl
                     case "IsLineHidden":
                         OnPropertyChanged("IsLineVisible");
                         break;
+                    case "IsLineBypass":
+                        UpdateGraphPathData();
+                        break;
                 }
             }
             catch (Exception ex)
