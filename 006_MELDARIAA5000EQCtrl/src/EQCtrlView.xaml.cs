@@ -37,10 +37,10 @@ namespace MELDARIA.A5000.EQCtrl
                 
                 //以下xamlのDrag&Drop処理に関するもの。
                 m_SelPart.PreviewMouseLeftButtonDown += Window_PreviewMouseLeftButtonDown;
-                // Move is watched on the whole view, while down and up are watched only on
+                // Move and up are watched on the whole view, while down is watched only on
                 // m_SelPart.
                 PreviewMouseMove += Window_PreviewMouseMove;
-                m_SelPart.PreviewMouseUp += Window_PreviewMouseUp;
+                PreviewMouseUp += Window_PreviewMouseUp;
 
                 m_dicHandler[EQSelPointView.EQSelPointViewSelectEvent] = new RoutedEventHandler(EQSelPointView_Select);
                 foreach(var pair in m_dicHandler) {
@@ -196,6 +196,8 @@ namespace MELDARIA.A5000.EQCtrl
             DestroyDragDropWindow();
 
             this.IsDragging = false;
+            _startPoint = new Point();
+            DragSource = null;
 
             // Unhook events
             this.GiveFeedback -= new GiveFeedbackEventHandler(DragSource_GiveFeedback);
