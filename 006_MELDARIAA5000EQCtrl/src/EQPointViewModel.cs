@@ -259,7 +259,8 @@ namespace MELDARIA.A5000.EQCtrl
                         {
                             // Q drags measure relative vertical movement, so the starting
                             // main-window position is recorded.
-                            m_ptPrev = InputDeviceHelper.GetDevicePointRelativeToMainWindow(param.Args);
+                            Point ptDownDev = InputDeviceHelper.GetDevicePointRelativeToMainWindow(param.Args);
+                            m_ptPrev = new Point(ptDownDev.X + (QHandleDiameter / 2) - m_ptBegin.X, ptDownDev.Y + (QHandleDiameter / 2) - m_ptBegin.Y);
                             DragMode = EQDragMode.Q;
                         }
 
