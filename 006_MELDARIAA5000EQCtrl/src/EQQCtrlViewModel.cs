@@ -22,9 +22,9 @@ namespace MELDARIA.A5000.EQCtrl
             {
                 OldValue = objData.QIndex;
                 
-                // Subscribes to the singleton settings and never unsubscribes, so the singleton
-                // keeps this instance alive.
-                EQSettings.GetInstance().PropertyChanged += new PropertyChangedEventHandler(EQSettings_PropertyChanged);
+                // Subscribes to the singleton settings weakly, so the singleton does not keep
+                // this instance alive.
+                PropertyChangedEventManager.AddHandler(EQSettings.GetInstance(), EQSettings_PropertyChanged, String.Empty);
             }
             catch (Exception ex)
             {
