@@ -244,7 +244,7 @@ namespace MELDARIA.A5000.EQCtrl
                 //  UP ORDER
                 //  frequency guide lines
                 //
-                double dDown = 0;
+                double dDown = dStepUp;
                 while ( this.DataObj.Vert.dMax >= dDown )
                 {
                     if ( dDown >= this.DataObj.Vert.dMin )
@@ -280,7 +280,7 @@ namespace MELDARIA.A5000.EQCtrl
                 //  UP ORDER
                 //  frequency guide lines
                 //
-                double dDown = 0;
+                double dDown = dStepUp;
                 while ( this.DataObj.Horz.dMax >= dDown )
                 {
                     if ( dDown >= this.DataObj.Horz.dMin )
