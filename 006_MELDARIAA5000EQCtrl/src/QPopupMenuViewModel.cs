@@ -20,14 +20,15 @@ namespace MELDARIA.A5000.EQCtrl
 		{
 			try
 			{
-				// With a filter kind that offers no Q choice there is no list, so no commands or
+				// すべてのメニューにコマンドを関連付けしておく
+				foreach( ObservableCollection<QMenuItemViewModel> list in new ObservableCollection<QMenuItemViewModel>[]{ _FineQMenuList, _FineOctBandMenuList, _FineOctBand2MenuList, _aryCoarseQMenu } )
+			        foreach(QMenuItemViewModel mvmItem in list)
+			        	mvmItem.MenuCommand = QMenuSelectCmd;
+				// With a filter kind that offers no Q choice there is no list, so no
 				// checks are set.
 				if( ItemViewModels == null ){
 					return;
 				}
-				// すべてのメニューにコマンドを関連付けしておく
-		        foreach(QMenuItemViewModel mvmItem in ItemViewModels)
-		        	mvmItem.MenuCommand = QMenuSelectCmd;
 				// 初期時のチェックマークの有無を設定する
 				RefreshCheck();
 			}
