@@ -30,9 +30,9 @@ namespace MELDARIA.A5000.EQCtrl
             try
             {
                 // Subscribes to the shared EQ settings so the Q text is refreshed when the Q
-                // display mode changes; nothing shown ever unsubscribes, so the settings object
-                // keeps this view model alive.
-                EQSettings.GetInstance().PropertyChanged += new PropertyChangedEventHandler(EQSettings_PropertyChanged);
+                // display mode changes; the subscription is weak, so the settings object does not
+                // keep this view model alive.
+                PropertyChangedEventManager.AddHandler(EQSettings.GetInstance(), EQSettings_PropertyChanged, string.Empty);
             }
             catch (Exception except)
             {
