@@ -14,14 +14,15 @@ namespace MELDARIA.A5000.EQCtrl
     public partial class EQPointView : UserControl, IInputEventManager
     {
         InputEventManager _IEManager;
+        DispatcherTimer _focusTimer;
         public InputEventManager InputEventManager { get { return _IEManager; } }
 
         public EQPointView()
         {
             InitializeComponent();
 
-            // Each cursor query starts a new 200 ms one-shot timer; a burst of queries leads to a
-            // burst of timers, and each one fires its own check.
+            // A cursor query starts the single 200 ms one-shot timer unless it is already running;
+            // a burst of queries leads to one check, 200 ms after the first.
             this.QueryCursor += new QueryCursorEventHandler(QueryCursorEventHandler);
             
             _IEManager = new InputEventManager(LayoutRoot);
@@ -36,12 +37,18 @@ namespace MELDARIA.A5000.EQCtrl
             try
             {
                 //リスナーカーソル状態開始でタイマーを起動する
-                DispatcherTimer timer = new DispatcherTimer();
-                timer.Tick += new EventHandler(OnFocusTimeout);
-                //リスナーカーソル状態持続の最短時間を200msecと仮定して
-                //間隔(Interval)を200msecに設定する
-                timer.Interval = new TimeSpan(0, 0, 0, 0, 200);
-                timer.Start(); //タイマーを起動
+                if (_focusTimer == null)
+                {
+                    _focusTimer = new DispatcherTimer();
+                    _focusTimer.Tick += new EventHandler(OnFocusTimeout);
+                    //リスナーカーソル状態持続の最短時間を200msecと仮定して
+                    //間隔(Interval)を200msecに設定する
+                    _focusTimer.Interval = new TimeSpan(0, 0, 0, 0, 200);
+                }
+                if (!_focusTimer.IsEnabled)
+                {
+                    _focusTimer.Start(); //タイマーを起動
+                }
             }
             catch (Exception exc)
             {
