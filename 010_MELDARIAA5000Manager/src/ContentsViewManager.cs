@@ -64,8 +64,8 @@ namespace MELDARIA.A5000.Manager
         public event EventHandler<NotifyContentsWindowChangedEventArgs> NotifyContentsWindowChangedEvent;
 
         /// <summary>
-        /// Grows by one entry per ChangeContents call that resolves to a signal-processing manager;
-        /// nothing in this class removes entries, so the same view model can appear more than once.
+        /// Grows by one entry per distinct view model resolved from a signal-processing manager;
+        /// nothing in this class removes entries, and the same view model is added only once.
         /// </summary>
         private ObservableCollection<IContentsViewModel> _ContentsViewModels = new ObservableCollection<IContentsViewModel>();
 
@@ -156,7 +156,10 @@ namespace MELDARIA.A5000.Manager
                 // manager; both lines then see the same instance.
                 this._ContentsViewModel = spvManager.ContentsViewModel;
 
-                this.ContentsViewModels.Add(spvManager.ContentsViewModel);//Window内に表示するサブビューの数だけappend
+                if (!this.ContentsViewModels.Contains(this._ContentsViewModel))
+                {
+                    this.ContentsViewModels.Add(this._ContentsViewModel);//Window内に表示するサブビューの数だけappend
+                }
             }
             else //meter manager
             {
