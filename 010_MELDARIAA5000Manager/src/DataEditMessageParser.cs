@@ -207,6 +207,8 @@ namespace MELDARIA.A5000.Manager
 
                 DataNum = DataNum_Read;
 
+                _IsWaitContents = false;
+
                 IsComp = true;
             }
 
