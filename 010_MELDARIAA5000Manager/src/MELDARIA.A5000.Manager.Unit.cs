@@ -854,12 +854,12 @@ namespace MELDARIA.A5000.Manager
 
 			foreach (IParamData obj in lstObj)
 			{
-				// Despite the method's name, this sets QueryRawFlag on the objects but then calls
-				// SetSendRawFlag on DataParam.
+				// This sets QueryRawFlag on the objects and then calls SetQueryRawFlag on
+				// DataParam.
 				obj.QueryRawFlag = true;
 			}
 
-			DataParam.Instance.SetSendRawFlag(boxNo);
+			DataParam.Instance.SetQueryRawFlag(boxNo);
 		}
 
 		/// <summary>
