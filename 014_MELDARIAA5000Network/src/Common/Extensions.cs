@@ -27,9 +27,9 @@ namespace MELDARIA.A5000.Network.Common
             // Attributeを使ったValidaion
             var results = new List<ValidationResult>();
             var context = new ValidationContext(target, null, null);
-            // The third argument false means only Required attributes are checked here, not range
-            // or length attributes.
-            var isformValid = Validator.TryValidateObject(target, context, results);
+            // The third argument true means all attributes are checked here, including range
+            // and length attributes.
+            var isformValid = Validator.TryValidateObject(target, context, results, true);
             if (!isformValid)
             {
                 foreach (string msg in results.Select(r => r.ErrorMessage))
