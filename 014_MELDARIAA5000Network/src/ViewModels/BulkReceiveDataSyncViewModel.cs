@@ -184,9 +184,9 @@ namespace MELDARIA.A5000.Network.ViewModels
         {
             try
             {
-                // On failure IsSyncProcessing stays true; OnSyncError is left to handle the state.
                 if (result != 0)
                 {
+                    IsSyncProcessing = false;
                     OnSyncError();
                     return;
                 }

@@ -178,6 +178,7 @@ namespace MELDARIA.A5000.Network.ViewModels
         {
             if (result != (int)ResponseValues.OK_SYNS)
             {
+                IsSyncProcessing = false;
                 OnSyncError();
                 return;
             }
