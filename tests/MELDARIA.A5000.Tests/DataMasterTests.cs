@@ -106,6 +106,10 @@ namespace MELDARIA.A5000.Tests
 
             coef.Apply(quals.Sub);
             Assert.All(quals.GetAmplitudeCurve((f, g) => new Point(f, g), true), p => Assert.InRange(p.Y, -1e-9, 1e-9));
+
+            // A Horn EQ gain below a half-dB step is flat.
+            coef.Calc(new EQParam { fkFilter = FILTERKIND.HornEQ, nFilterMode = 1, dGain = 0.2 });
+            Assert.True(coef.IsThrough());
         }
 
         // Static data parser: a name goes to the unit as big-endian UTF-16 and comes back.

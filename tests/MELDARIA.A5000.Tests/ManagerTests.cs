@@ -69,6 +69,15 @@ namespace MELDARIA.A5000.Tests
             Assert.Equal(1, parser.DataNum);
             Assert.Equal(new byte[] { 1, 0, 1, 0, 0, 0, 0, 0, 1 }, parser.Data[0]);
             Assert.Equal(aryPresetNo.Length, fq.GetCount());
+
+            // The same parser reads the replies that follow; a control port reply (two bytes, as the
+            // port is sent) reaches the unit settings as DataEditManager hands it on.
+            Assert.True(parser.Parsing(fq));
+            Assert.Equal(new byte[] { 7 }, parser.Data[0]);
+            fq.Write(Reply((byte)DataEditCommand.QueryControlPortNo, new byte[] { 0x0F, 0xA0 }));
+            Assert.True(parser.Parsing(fq));
+            DataStatic.UnitBaseData.SetUNITBASE(parser.Data, UNITBASE.CTRLPORTNO);
+            Assert.Equal(4000, DataStatic.Instance.GetPortDataObj().PortNo);
         }
 
         // Edit port: only replies ('D') are accepted.

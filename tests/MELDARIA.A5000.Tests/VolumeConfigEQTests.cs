@@ -196,6 +196,7 @@ namespace MELDARIA.A5000.Tests
             objGraph.SetYRange(-12.0, 12.0, 3.0);
 
             Assert.Equal(12.0, vmLevel.IndTextViewModels.Max(o => o.Value));
+            Assert.Single(vmLevel.IndTextViewModels, o => o.Value == 0.0);
             Assert.Equal(-8.0, vmLevel.IndTextViewModels.Single(o => o.Value == 12.0).Y, 6);
         }
     }
