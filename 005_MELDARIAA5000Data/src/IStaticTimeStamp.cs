@@ -2,6 +2,7 @@ namespace MELDARIA.A5000.Data
 {
 	/// <summary>
 	/// AREA is 1-based (1 to 17) for both timestamps and counters.
+	/// The timestamp and counter are kept separately for each area.
 	/// </summary>
 	public interface IStaticTimeStamp
 	{
