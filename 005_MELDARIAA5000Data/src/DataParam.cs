@@ -596,39 +596,39 @@ namespace MELDARIA.A5000.Data
                     break;
                 case BOXNO.BT_IN_COMP: //input comp 1,-28.5,-2.2,2,100,16
                     //単なるチャンネル数だけで求められる
-                    nAdress = 20 + nChannel;
+                    nAdress = DataConst.ADSP_IN_COMP + nChannel;
                     break;
                 case BOXNO.BT_GATE: //input gate 1,1,-61.5,61.5,100,10
                     //単なるチャンネル数だけで求められる
-                    nAdress = 22 + nChannel;
+                    nAdress = DataConst.ADSP_GATE + nChannel;
                     break;
                 case BOXNO.BT_FBS: //feedback cancel 1,0,0,1,0,0,0,0,0,0,0,0,0,-49.2,0,0,0,0,0,0 の20チャンネル
                     //7つ分の要素の中で求められる
-                    nAdress = 24 + 7 * nChannel + nParamOrder;
+                    nAdress = DataConst.ADSP_FBS + 7 * nChannel + nParamOrder;
                     break;
                 case BOXNO.BT_IN_MUTE: //input mute 0
                     //単独で求められる
-                    nAdress = 38;
+                    nAdress = DataConst.ADSP_MUTE;
                     break;
                 case BOXNO.BT_IN_VR: //input volume 1,-2.3　のみの20チャンネル
                     //ボリュームなしのチャンネル序数で求められる
-                    nAdress = 39 + nChannel;
+                    nAdress = DataConst.ADSP_IN_VR + nChannel;
 
                     break;
                 case BOXNO.BT_OUT_FILTER: //output filter 1,0,150 の10チャンネル
                     // Worked numbers: channel 1, parameter 2 gives 43+10+2 = 55.
-                    nAdress = 43 + 10 * nChannel + nParamOrder;
+                    nAdress = DataConst.ADSP_OUT_FILTER + 10 * nChannel + nParamOrder;
                     break;
                 case BOXNO.BT_SP_FILTER: //speaker filter
-                    nAdress = 53 + 5 * nChannel + nParamOrder;
+                    nAdress = DataConst.ADSP_SP_FILTER + 5 * nChannel + nParamOrder;
                     break;
                 case BOXNO.BT_RM_VR: //remote volume 
                     //単独で求められる
-                    nAdress = 58;
+                    nAdress = DataConst.ADSP_RM_VR;
                     break;
                 case BOXNO.BT_MASTER_VR: //master volume 1 -2.3　のみ
                     //単独で求められる
-                    nAdress = 59;
+                    nAdress = DataConst.ADSP_MASTER_VR;
                     break;
                 default:
                     break;
@@ -649,34 +649,34 @@ namespace MELDARIA.A5000.Data
             switch (nBoxNo)
             {
                 case BOXNO.BT_IN_FILTER:
-                    nDataAddress = 0;
+                    nDataAddress = DataConst.PDSP_IN_FILTER;
                     break;
                 case BOXNO.BT_IN_COMP:
-                    nDataAddress = 320;
+                    nDataAddress = DataConst.PDSP_IN_COMP;
                     break;
                 case BOXNO.BT_GATE:
-                    nDataAddress = 366;
+                    nDataAddress = DataConst.PDSP_GATE;
                     break;
                 case BOXNO.BT_FBS:
-                    nDataAddress = 418;
+                    nDataAddress = DataConst.PDSP_FBS;
                     break;
                 case BOXNO.BT_IN_MUTE:
-                    nDataAddress = 642;
+                    nDataAddress = DataConst.PDSP_MUTE;
                     break;
                 case BOXNO.BT_IN_VR:
-                    nDataAddress = 667;
+                    nDataAddress = DataConst.PDSP_IN_VR;
                     break;
                 case BOXNO.BT_OUT_FILTER:
-                    nDataAddress = 719;
+                    nDataAddress = DataConst.PDSP_OUT_FILTER;
                     break;
                 case BOXNO.BT_SP_FILTER:
-                    nDataAddress = 879;
+                    nDataAddress = DataConst.PDSP_SP_FILTER;
                     break;
                 case BOXNO.BT_RM_VR:
-                    nDataAddress = 959;
+                    nDataAddress = DataConst.PDSP_RM_VR;
                     break;
                 case BOXNO.BT_MASTER_VR:
-                    nDataAddress = 972;
+                    nDataAddress = DataConst.PDSP_MASTER_VR;
                     break;
                 default:
                     break;
@@ -710,13 +710,13 @@ namespace MELDARIA.A5000.Data
                     nLength = 64 * 5;
                     break;
                 case BOXNO.BT_IN_COMP:
-                    nLength = 46;
+                    nLength = DataConst.SDSP_IN_COMP;
                     break;
                 case BOXNO.BT_GATE:
-                    nLength = 52;
+                    nLength = DataConst.SDSP_GATE;
                     break;
                 case BOXNO.BT_FBS:
-                    nLength = 224;
+                    nLength = DataConst.SDSP_FBS;
                     break;
                 case BOXNO.BT_IN_MUTE:
                     nLength = 20 + 1 + 4;
@@ -730,13 +730,13 @@ namespace MELDARIA.A5000.Data
                     nLength = 64 * 2 + 32;
                     break;
                 case BOXNO.BT_SP_FILTER:
-                    nLength = 80;
+                    nLength = DataConst.SDSP_SP_FILTER;
                     break;
                 case BOXNO.BT_RM_VR:
-                    nLength = 13;
+                    nLength = DataConst.SDSP_RM_VR;
                     break;
                 case BOXNO.BT_MASTER_VR:
-                    nLength = 13;
+                    nLength = DataConst.SDSP_MASTER_VR;
                     break;
                 default:
                     break;
