@@ -75,7 +75,7 @@ namespace MELDARIA.A5000.Data
 		{
 			switch (nFlterKind)
 			{
-				//→[#1443] Through/HornEQ/DelayはFrequency Markerを非表示にする
+				//Through/HornEQ/DelayはFrequency Markerを非表示にする
 				case FILTERKIND.Thru:
 				case FILTERKIND.HornEQ:
 				case FILTERKIND.Delay:
@@ -99,7 +99,7 @@ namespace MELDARIA.A5000.Data
 				case FILTERKIND.LoAttBst:
 				case FILTERKIND.HiAttBst:
 				// HornEQ gain steps by 0.5 dB; see GetGainIncrements.
-				case FILTERKIND.HornEQ:		// [#1076] 値を0～50(0.5dB刻み)に修正
+				case FILTERKIND.HornEQ:
 					return (true);
 
 				default:
