@@ -159,7 +159,7 @@ namespace MELDARIA.A5000.EQCtrl
             }
         }
 
-        public Point aaa(double dPosX, double dPosY)
+        public Point GetBoxGraphPoint(double dPosX, double dPosY)
         {
             // Maps a frequency/gain pair into a fixed 45 x 45 box spanning 20 Hz to 20 kHz and -15
             // to +15 dB, independent of the window's scale settings.
@@ -171,7 +171,7 @@ namespace MELDARIA.A5000.EQCtrl
             if (ChnlDataObj.FqQuals != null)
             {
                 // The curve includes the filters only when the line is not bypassed.
-                return ChnlDataObj.FqQuals.GetAmplitudeCurve(aaa, !IsLineBypass);
+                return ChnlDataObj.FqQuals.GetAmplitudeCurve(GetBoxGraphPoint, !IsLineBypass);
             }
             return null;
         }
