@@ -52,14 +52,13 @@ namespace MELDARIA.A5000.Network.ViewModels
             try
             {
                 // 入力状態チェック
-                var errorExisted =
+                var isValid =
                     this.IsValid(() => IpAddress1) &&
                     this.IsValid(() => IpAddress2) &&
                     this.IsValid(() => IpAddress3) &&
                     this.IsValid(() => IpAddress4);
 
-                // The variable is true when all four octets pass validation, despite its name.
-                if (!errorExisted)
+                if (!isValid)
                     return false;
 
                 var ip = ConvertToIPAddress(_ipAddressStrings);
