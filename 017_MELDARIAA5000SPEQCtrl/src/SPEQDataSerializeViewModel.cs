@@ -40,45 +40,43 @@ namespace MELDARIA.A5000.SPEQCtrl
         public SPEQChnlDataObj SPEQChDataObj { get; private set; }
 
         /// <summary>
-        /// シリアライズコマンド。
+        /// インポートコマンド。
         /// </summary>
-        public ICommand SerializeCmd
+        public ICommand ImportCmd
         {
             // Lazily creates the command once, so bindings always get the same instance.
             get
             {
-                if (_SerializeCommand == null)
+                if (_ImportCommand == null)
                 {
-                    _SerializeCommand = new DelegateCommand(SerializeCommandExecute);
-                }     // if ( _SerializeCommand == null )
-                return _SerializeCommand;
+                    _ImportCommand = new DelegateCommand(ImportCommandExecute);
+                }     // if ( _ImportCommand == null )
+                return _ImportCommand;
             }     // get
-        }       // SerializeCmd
+        }       // ImportCmd
 
         /// <summary>
-        /// デシリアライズコマンド。
+        /// エクスポートコマンド。
         /// </summary>
-        public ICommand DeserializeCmd
+        public ICommand ExportCmd
         {
             get
             {
-                if (_DeserializeCommand == null)
+                if (_ExportCommand == null)
                 {
-                    _DeserializeCommand = new DelegateCommand(DeserializeCommandExecute);
-                }     // if ( _DeserializCommand == null )
-                return _DeserializeCommand;
+                    _ExportCommand = new DelegateCommand(ExportCommandExecute);
+                }     // if ( _ExportCommand == null )
+                return _ExportCommand;
             }     // get
-        }       // DeserializeCmd
+        }       // ExportCmd
         #endregion
 
         #region << Private Methods >>
         /// <summary>
-        /// シリアライズコマンド。
+        /// インポートコマンド。
         /// </summary>
-        private void SerializeCommandExecute()
+        private void ImportCommandExecute()
         {
-            // Despite its name, this handler imports a file and overwrites the channel's filter
-            // settings.
             try
             {
                 // SPEQデータをXMLファイルから取り込む
@@ -166,14 +164,13 @@ namespace MELDARIA.A5000.SPEQCtrl
                     MessageBoxButton.OK,
                     MessageBoxImage.Error);
             }     // try-catch
-        }     // private void SerializeCommandExecute()
+        }     // private void ImportCommandExecute()
 
         /// <summary>
-        /// デシリアライズコマンド。
+        /// エクスポートコマンド。
         /// </summary>
-        private void DeserializeCommandExecute()
+        private void ExportCommandExecute()
         {
-            // Despite its name, this handler exports the current filter settings to a file.
             try
             {
                 SPEQChData dataSPEQ = new SPEQChData();
@@ -223,7 +220,7 @@ namespace MELDARIA.A5000.SPEQCtrl
                     MessageBoxButton.OK,
                     MessageBoxImage.Error);
             }     // try-catch
-        }     // private void DeserializeCommandExecute()
+        }     // private void ExportCommandExecute()
 
         /// <summary>
         /// SPEQXMLから取り込んだフィルタ設定パラメーターを確認します。
@@ -280,13 +277,13 @@ namespace MELDARIA.A5000.SPEQCtrl
 
         #region << Private Fields >>
         /// <summary>
-        /// シリアライズコマンド。
+        /// インポートコマンド。
         /// </summary>
-        private ICommand _SerializeCommand;
+        private ICommand _ImportCommand;
         /// <summary>
-        /// デシリアライズコマンド。
+        /// エクスポートコマンド。
         /// </summary>
-        private ICommand _DeserializeCommand;
+        private ICommand _ExportCommand;
         #endregion
     }     // SPEQDataSerializeViewModel
 }     // MELDARIA.A5000.SPEQCtrl
