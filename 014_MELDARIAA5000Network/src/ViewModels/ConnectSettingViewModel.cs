@@ -8,6 +8,7 @@ using System.Net.NetworkInformation;
 using System.Windows;
 using System.Windows.Threading;
 using Livet;
+using Livet.Commands;
 using Livet.Messaging;
 using MELDARIA.A5000.Data;
 using MELDARIA.A5000.Manager;
@@ -48,12 +49,12 @@ namespace MELDARIA.A5000.Network.ViewModels
     /// unsubscribe.
     /// </summary>
     private NotifyCollectionChangedEventHandler _unitListChangedHandler;
-    private ViewCommand _getIpListCommnad;
-    private ViewCommand _addIpUnitCommnad;
-    private ViewCommand _deleteIpUnitCommnad;
-    private ViewCommand _changeIpSettingCommnad;
-    private ViewCommand _sendIpSettingCommnad;
-    private ViewCommand _ipNextCommnad;
+    private ViewModelCommand _getIpListCommnad;
+    private ViewModelCommand _addIpUnitCommnad;
+    private ViewModelCommand _deleteIpUnitCommnad;
+    private ViewModelCommand _changeIpSettingCommnad;
+    private ViewModelCommand _sendIpSettingCommnad;
+    private ViewModelCommand _ipNextCommnad;
 
     public ConnectSettingViewModel()
     {
@@ -69,13 +70,13 @@ namespace MELDARIA.A5000.Network.ViewModels
       }
     }
 
-    public ViewCommand GetIpListCommnad
+    public ViewModelCommand GetIpListCommnad
     {
       get
       {
         if (_getIpListCommnad == null)
         {
-          _getIpListCommnad = new ViewCommand(
+          _getIpListCommnad = new ViewModelCommand(
           GetIpList,
           IsLocalIpSelected);
         }
@@ -83,26 +84,26 @@ namespace MELDARIA.A5000.Network.ViewModels
       }
     }
 
-    public ViewCommand AddIpUnitCommnad
+    public ViewModelCommand AddIpUnitCommnad
     {
       get
       {
         if (_addIpUnitCommnad == null)
         {
-          _addIpUnitCommnad = new ViewCommand(
+          _addIpUnitCommnad = new ViewModelCommand(
           AddIpUnit);
         }
         return _addIpUnitCommnad;
       }
     }
 
-    public ViewCommand DeleteIpUnitCommnad
+    public ViewModelCommand DeleteIpUnitCommnad
     {
       get
       {
         if (_deleteIpUnitCommnad == null)
         {
-          _deleteIpUnitCommnad = new ViewCommand(
+          _deleteIpUnitCommnad = new ViewModelCommand(
           DeleteIpUnit,
           IsIpUnitSelected);
         }
@@ -110,13 +111,13 @@ namespace MELDARIA.A5000.Network.ViewModels
       }
     }
 
-    public ViewCommand ChangeIpSettingCommnad
+    public ViewModelCommand ChangeIpSettingCommnad
     {
       get
       {
         if (_changeIpSettingCommnad == null)
         {
-          _changeIpSettingCommnad = new ViewCommand(
+          _changeIpSettingCommnad = new ViewModelCommand(
           ChangeIpSetting,
           CanChangeIpSetting);
         }
@@ -124,13 +125,13 @@ namespace MELDARIA.A5000.Network.ViewModels
       }
     }
 
-    public ViewCommand SendIpSettingCommnad
+    public ViewModelCommand SendIpSettingCommnad
     {
       get
       {
         if (_sendIpSettingCommnad == null)
         {
-          _sendIpSettingCommnad = new ViewCommand(
+          _sendIpSettingCommnad = new ViewModelCommand(
           SendIpSetting,
           CanSendIpSetting);
         }
@@ -138,13 +139,13 @@ namespace MELDARIA.A5000.Network.ViewModels
       }
     }
 
-    public ViewCommand IpNextCommnad
+    public ViewModelCommand IpNextCommnad
     {
       get
       {
         if (_ipNextCommnad == null)
         {
-          _ipNextCommnad = new ViewCommand(
+          _ipNextCommnad = new ViewModelCommand(
           IpMoveNextCmdExecute,
           CanIpMoveNextCmdCanExecute);
         }
@@ -261,31 +262,31 @@ namespace MELDARIA.A5000.Network.ViewModels
       }
     }
 
-    private ViewCommand _getVersionListCommnad;
-    private ViewCommand _deleteFirmUnitCommnad;
-    private ViewCommand _firmUpdateCommnad;
-    private ViewCommand _versionNextCommnad;
+    private ViewModelCommand _getVersionListCommnad;
+    private ViewModelCommand _deleteFirmUnitCommnad;
+    private ViewModelCommand _firmUpdateCommnad;
+    private ViewModelCommand _versionNextCommnad;
 
-    public ViewCommand GetVersionListCommnad
+    public ViewModelCommand GetVersionListCommnad
     {
       get
       {
         if (_getVersionListCommnad == null)
         {
-          _getVersionListCommnad = new ViewCommand(
+          _getVersionListCommnad = new ViewModelCommand(
           GetVersionListCmdExecute);
         }
         return _getVersionListCommnad;
       }
     }
 
-    public ViewCommand DeleteFirmUnitCommnad
+    public ViewModelCommand DeleteFirmUnitCommnad
     {
       get
       {
         if (_deleteFirmUnitCommnad == null)
         {
-          _deleteFirmUnitCommnad = new ViewCommand(
+          _deleteFirmUnitCommnad = new ViewModelCommand(
           DeleteFirmUnitCmdExecute,
           IsVersionUnitSelected);
         }
@@ -293,13 +294,13 @@ namespace MELDARIA.A5000.Network.ViewModels
       }
     }
 
-    public ViewCommand FirmUpdateCommnad
+    public ViewModelCommand FirmUpdateCommnad
     {
       get
       {
         if (_firmUpdateCommnad == null)
         {
-          _firmUpdateCommnad = new ViewCommand(
+          _firmUpdateCommnad = new ViewModelCommand(
           FirmUpdateCmdExecute,
           IsSelectedFWUpdateTargetUnit);
         }
@@ -307,13 +308,13 @@ namespace MELDARIA.A5000.Network.ViewModels
       }
     }
 
-    public ViewCommand VersionNextCommnad
+    public ViewModelCommand VersionNextCommnad
     {
       get
       {
         if (_versionNextCommnad == null)
         {
-          _versionNextCommnad = new ViewCommand(
+          _versionNextCommnad = new ViewModelCommand(
           VersionMoveNextCmdExecute,
           CanVersionMoveNextCmdCanExecute);
         }

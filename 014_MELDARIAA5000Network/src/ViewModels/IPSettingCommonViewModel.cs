@@ -5,6 +5,7 @@ using System.Net;
 using System.Text;
 using System.Windows;
 using Livet;
+using Livet.Commands;
 using MELDARIA.A5000.Network.Common;
 using MELDARIA.A5000.Network.Models;
 
@@ -17,7 +18,7 @@ namespace MELDARIA.A5000.Network.ViewModels
     internal abstract class IPSettingCommonViewModel : ViewModel, IValidationInfo, IDataErrorInfo
     {
         #region Field
-        private ViewCommand _commitCommand;
+        private ViewModelCommand _commitCommand;
         protected bool _canEditGateWay;
         protected DHCPMODE _DHCPMode = DHCPMODE.DHCP_ON_1;
         protected string[] _ipAddressStrings = IPAddress.Any.GetAddressBytes().Select(ip => ip.ToString()).ToArray();
@@ -36,7 +37,7 @@ namespace MELDARIA.A5000.Network.ViewModels
         #endregion
 
         #region Command
-        public ViewCommand CommitCommand
+        public ViewModelCommand CommitCommand
         {
             get
             {
@@ -44,7 +45,7 @@ namespace MELDARIA.A5000.Network.ViewModels
                 {
                     // Created lazily so setters called during construction still get a command to
                     // notify.
-                    _commitCommand = new ViewCommand(Commit, CanCommit);
+                    _commitCommand = new ViewModelCommand(Commit, CanCommit);
                 }
                 return _commitCommand;
             }

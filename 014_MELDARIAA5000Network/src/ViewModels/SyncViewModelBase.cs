@@ -5,6 +5,7 @@ using System.Windows.Threading;
 using System.Collections.ObjectModel;
 
 using Livet;
+using Livet.Commands;
 using Livet.Messaging;
 using Livet.Messaging.Windows;
 
@@ -25,7 +26,7 @@ namespace MELDARIA.A5000.Network.ViewModels
     {
         internal DataSyncHelper _syncHelper;
 
-        protected ViewCommand _SyncCommand;
+        protected ViewModelCommand _SyncCommand;
 
         protected DIRECTION _direction;
         protected bool _isSyncProcessing;
@@ -54,13 +55,13 @@ namespace MELDARIA.A5000.Network.ViewModels
         }
 
 
-        public ViewCommand SyncCommand
+        public ViewModelCommand SyncCommand
         {
             get
             {
                 if (_SyncCommand == null)
                 {
-                    _SyncCommand = new ViewCommand(Sync, CanSync);
+                    _SyncCommand = new ViewModelCommand(Sync, CanSync);
                 }
                 return _SyncCommand;
             }

@@ -2,22 +2,22 @@
 using System;
 using System.Windows.Input;
 
-namespace Livet
+namespace Livet.Commands
 {
     /// <summary>
     /// Command over an Action and an optional Func&lt;bool&gt;.
     /// </summary>
-    public class ViewCommand : ICommand
+    public class ViewModelCommand : ICommand
     {
         private readonly Action _execute;
         private readonly Func<bool> _canExecute;
 
-        public ViewCommand(Action execute)
+        public ViewModelCommand(Action execute)
             : this(execute, null)
         {
         }
 
-        public ViewCommand(Action execute, Func<bool> canExecute)
+        public ViewModelCommand(Action execute, Func<bool> canExecute)
         {
             _execute = execute;
             _canExecute = canExecute;
