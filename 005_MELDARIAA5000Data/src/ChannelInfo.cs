@@ -63,7 +63,7 @@ namespace MELDARIA.A5000.Data
     /// Registers one entry per channel of a kind. The key is the kind in the upper 16 bits and the
     /// channel in the lower bits, e.g. kind 1, channel 3 gives 0x10003.
     /// </summary>
-    static Action<ChKind> cp=nChKind => {
+    static Action<ChKind> RegisterChannels=nChKind => {
       foreach ( var nChannel in DataConst.MaxChannelEnumeration( nChKind ) )
       {
           var key = Convert.ToInt32( nChKind ) << 16 | nChannel;
@@ -75,7 +75,7 @@ namespace MELDARIA.A5000.Data
     /// entry.
     /// </summary>
     static ChannelInfo()
-    {cp(ChKind.Input);cp(ChKind.Output);}
+    {RegisterChannels(ChKind.Input);RegisterChannels(ChKind.Output);}
 			
 		/// <summary>
 		/// 識別情報からチャンネル情報を取得する
@@ -252,7 +252,7 @@ namespace MELDARIA.A5000.Data
     /// The key is built the same way as in ChannelInfo, with the area in the upper 16 bits and the
     /// channel in the lower bits.
     /// </summary>
-    static Action<LevelArea> cr = nLevelArea => { 
+    static Action<LevelArea> RegisterLevelAreas = nLevelArea => { 
       foreach ( var nChannel in DataConst.MaxChannelEnumeration( nLevelArea ) )
       {
           var key = Convert.ToInt32( nLevelArea ) << 16 | nChannel;
@@ -260,7 +260,7 @@ namespace MELDARIA.A5000.Data
       }
     };
     static LevelAreaInfo()
-    {cr( LevelArea.Input );cr( LevelArea.Output );
+    {RegisterLevelAreas( LevelArea.Input );RegisterLevelAreas( LevelArea.Output );
     }
 			
 		/// <summary>

@@ -84,16 +84,16 @@ namespace MELDARIA.A5000.Data
         public void Read(Stream ms, uint nFileVersion)
         {
             // The reader is not disposed, because that would close the caller's stream.
-            BinaryReader bw = new BinaryReader(ms);
+            BinaryReader br = new BinaryReader(ms);
 
             // The name is read from the stream first, before the reader takes the fixed fields.
             this._UnitNameObj.Read(ms, nFileVersion);      // NAMEを先に読む
-            this._PortDataObj.SetData(bw.ReadUInt32(), bInit: true);
-            this._PrimaryPresetDataObj.SetData(bw.ReadUInt32());
+            this._PortDataObj.SetData(br.ReadUInt32(), bInit: true);
+            this._PrimaryPresetDataObj.SetData(br.ReadUInt32());
 
             for (int i = 0; i < this._RESERVED.Length; ++i)
             {
-                this._RESERVED[i] = bw.ReadByte();
+                this._RESERVED[i] = br.ReadByte();
             }
         }
 
