@@ -104,10 +104,10 @@ namespace MELDARIA.A5000.Data
 
 				// ChName
 				ChNameDataObj objChNameData;
-				foreach (ChannelInfo nKindList in ChannelInfo.ChannelInfoEnumeration())
+				foreach (ChannelInfo chInfo in ChannelInfo.ChannelInfoEnumeration())
 				{
-					objChNameData = new ChNameDataObj(nKindList);
-					_ChNameObjDictionary[nKindList] = objChNameData;
+					objChNameData = new ChNameDataObj(chInfo);
+					_ChNameObjDictionary[chInfo] = objChNameData;
 					_StaticDataList.Add(objChNameData);
 				}
 
@@ -257,9 +257,9 @@ namespace MELDARIA.A5000.Data
 			using (MemoryStream ms = new MemoryStream(_STATICDataList[0]))
 			{
 				_objUnitConfigData.Write(ms);
-				foreach (ChannelInfo nKindList in _ChNameObjDictionary.Keys)
+				foreach (ChannelInfo chInfo in _ChNameObjDictionary.Keys)
 				{
-					IStaticData objStaticData = _ChNameObjDictionary[nKindList];
+					IStaticData objStaticData = _ChNameObjDictionary[chInfo];
 					objStaticData.Write(ms);
 				}
 				foreach (IStaticData objStaticData in _PresetDataObjDictionary.Values)
@@ -306,9 +306,9 @@ namespace MELDARIA.A5000.Data
 			using (MemoryStream ms = new MemoryStream(_STATICDataList[0]))
 			{
 				_objUnitConfigData.Read(ms, nFileVersion);
-				foreach (ChannelInfo nKindList in _ChNameObjDictionary.Keys)
+				foreach (ChannelInfo chInfo in _ChNameObjDictionary.Keys)
 				{
-					IStaticData objStaticData = _ChNameObjDictionary[nKindList];
+					IStaticData objStaticData = _ChNameObjDictionary[chInfo];
 					objStaticData.Read(ms, nFileVersion);
 				}
 				foreach (IStaticData objStaticData in _PresetDataObjDictionary.Values)

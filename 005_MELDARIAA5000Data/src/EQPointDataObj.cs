@@ -451,27 +451,27 @@ namespace MELDARIA.A5000.Data
                 {
                     return;
                 }
-                int backup = value;
+                int nNewIndex = value;
                 int nMin = EQDataConst.GetMinQIndex(FilterType);
-                if (backup < nMin)
+                if (nNewIndex < nMin)
                 {
-                    backup = nMin;
+                    nNewIndex = nMin;
                 }
 
                 //最大値以内に制限する
                 int nMax = EQDataConst.GetMaxQIndex(FilterType);
                 // The ">=" has the same effect as ">", because a value equal to nMax is already at
                 // the maximum.
-                if (backup >= nMax)
+                if (nNewIndex >= nMax)
                 {
-                    backup = nMax;
+                    nNewIndex = nMax;
                 }
                 // The value is compared after clamping, so IncQ at the maximum or DecQ at the
                 // minimum is a no-op that sends nothing.
-                byte data = _QINDEX;
-                _QINDEX = Convert.ToByte(backup);
+                byte btOldIndex = _QINDEX;
+                _QINDEX = Convert.ToByte(nNewIndex);
 
-                if (_QINDEX == data)
+                if (_QINDEX == btOldIndex)
                 {
                     return;
                 }
@@ -1025,7 +1025,7 @@ namespace MELDARIA.A5000.Data
         {
             BinaryReader br = new BinaryReader(ms);
 
-            bool bSuccess = false;
+            bool bSkipOldRecord = false;
             // Version 1 files hold old, incompatible data for these points. The 16-byte record is
             // skipped so the stream stays aligned, and the point gets its defaults.
             if (nFileVersion == 1)
@@ -1035,20 +1035,20 @@ namespace MELDARIA.A5000.Data
                     case BoxType.IN_FILTER:
                         if (Order == 0)
                         {
-                            bSuccess = true;
+                            bSkipOldRecord = true;
                         }
                         break;
                     case BoxType.OUT_FILTER:
                         if (Order > 4)
                         {
-                            bSuccess = true;
+                            bSkipOldRecord = true;
                         }
                         break;
                     case BoxType.SP_FILTER:
-                        bSuccess = true;
+                        bSkipOldRecord = true;
                         break;
                 }
-                if (bSuccess)
+                if (bSkipOldRecord)
                 {
                     // 16 matches DataSize and the bytes written by Write: 2+1+1+1+1+1+1+1+1+2+4.
                     br.ReadBytes(16);
