@@ -216,8 +216,7 @@ namespace MELDARIA.A5000.EQCtrl
                     //
                     //  Register TailLabel into Container after to create and set positon.
                     //
-                    double dHCena = freq;
-                    IndTextBlockViewModel vmLabel = new IndTextBlockViewModel( dHCena, this.AxisMode );
+                    IndTextBlockViewModel vmLabel = new IndTextBlockViewModel( freq, this.AxisMode );
                     this._IndTextViewModels.Add( vmLabel );
                 }
             }
@@ -226,33 +225,33 @@ namespace MELDARIA.A5000.EQCtrl
                 //
                 //  Step value from min to max per graph divide pitch 
                 //
-                double dStepUp = this.DataObj.StepY;
+                double dStep = this.DataObj.StepY;
 
                 // Values go outward from 0 in steps of StepY: first downward to Vert.dMin, then
                 // upward to Vert.dMax. Only values inside the range become labels.
-                double dUp = 0;
-                while ( this.DataObj.Vert.dMin <= dUp )
+                double dBelow = 0;
+                while ( this.DataObj.Vert.dMin <= dBelow )
                 {
-                    if ( dUp <= this.DataObj.Vert.dMax )
+                    if ( dBelow <= this.DataObj.Vert.dMax )
                     {
-                        IndTextBlockViewModel vmLabel = new IndTextBlockViewModel( dUp, this.AxisMode );
+                        IndTextBlockViewModel vmLabel = new IndTextBlockViewModel( dBelow, this.AxisMode );
                         this._IndTextViewModels.Add( vmLabel );
                     }
-                    dUp -= dStepUp;
+                    dBelow -= dStep;
                 }
                 //
                 //  UP ORDER
                 //  frequency guide lines
                 //
-                double dDown = dStepUp;
-                while ( this.DataObj.Vert.dMax >= dDown )
+                double dAbove = dStep;
+                while ( this.DataObj.Vert.dMax >= dAbove )
                 {
-                    if ( dDown >= this.DataObj.Vert.dMin )
+                    if ( dAbove >= this.DataObj.Vert.dMin )
                     {
-                        IndTextBlockViewModel vmLabel = new IndTextBlockViewModel( dDown, this.AxisMode );
+                        IndTextBlockViewModel vmLabel = new IndTextBlockViewModel( dAbove, this.AxisMode );
                         this._IndTextViewModels.Add( vmLabel );
                     }
-                    dDown += dStepUp;
+                    dAbove += dStep;
                 }
             }
             else if ( this.AxisMode == GraphMinMaxMode.HORIZONTAL_LEVEL )
@@ -260,38 +259,38 @@ namespace MELDARIA.A5000.EQCtrl
                 //
                 //  Step value from min to max per graph divide pitch 
                 //
-                double dStepUp = this.DataObj.StepY;
+                double dStep = this.DataObj.StepY;
 
                 // Same stepping as VERT, but bounded by the horizontal range.
-                double dUp = 0;
-                while ( this.DataObj.Horz.dMin <= dUp )
+                double dBelow = 0;
+                while ( this.DataObj.Horz.dMin <= dBelow )
                 {
-                    if ( dUp <= this.DataObj.Horz.dMax )
+                    if ( dBelow <= this.DataObj.Horz.dMax )
                     {
                         //
                         //  Register TailLabel into Container after to create and set positon.
                         //
-                        IndTextBlockViewModel vmLabel = new IndTextBlockViewModel( dUp, this.AxisMode );
+                        IndTextBlockViewModel vmLabel = new IndTextBlockViewModel( dBelow, this.AxisMode );
                         this._IndTextViewModels.Add( vmLabel );
                     }
-                    dUp -= dStepUp;
+                    dBelow -= dStep;
                 }
                 //
                 //  UP ORDER
                 //  frequency guide lines
                 //
-                double dDown = dStepUp;
-                while ( this.DataObj.Horz.dMax >= dDown )
+                double dAbove = dStep;
+                while ( this.DataObj.Horz.dMax >= dAbove )
                 {
-                    if ( dDown >= this.DataObj.Horz.dMin )
+                    if ( dAbove >= this.DataObj.Horz.dMin )
                     {
                         //
                         //  Register TailLabel into Container after to create and set positon.
                         //
-                        IndTextBlockViewModel vmLabel = new IndTextBlockViewModel( dDown, this.AxisMode );
+                        IndTextBlockViewModel vmLabel = new IndTextBlockViewModel( dAbove, this.AxisMode );
                         this._IndTextViewModels.Add( vmLabel );
                     }
-                    dDown += dStepUp;
+                    dAbove += dStep;
                 }
             }
 

@@ -62,7 +62,7 @@ namespace MELDARIA.A5000.EQCtrl
         /// 初期化時に使用するTypeMenuItemViewModelのリストを作成して返す
         /// BoxType別の表示文言、index情報の初期化を行っている
         /// </summary>
-        private List<TypeMenuItemViewModel>  tmpTypeMenuList = new List<TypeMenuItemViewModel>()
+        private List<TypeMenuItemViewModel>  _OutEQTypeMenuList = new List<TypeMenuItemViewModel>()
         {
             new TypeMenuItemViewModel(Data.EQConst.tbTypeName[0], 
                                       0, 0, 0),
@@ -98,7 +98,7 @@ namespace MELDARIA.A5000.EQCtrl
                 switch (EQDataObj.BoxType)
                 {
                     case BoxType.OUT_FILTER:
-                        return tmpTypeMenuList;
+                        return _OutEQTypeMenuList;
                     case BoxType.SP_FILTER:
                         return _SPEQTypeMenuList;
                     default:

@@ -38,16 +38,16 @@ namespace MELDARIA.A5000.FBSCtrl
             List<EQPointViewModel> lstEQPointViewModels = new List<EQPointViewModel>();
             foreach (FBSPointDataObj fbsPi in eqChnlData.EQPointList)
             {
-                FBSPointViewModel pointPathData = new FBSPointViewModel(fbsPi, _manGraphWnd);
-                lstEQPointViewModels.Add(pointPathData);
+                FBSPointViewModel vmPoint = new FBSPointViewModel(fbsPi, _manGraphWnd);
+                lstEQPointViewModels.Add(vmPoint);
             }
             // Reversing here gives the same order that FilterViewModel uses; the later add loop
             // relies on it.
             lstEQPointViewModels.Reverse();
 
-            foreach (FBSPointViewModel pointPathData in lstEQPointViewModels)
+            foreach (FBSPointViewModel vmPoint in lstEQPointViewModels)
             {
-                _lstFBSPointViewModel.Add(pointPathData);                                       //１個ずつプロパティ変更
+                _lstFBSPointViewModel.Add(vmPoint);                                       //１個ずつプロパティ変更
             }
 
         }

@@ -902,8 +902,8 @@ namespace MELDARIA.A5000.MuteCtrl
         {
             get
             {
-                double dMiddleOfLevel = -3;
-                double dPosY = this.GetGraphLevelPos( dMiddleOfLevel );
+                double dLevelMax = -3;
+                double dPosY = this.GetGraphLevelPos( dLevelMax );
 
                 return dPosY;
             }

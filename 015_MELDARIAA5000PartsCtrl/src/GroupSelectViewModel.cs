@@ -24,9 +24,9 @@ namespace MELDARIA.A5000.PartsCtrl
                 // list empty.
                 for (int ii = 0; ii <= objData.MaxGroupingNo; ii++)
                 {
-                    var taskData = new GroupItemDataObj(ii);
-                    GroupItemViewModel taskViewModel = new GroupItemViewModel(taskData);
-                    _GroupItems.Add(taskViewModel);
+                    var groupItemData = new GroupItemDataObj(ii);
+                    GroupItemViewModel groupItemViewModel = new GroupItemViewModel(groupItemData);
+                    _GroupItems.Add(groupItemViewModel);
                 }
                 _dlgPopupClose = dlgPopupClose;
                 _dlgSetGroupNo = dlgSetGroupNo;
