@@ -63,11 +63,11 @@ namespace MELDARIA.A5000.MainApplication
 				CommandBinding cmdPaste = new CommandBinding(ApplicationCommands.Paste, cmdPaste_Executed, cmdPaste_CanExecute);
 				this.CommandBindings.Add(cmdPaste);
 
-				CommandBinding cmdWrite = new CommandBinding(MELDARIA.A5000.Data.M864DCommand.BoxClear, cmdClear_Executed, cmdClear_CanExecute);
-				this.CommandBindings.Add(cmdWrite);
+				CommandBinding cmdClear = new CommandBinding(MELDARIA.A5000.Data.M864DCommand.BoxClear, cmdClear_Executed, cmdClear_CanExecute);
+				this.CommandBindings.Add(cmdClear);
 
-                CommandBinding cmdViewOpen = new CommandBinding(MELDARIA.A5000.Data.M864DCommand.FileOpenAtStartup, cmdFileOpenAtStartup_Executed);
-				this.CommandBindings.Add(cmdViewOpen);
+                CommandBinding cmdFileOpenAtStartup = new CommandBinding(MELDARIA.A5000.Data.M864DCommand.FileOpenAtStartup, cmdFileOpenAtStartup_Executed);
+				this.CommandBindings.Add(cmdFileOpenAtStartup);
 
 				AppSettings.Load();
 
@@ -158,11 +158,11 @@ namespace MELDARIA.A5000.MainApplication
                         ISettingViewModel viewModel = new MELDARIA.A5000.ConfigCtrl.PrimaryPresetSettingViewModel();
                         if (viewModel != null)
                         {
-                            MELDARIA.A5000.SubViewCtrl.SettingWindow placesWindow = 
+                            MELDARIA.A5000.SubViewCtrl.SettingWindow settingWindow = 
                                 new SubViewCtrl.SettingWindow(new SubViewCtrl.SettingDialogViewModel(viewModel));
-                            if (placesWindow != null)
+                            if (settingWindow != null)
                             {
-                                placesWindow.ShowDialog();
+                                settingWindow.ShowDialog();
                             }
                         }
                     }
@@ -190,11 +190,11 @@ namespace MELDARIA.A5000.MainApplication
                         ISettingViewModel viewModel = new MaintenanceSettingViewModel();
                         if (viewModel != null)
                         {
-                            MELDARIA.A5000.SubViewCtrl.ViewWindow placesWindow =
+                            MELDARIA.A5000.SubViewCtrl.ViewWindow viewWindow =
                                 new SubViewCtrl.ViewWindow(new SubViewCtrl.ManagedViewWindowViewModel(ManagedViewKind.MaintenanceWindow, viewModel));
-                            if (placesWindow != null)
+                            if (viewWindow != null)
                             {
-                                placesWindow.Show();
+                                viewWindow.Show();
                                 DataLog.Instance.TestMethod();
                             }
                         }
@@ -363,7 +363,7 @@ namespace MELDARIA.A5000.MainApplication
 		{
 			try
 			{
-				string filePath = IsDragSourceSingleFile(e);
+				string filePath = GetDragSourceSingleFile(e);
 				// Drop is accepted only for exactly one existing file and only while no unit is
 				// connected and the network manager is idle; Drop repeats the same test because
 				// the state can change between DragOver and Drop.
@@ -393,7 +393,7 @@ namespace MELDARIA.A5000.MainApplication
 		{
 			try
 			{
-				string filePath = IsDragSourceSingleFile(e);
+				string filePath = GetDragSourceSingleFile(e);
 				if (filePath != null && !A5000Document.GetDocument().Connected && !TcpNetworkManager.GetInstance().IsWorking)
 				{
 					// The open is queued on the dispatcher so the drop handler returns before any
@@ -723,7 +723,7 @@ namespace MELDARIA.A5000.MainApplication
 			}
 		}
 
-        private string IsDragSourceSingleFile(DragEventArgs e)
+        private string GetDragSourceSingleFile(DragEventArgs e)
         {
             if (e.Data.GetDataPresent(DataFormats.FileDrop, true))
             {
@@ -1626,10 +1626,10 @@ namespace MELDARIA.A5000.MainApplication
 				ISettingViewModel viewModel = CreateSettingViewModel(kind);
 				if (viewModel != null)
 				{
-					SubViewCtrl.SettingWindow placesWindow = new SubViewCtrl.SettingWindow(new SubViewCtrl.SettingDialogViewModel(viewModel));
-					if (placesWindow != null)
+					SubViewCtrl.SettingWindow settingWindow = new SubViewCtrl.SettingWindow(new SubViewCtrl.SettingDialogViewModel(viewModel));
+					if (settingWindow != null)
 					{
-						placesWindow.ShowDialog();
+						settingWindow.ShowDialog();
 					}
 				}
 			}

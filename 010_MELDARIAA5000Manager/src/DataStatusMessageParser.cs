@@ -96,7 +96,7 @@ namespace MELDARIA.A5000.Manager
         {
             // True only when a whole message has been consumed; false means wait for more bytes
             // and call again.
-            var bParsing = false;
+            var bComplete = false;
 
             if (this._IsWaitContents == false)
             {
@@ -128,7 +128,7 @@ namespace MELDARIA.A5000.Manager
                     if (this.ContentsLength < 1)
                     {
                         //CotentsDataの無いコマンド ＞＞＞正常終了
-                        bParsing = true;
+                        bComplete = true;
                     }
                     else
                     {
@@ -170,11 +170,11 @@ namespace MELDARIA.A5000.Manager
 
                     this.DataNum = iNum;
 
-                    bParsing = true;
+                    bComplete = true;
                 }
             }
 
-            return bParsing;
+            return bComplete;
         }
 
         /// <summary>コンテンツデータ部まで受信したかどうか判定するフラグ</summary>

@@ -29,17 +29,17 @@ namespace MELDARIA.A5000.Manager
 			// Ten dots evenly spaced on a circle of radius 30 around (45,45); each step is 36
 			// degrees.
 			int count = 10;
-			double pointDelesion = Math.PI * 2 / count;
+			double angleStep = Math.PI * 2 / count;
 			// The pi offset puts the first dot directly above the center, since Cos(pi) is -1.
 			double offset = Math.PI;
-			double widthPoint = 30;
+			double radius = 30;
 			double leftPoint = 45;
 			double topPoint = 45;
 			for (int num = 1; num <= count; num++)
 			{
 				Ellipse el = new Ellipse();
-				el.SetValue(Canvas.LeftProperty, leftPoint + (Math.Sin((offset + num * pointDelesion)) * widthPoint));
-				el.SetValue(Canvas.TopProperty, topPoint + (Math.Cos((offset + num * pointDelesion)) * widthPoint));
+				el.SetValue(Canvas.LeftProperty, leftPoint + (Math.Sin((offset + num * angleStep)) * radius));
+				el.SetValue(Canvas.TopProperty, topPoint + (Math.Cos((offset + num * angleStep)) * radius));
 				// Opacity falls by 0.1 per dot, from 0.9 to 0 for the tenth, which gives the
 				// fading tail as the canvas rotates.
 				el.Opacity = 1 - ((1.0 / count) * (num));

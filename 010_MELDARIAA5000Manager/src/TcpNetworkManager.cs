@@ -1887,50 +1887,50 @@ namespace MELDARIA.A5000.Manager
                 this.EditCommProc = new DataEditManager(this);
 
 
-                MELDARIA.A5000.Data.DataDynamic obj1 = MELDARIA.A5000.Data.DataDynamic.Instance;
+                MELDARIA.A5000.Data.DataDynamic dataDynamic = MELDARIA.A5000.Data.DataDynamic.Instance;
 
-                if (obj1 != null)
+                if (dataDynamic != null)
                 {
-                    obj1.FBSClearRequested += 
+                    dataDynamic.FBSClearRequested += 
                         (object sender, NotifyFBSClearRequestEventArgs e) =>
                         {
                             // A request to clear FBS always sends command 1 for the given channel.
                             BeginClearFBS((byte)e.CHNO, (byte)1);
                         };
-                    obj1.EditModeRequested += 
+                    dataDynamic.EditModeRequested += 
                         (object sender, NotifyEditModeRequestEventArgs e) =>
                         {
                             BeginSetEditMode((byte)e.COMMAND);
                         };
                 }
 
-                MELDARIA.A5000.Data.DataStatic obj2 = MELDARIA.A5000.Data.DataStatic.Instance;
+                MELDARIA.A5000.Data.DataStatic dataStatic = MELDARIA.A5000.Data.DataStatic.Instance;
 
-                if (obj2 != null)
+                if (dataStatic != null)
                 {
-                    obj2.SendFlagUpdated +=
+                    dataStatic.SendFlagUpdated +=
                         (object sender, NotifyDataStaticUpdatedEventArgs e) =>
                         {
                             BeginDataStaticSendFlagUpdated(e.Master, e.Param1, e.Param2);
                         };
 
-                    obj2.QueryFlagUpdated +=
+                    dataStatic.QueryFlagUpdated +=
                         (object sender, NotifyDataStaticUpdatedEventArgs e) =>
                         {
                             BeginDataStaticQueryFlagUpdated(e.Master, e.Param1, e.Param2);
                         };
                 }
 
-                MELDARIA.A5000.Data.DataParam obj3 = MELDARIA.A5000.Data.DataParam.Instance;
+                MELDARIA.A5000.Data.DataParam dataParam = MELDARIA.A5000.Data.DataParam.Instance;
 
-                if (obj3 != null)
+                if (dataParam != null)
                 {
-                    obj3.SendFlagUpdated +=
+                    dataParam.SendFlagUpdated +=
                         (object sender, NotifyDataParamUpdatedEventArgs e) =>
                         {
                             BeginUploadControl(e.BoxNo);
                         };
-                    obj3.QueryFlagUpdated +=
+                    dataParam.QueryFlagUpdated +=
                         (object sender, NotifyDataParamUpdatedEventArgs e) =>
                         {
                             BeginDownloadControl(e.BoxNo);
@@ -2058,46 +2058,46 @@ namespace MELDARIA.A5000.Manager
             {
                 if (disposing)
                 {
-                    MELDARIA.A5000.Data.DataDynamic obj1 = MELDARIA.A5000.Data.DataDynamic.Instance;
+                    MELDARIA.A5000.Data.DataDynamic dataDynamic = MELDARIA.A5000.Data.DataDynamic.Instance;
 
-                    obj1.FBSClearRequested -=
+                    dataDynamic.FBSClearRequested -=
                         (object sender, NotifyFBSClearRequestEventArgs e) =>
                         {
                             BeginClearFBS((byte)e.CHNO, (byte)1);
                         };
-                    obj1.EditModeRequested -=
+                    dataDynamic.EditModeRequested -=
                         (object sender, NotifyEditModeRequestEventArgs e) =>
                         {
                             BeginSetEditMode((byte)e.COMMAND);
                         };
 
-                    MELDARIA.A5000.Data.DataStatic obj2 = MELDARIA.A5000.Data.DataStatic.Instance;
+                    MELDARIA.A5000.Data.DataStatic dataStatic = MELDARIA.A5000.Data.DataStatic.Instance;
 
-                    if (obj2 != null)
+                    if (dataStatic != null)
                     {
-                        obj2.SendFlagUpdated -=
+                        dataStatic.SendFlagUpdated -=
                             (object sender, NotifyDataStaticUpdatedEventArgs e) =>
                             {
                                 BeginDataStaticSendFlagUpdated(e.Master, e.Param1, e.Param2);
                             };
 
-                        obj2.QueryFlagUpdated -=
+                        dataStatic.QueryFlagUpdated -=
                             (object sender, NotifyDataStaticUpdatedEventArgs e) =>
                             {
                                 BeginDataStaticQueryFlagUpdated(e.Master, e.Param1, e.Param2);
                             };
                     }
 
-                    MELDARIA.A5000.Data.DataParam obj3 = MELDARIA.A5000.Data.DataParam.Instance;
+                    MELDARIA.A5000.Data.DataParam dataParam = MELDARIA.A5000.Data.DataParam.Instance;
 
-                    if (obj3 != null)
+                    if (dataParam != null)
                     {
-                        obj3.SendFlagUpdated -=
+                        dataParam.SendFlagUpdated -=
                             (object sender, NotifyDataParamUpdatedEventArgs e) =>
                             {
                                 BeginUploadControl(e.BoxNo);
                             };
-                        obj3.QueryFlagUpdated -=
+                        dataParam.QueryFlagUpdated -=
                             (object sender, NotifyDataParamUpdatedEventArgs e) =>
                             {
                                 BeginDownloadControl(e.BoxNo);
