@@ -359,7 +359,7 @@ namespace MELDARIA.A5000.Manager
         /// コンストラクタ
         /// </summary>
         private DataEditManager()
-            : base(31221)  
+            : base(DataConst.M_TCPPORT_SYNCEDIT)  
         {
             try
             {

@@ -40,7 +40,7 @@ namespace MELDARIA.A5000.Manager
         private DataStatusMessageParser _StatusMessageParser;
 
         public DataStatusManager()
-            : base(32221)//ユニットポート番号 32221
+            : base(DataConst.M_TCPPORT_STATUS)//ユニットポート番号 32221
         {
             try
             {

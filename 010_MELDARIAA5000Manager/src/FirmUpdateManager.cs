@@ -38,7 +38,7 @@ namespace MELDARIA.A5000.Manager
 		#region コンストラクタ
 
 		public FirmUpdateManager()
-			: base( 60221 ) 
+			: base( Data.DataConst.M_TCPPORT_FIRMWAREUPDATE ) 
 		{
 			try {
 

@@ -23,25 +23,25 @@ namespace MELDARIA.A5000.Network.Converters
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // A direct cast, so a null or non-SyncItem value throws here.
-            var tmpInt = (SyncItem)value;
-            if (tmpInt == SyncItem.MainUnit)
+            var syncItem = (SyncItem)value;
+            if (syncItem == SyncItem.MainUnit)
             {
                 // NONE stands for the unit itself, so the unit name is shown.
                 var tmpUnitNameObj = DataStatic.Instance.GetUnitNameObj(false);
                 return tmpUnitNameObj.NameText;
             }
-            else if ((int)SyncItem.Preset1 <= (int)tmpInt &&
-                (int)tmpInt <= (int)SyncItem.Preset16)
+            else if ((int)SyncItem.Preset1 <= (int)syncItem &&
+                (int)syncItem <= (int)SyncItem.Preset16)
             {
                 // The preset number is the enum value itself, so an item whose value is 3 shows as
                 // preset 3.
-                return string.Format(Resources.COMM_PRESET, (int)tmpInt - 1 + 1);
+                return string.Format(Resources.COMM_PRESET, (int)syncItem - (int)SyncItem.Preset1 + 1);
             }
-            else if ((int)SyncItem.Static1 <= (int)tmpInt)
+            else if ((int)SyncItem.Static1 <= (int)syncItem)
             {
                 // Static numbers count from 1 starting at value 17, so value 17 shows as static 1
                 // and value 18 as static 2.
-                return string.Format(Resources.COMM_STATIC, (int)tmpInt - 17 + 1);
+                return string.Format(Resources.COMM_STATIC, (int)syncItem - (int)SyncItem.Static1 + 1);
             }
             else
             {
