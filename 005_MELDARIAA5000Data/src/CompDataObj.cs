@@ -55,7 +55,7 @@ namespace MELDARIA.A5000.Data
     {
       // Byte count of the stored record that Read and Write use: 8 bytes of header and 15 bytes of
       // parameters.
-      get { return 23; }
+      get { return DataConst.CDSP_COMP; }
     }
     #endregion 親クラスオーバーライドプロパティ
 

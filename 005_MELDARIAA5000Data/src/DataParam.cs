@@ -592,7 +592,7 @@ namespace MELDARIA.A5000.Data
             {
                 case BOXNO.BT_IN_FILTER: //: input 0.95,HPF 0,LPF 140
                     //5つ毎のグループでまとめ、その中の順番を引いて求める。
-                    nAdress = 5 * nChannel + nParamOrder;
+                    nAdress = DataDef.INEQ_EQ_NUM * nChannel + nParamOrder;
                     break;
                 case BOXNO.BT_IN_COMP: //input comp 1,-28.5,-2.2,2,100,16
                     //単なるチャンネル数だけで求められる
@@ -604,7 +604,7 @@ namespace MELDARIA.A5000.Data
                     break;
                 case BOXNO.BT_FBS: //feedback cancel 1,0,0,1,0,0,0,0,0,0,0,0,0,-49.2,0,0,0,0,0,0 の20チャンネル
                     //7つ分の要素の中で求められる
-                    nAdress = DataConst.ADSP_FBS + 7 * nChannel + nParamOrder;
+                    nAdress = DataConst.ADSP_FBS + DataDef.FBS_EQ_NUM * nChannel + nParamOrder;
                     break;
                 case BOXNO.BT_IN_MUTE: //input mute 0
                     //単独で求められる
@@ -617,10 +617,10 @@ namespace MELDARIA.A5000.Data
                     break;
                 case BOXNO.BT_OUT_FILTER: //output filter 1,0,150 の10チャンネル
                     // Worked numbers: channel 1, parameter 2 gives 43+10+2 = 55.
-                    nAdress = DataConst.ADSP_OUT_FILTER + 10 * nChannel + nParamOrder;
+                    nAdress = DataConst.ADSP_OUT_FILTER + DataDef.OUTEQ_EQ_NUM * nChannel + nParamOrder;
                     break;
                 case BOXNO.BT_SP_FILTER: //speaker filter
-                    nAdress = DataConst.ADSP_SP_FILTER + 5 * nChannel + nParamOrder;
+                    nAdress = DataConst.ADSP_SP_FILTER + DataDef.SP_EQ_NUM * nChannel + nParamOrder;
                     break;
                 case BOXNO.BT_RM_VR: //remote volume 
                     //単独で求められる

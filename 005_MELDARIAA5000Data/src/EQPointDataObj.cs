@@ -113,10 +113,10 @@ namespace MELDARIA.A5000.Data
                 {
                     switch (nBoxType)
                     {
-                        case BoxType.FBS: return 7;
-                        case BoxType.IN_FILTER: return 5;
-                        case BoxType.OUT_FILTER: return 10;
-                        case BoxType.SP_FILTER: return 5;
+                        case BoxType.FBS: return DataDef.FBS_EQ_NUM;
+                        case BoxType.IN_FILTER: return DataDef.INEQ_EQ_NUM;
+                        case BoxType.OUT_FILTER: return DataDef.OUTEQ_EQ_NUM;
+                        case BoxType.SP_FILTER: return DataDef.SP_EQ_NUM;
                         default: return 0;
                     }
                 };
@@ -133,7 +133,7 @@ namespace MELDARIA.A5000.Data
         /// </summary>
         public override int DataSize
         {
-            get { return 16; }
+            get { return DataConst.CDSP_FILTER; }
         }
 
         /// <summary>

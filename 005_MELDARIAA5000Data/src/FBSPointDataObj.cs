@@ -43,7 +43,7 @@ namespace MELDARIA.A5000.Data
 		public override int DataSize
 		{
 			// Matches the bytes Write produces: 2+1+1+1+1+1+1+1+1+2+4 = 16.
-			get { return 16; }
+			get { return DataConst.CDSP_FBS; }
 		}
 
 		/// <summary>ガード機能On/Off</summary>

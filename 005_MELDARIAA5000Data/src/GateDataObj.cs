@@ -75,7 +75,7 @@ namespace MELDARIA.A5000.Data {
         public override int DataSize {
             // Must match the bytes Read consumes and Write emits: 8 header bytes, 1 pad, three
             // Int16 values, four bytes, then 7 trailing pad bytes, for 26 in all.
-            get { return 26; }
+            get { return DataConst.CDSP_GATE; }
         }
 
         /// <summary>ゲートスレッショルド</summary>

@@ -67,7 +67,7 @@ namespace MELDARIA.A5000.Data
     {
       // Record size: 8 bytes of header, 1 mode byte and four groups of 4 per-point bytes, so 8 + 1
       // + 16 = 25.
-      get { return 25; }
+      get { return DataConst.CDSP_MUTE; }
     }
     public override int ChNo
     {

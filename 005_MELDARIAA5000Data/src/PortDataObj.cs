@@ -28,7 +28,7 @@ namespace MELDARIA.A5000.Data {
             try {
                 // Goes through the clamping setter, so the starting value always lies within 3000
                 // to 49151.
-                PortNo = 3000;
+                PortNo = DataDef.PORTNO_DEFAULT;
             }
             catch (Exception ex) {
                 LoggingHelper.ErrorLog(ex);
@@ -59,8 +59,8 @@ namespace MELDARIA.A5000.Data {
         public static string ValidatePortNoValue(int nValue, out int nValidateValue) {
             
             nValidateValue = nValue;
-            int nMax = 49151;
-            int nMin = 3000;
+            int nMax = DataDef.PORTNO_MAX;
+            int nMin = DataDef.PORTNO_MIN;
 
             // 下限値より小さければ下限値に補正する
             if (nValue < nMin) {

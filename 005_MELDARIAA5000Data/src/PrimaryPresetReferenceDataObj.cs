@@ -34,7 +34,7 @@ namespace MELDARIA.A5000.Data
             try
             {
                 // A new object starts with the reference set to 1.
-                PrimaryReference = 1;
+                PrimaryReference = DataDef.UNITCONFIG_PRIMARY_REFERENCE;
             }
             catch (Exception ex)
             {

@@ -117,8 +117,8 @@ namespace MELDARIA.A5000.Data
             this._UnitNameObj.InitializeData();
 
             // The default control port is 3000 and the default primary preset reference is 1.
-            this._PortDataObj.SetData(3000, bInit: true);
-            this._PrimaryPresetDataObj.SetData(1);
+            this._PortDataObj.SetData(DataDef.PORTNO_DEFAULT, bInit: true);
+            this._PrimaryPresetDataObj.SetData(DataDef.UNITCONFIG_PRIMARY_REFERENCE);
 
             for (int i = 0; i < this._RESERVED.Length; ++i)
             {

@@ -66,7 +66,7 @@ namespace MELDARIA.A5000.Data
         {
             get
             {
-                return 13;
+                return DataConst.CDSP_VOLUME;
             }
         }
         /// <summary>
