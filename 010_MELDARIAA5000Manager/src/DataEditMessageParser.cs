@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.IO;
 
+using MELDARIA.A5000.Data;
 using MELDARIA.WPFHelper;
 
 namespace MELDARIA.A5000.Manager
@@ -45,12 +46,12 @@ namespace MELDARIA.A5000.Manager
             _CommandLengthDictionary[DataEditCommand.ExecuteFBSClear] = 3;
             _CommandLengthDictionary[DataEditCommand.DisableEdit] = 0;
             //QUERY
-            _CommandLengthDictionary[DataEditCommand.QueryVolume] = 10;
-            _CommandLengthDictionary[DataEditCommand.QueryFilter] = 16;
-            _CommandLengthDictionary[DataEditCommand.QueryFBS] = 15;
-            _CommandLengthDictionary[DataEditCommand.QueryComp] = 12;
-            _CommandLengthDictionary[DataEditCommand.QueryGate] = 13;
-            _CommandLengthDictionary[DataEditCommand.QueryMute] = 23;
+            _CommandLengthDictionary[DataEditCommand.QueryVolume] = DataConst.DECL_VOLUME;
+            _CommandLengthDictionary[DataEditCommand.QueryFilter] = DataConst.DECL_FILTER;
+            _CommandLengthDictionary[DataEditCommand.QueryFBS] = DataConst.DECL_FBS;
+            _CommandLengthDictionary[DataEditCommand.QueryComp] = DataConst.DECL_COMP;
+            _CommandLengthDictionary[DataEditCommand.QueryGate] = DataConst.DECL_GATE;
+            _CommandLengthDictionary[DataEditCommand.QueryMute] = DataConst.DECL_MUTE;
             //UPDATE
             _CommandLengthDictionary[DataEditCommand.UpdateVolume] = 0;
             _CommandLengthDictionary[DataEditCommand.UpdateFilter] = 0;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.IO;
+using MELDARIA.A5000.Data;
 using MELDARIA.WPFHelper;
 
 namespace MELDARIA.A5000.Manager
@@ -71,7 +72,7 @@ namespace MELDARIA.A5000.Manager
             _CommandLengthDictionary[DataStatusCommand.UnitStatus] = 9;
             _CommandLengthDictionary[DataStatusCommand.DIPSWStatus] = 2;
             _CommandLengthDictionary[DataStatusCommand.MuteStatus] = 4;
-            _CommandLengthDictionary[DataStatusCommand.RealTimeLog] = 32;
+            _CommandLengthDictionary[DataStatusCommand.RealTimeLog] = DataConst.M_LOG_DATASIZE;
             _CommandLengthDictionary[DataStatusCommand.ChangeVolume] = 3;
             _CommandLengthDictionary[DataStatusCommand.ChangeFilter] = 4;
 
