@@ -655,17 +655,17 @@ namespace MELDARIA.A5000.Data
     public override void ClearParamData()
     {
       _TYPENO = 0x00;
-      _C_THRESH = 0x00;
-      _C_RATIO = 0x00;
+      _C_THRESH = DataDef.COMP_THRESH_DEFAULT;
+      _C_RATIO = DataDef.COMP_RATIOINDEX_DEFAULT;
       _C_KNEETYPE = 0x00;
-      _C_ATTACK = 0x09;
-      _C_RELEASE = 0x0A;
-      _C_GAIN = 0x00;
+      _C_ATTACK = DataDef.COMP_ATTACKINDEX_DEFAULT;
+      _C_RELEASE = DataDef.COMP_RELEASEINDEX_DEFAULT;
+      _C_GAIN = DataDef.COMP_GAIN_DEFAULT;
       _L_TGTLEVEL = 0x00;
       _L_MAXGAIN = 0x06;
       _L_ATTACK = 0x0A;
       _L_RELEASE = 0x04;
-      _BOXON = 0x00;
+      _BOXON = DataDef.COMP_BOXON_DEFAULT;
       NotifyClearParamDataPropertyChanged();
     }
 

@@ -352,13 +352,13 @@ namespace MELDARIA.A5000.Data {
         public override void ClearParamData() {
             // The defaults are threshold -40, hysteresis 10, depth -40 and zero for every time
             // byte, with the gate in state 0.
-            _G_THRESH = -40;
-            _G_HYSTERESIS = 10;
-            _G_DEPTH = -40;       
-            _G_HOLD = 0;
-            _G_ATTACK = 0;
-            _G_RELEASE = 0;
-            _G_ON = 0;
+            _G_THRESH = DataDef.GATE_THRESH_DEFAULT;
+            _G_HYSTERESIS = DataDef.GATE_HYSTERESIS_DEFAULT;
+            _G_DEPTH = DataDef.GATE_DEPTH_DEFAULT;       
+            _G_HOLD = DataDef.GATE_HOLD_DEFAULT;
+            _G_ATTACK = DataDef.GATE_ATTACK_DEFAULT;
+            _G_RELEASE = DataDef.GATE_RELEASE_DEFAULT;
+            _G_ON = DataDef.GATE_ON_DEFAULT;
             NotifyClearParamDataPropertyChanged();
         }
 

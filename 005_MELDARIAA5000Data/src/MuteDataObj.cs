@@ -314,7 +314,7 @@ namespace MELDARIA.A5000.Data
     public override void ClearParamData()
     {
       // The default mode is 1, unlike the zero defaults of the header.
-      _MUTEMODE = Convert.ToByte( 0x01 );
+      _MUTEMODE = DataDef.MUTE_MODE_DEFAULT;
       foreach ( MutePointDataObj point in _lstMutePointDataObj )
       {
         point.ClearParam();

@@ -171,9 +171,9 @@ namespace MELDARIA.A5000.Data
         public void ClearParam()
         {
             _ISMUTED = 0;//OFF
-            _REDUCTION = -40;
-            _HOLDTIME = 5;
-            _FADEINTIME = 4;
+            _REDUCTION = DataDef.MUTE_REDUCTION_LEVEL_DEFAULT;
+            _HOLDTIME = DataDef.MUTE_HOLDTIME_DEFAULT;
+            _FADEINTIME = DataDef.MUTE_FADEINTIME_DEFAULT;
 
             OnNotifyPropertyChanged("IsMuted");
             OnNotifyPropertyChanged("ReductionLevel");
