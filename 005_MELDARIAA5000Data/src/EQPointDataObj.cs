@@ -193,11 +193,11 @@ namespace MELDARIA.A5000.Data
                 int nFilter = value;
                 // A type below Thru or above Delay falls back to Thru, so the table lookups below
                 // are always made with an in-range index.
-                if (Convert.ToInt32(nFilter) < Convert.ToInt32(FILTERKIND.Thru))
+                if (nFilter < Convert.ToInt32(FILTERKIND.Thru))
                 {
                     nFilter = Convert.ToByte(FILTERKIND.Thru);
                 }
-                else if (Convert.ToInt32(nFilter) > Convert.ToInt32(FILTERKIND.Delay))
+                else if (nFilter > Convert.ToInt32(FILTERKIND.Delay))
                 {
                     nFilter = Convert.ToByte(FILTERKIND.Thru);
                 }
@@ -217,7 +217,7 @@ namespace MELDARIA.A5000.Data
                 // choosing a real filter type leaves the point on.
                 byte btTmp = Convert.ToByte(btIson << 7);
                 byte btTmp1 = Convert.ToByte(btTmp | nFilter);
-                _FILTERTYPE_BYPASS = Convert.ToByte(btTmp1);
+                _FILTERTYPE_BYPASS = btTmp1;
 
                 //Filerの周波数を取得する
                 double dFreq = EQConst.tbInitPara[nFilter].dFreq;
@@ -289,7 +289,7 @@ namespace MELDARIA.A5000.Data
                 byte btIson = Convert.ToByte(!value);
                 byte btTmp = Convert.ToByte(btIson << 7);
                 byte btTmp1 = Convert.ToByte(btTmp | FilterType);
-                _FILTERTYPE_BYPASS = Convert.ToByte(btTmp1);
+                _FILTERTYPE_BYPASS = btTmp1;
 
                 RecalcCoef();
 

@@ -264,9 +264,9 @@ namespace MELDARIA.A5000.Data
             // The 5 gain bytes are skipped for IN_VR and RM_VR so file offsets match Write.
             if ((this.VRKind == VRKind.IN_VR) || (this.VRKind == VRKind.RM_VR))
             {
-                Int16 nTemp1 = br.ReadInt16(); // dummy
-                byte bTemp1 = br.ReadByte();    // dummy 
-                ushort nTemp2 = br.ReadUInt16(); // dummy
+                br.ReadInt16(); // dummy
+                br.ReadByte();    // dummy 
+                br.ReadUInt16(); // dummy
 
             }
             else

@@ -42,7 +42,7 @@ namespace MELDARIA.A5000.EQCtrl
             {
                 // Indexes the name table by the FilterType value, so every FilterType must have an
                 // entry.
-                return (EQConst.tbTypeName[(int)(objData.FilterType)]);
+                return (EQConst.tbTypeName[objData.FilterType]);
             }
 
             return (String.Empty);

@@ -322,9 +322,7 @@ namespace MELDARIA.A5000.EQCtrl
 			// a full rebuild.
 			List<double> freqGuide = EQFunc.GetFreqGridGuide (DataObj.Horz.dMin, DataObj.Horz.dMax);
 			foreach( double val in freqGuide){
-				double d = (double)val;
-				
-				AxisLineViewModel line = new AxisLineViewModel(new AxisLineDataObj(true, GetGraphHeight()), d);
+				AxisLineViewModel line = new AxisLineViewModel(new AxisLineDataObj(true, GetGraphHeight()), val);
 				_VerticalLineViewModels.Add(line);
 			}
 		}

@@ -75,7 +75,6 @@ namespace MELDARIA.A5000.FlowMainView
         {
             try
             {
-                var windowBounds = RestoreBounds;
                 // Closing is always cancelled, so this window is never destroyed by the user;
                 // the view model's closing command hides it through the bound visibility state.
                 e.Cancel = true;

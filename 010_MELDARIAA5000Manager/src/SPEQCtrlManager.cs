@@ -32,9 +32,7 @@ namespace MELDARIA.A5000.Manager
             try
             {
                 this._objGraphMinMax = new GraphMinMaxDataObj(GraphTypeMode.SPEAKEREQ, true);
-                // The cast requires SPEQChnlDataObj to derive from EQChnlDataObj; otherwise
-                // construction throws and is logged.
-                this._objGraphLineInfo = new GraphLineInfoDataObj(((EQChnlDataObj)objData).BoxEntity.Channel);
+                this._objGraphLineInfo = new GraphLineInfoDataObj(objData.BoxEntity.Channel);
             }
             catch (Exception excep)
             {
