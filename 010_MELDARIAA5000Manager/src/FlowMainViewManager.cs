@@ -64,7 +64,7 @@ namespace MELDARIA.A5000.Manager
                         foreach (BoxType enumBoxType in BoxSearchHelper.FlowViewModuleBoxTypeEnumeration(chKind))
                         {
                             // 6.0.2追加
-                            // [R-3-2]ファジーフィルターLabelはインスタンスを作らない
+                            // ファジーフィルターLabelはインスタンスを作らない
                             if (enumBoxType == BoxType.FLPF)
                                 continue;
 

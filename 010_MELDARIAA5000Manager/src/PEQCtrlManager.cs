@@ -12,7 +12,7 @@ namespace MELDARIA.A5000.Manager
     /// </summary>
     public class PEQCtrlManager : SignalProcessingViewManagerBase
     {
-        // [P2-4] MinMaxグラフデータ
+        // MinMaxグラフデータ
         private MELDARIA.A5000.EQCtrl.GraphMinMaxDataObj _objGraphMinMax = null;
 
         // 6.1.2変更 グラフ線情報
