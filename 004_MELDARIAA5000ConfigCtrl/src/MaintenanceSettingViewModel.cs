@@ -116,15 +116,14 @@ namespace MELDARIA.A5000.ConfigCtrl
         {
             get
             {
-                // Checked means live updates are running, so the button offers to stop them; the
-                // resource names are crossed: checked shows REFRESH_START.
+                // Checked means live updates are running, so the button offers to stop them.
                 if (IsPauseBtnChecked)
                 {
-                    return Properties.Resources.MEINTENANCE_BTN_REFRESH_START;
+                    return Properties.Resources.MEINTENANCE_BTN_REFRESH_STOP;
                 }
                 else
                 {
-                    return Properties.Resources.MEINTENANCE_BTN_REFRESH_STOP;
+                    return Properties.Resources.MEINTENANCE_BTN_REFRESH_START;
                 }
             }
         }//PauseBtnText
