@@ -159,13 +159,12 @@ namespace MELDARIA.A5000.Manager
             this._assSPVView = new SPVViewAssistant(A5000Document.GetDocument().Unit);
             this._assSPVView.SubViewManager.NotifySubViewModelChangedEvent+=this.SubViewManager_NotifySubViewModelChangedEvent;
 
-            // The main view assistant is built only once and keeps the first SPV assistant it was
-            // given, even after later setups replace _assSPVView.
+            // The main view assistant is built only once; each setup hands it the new SPV assistant.
             if (this._assMainView == null)
             {
                 this._assMainView = new MainViewAssistant();
-                this._assMainView.SetUpMainViewAssistant(this._assSPVView);
             }
+            this._assMainView.SetUpMainViewAssistant(this._assSPVView);
         }
 
         #endregion

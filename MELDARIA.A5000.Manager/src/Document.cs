@@ -565,6 +565,8 @@ namespace MELDARIA.A5000.Manager
             }
             catch (Exception ex)
             {
+                Action showErrorMessage = () => MessageBox.Show(this._MainWindow, ex.Message, Data.Properties.Resources.PRODUCT_NAME, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                this._MainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, showErrorMessage);
                 LoggingHelper.ErrorLog(ex);
             }
         }
@@ -601,8 +603,8 @@ namespace MELDARIA.A5000.Manager
         /// <summary>
         /// The current data is copied into the work area on the UI thread before the write starts
         /// in the background. The method returns once the write has finished, so a caller may close
-        /// the document after it; it returns false when the write failed (logged in SubFileSave,
-        /// IsModified stays set).
+        /// the document after it; it returns false when the write failed (shown and logged in
+        /// SubFileSave, IsModified stays set).
         /// </summary>
         private bool FileSave(string sFilePath)
         {

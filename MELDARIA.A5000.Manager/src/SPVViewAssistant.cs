@@ -131,10 +131,10 @@ namespace MELDARIA.A5000.Manager
                             break;
                         case BoxType.MUTE:
                             // Mute needs a gate object; the first gate is used, and the mute
-                            // manager is created only when more than one gate exists.
+                            // manager is created only when a gate exists.
                             var listGate = Unit.GetCurrentDataObjCollection(BoxType.GATE);
 
-                            if (listGate.Count > 1)
+                            if (listGate.Count > 0)
                             {
                                 manager = new MuteCtrlManager(
                                     objData as MuteDataObj,

@@ -276,13 +276,13 @@ namespace MELDARIA.A5000.Manager
         public void OnCheckSyncComplete(object sender, int/* DataEditManager.RESULT*/ resultCode)
         {
             if (IsAlreadyDisposed) return;
-            // Single requires exactly one NATIVE row in SyncDataList and throws otherwise. The
-            // NATIVE row takes part in the Any check here, unlike in OnSynchronizeComplete.
+            // Single requires exactly one NATIVE row in SyncDataList and throws otherwise. As in
+            // OnSynchronizeComplete, the NATIVE row does not take part in the Any check.
             if (resultCode == DataEditManager.Constant.RESULT_SUCCESS)
             {
                 // Native GUI State Set
                 DataDynamic.Instance.SyncDataList.Single(item => item.SynItem == SyncItem.MainUnit).Status = 
-                    DataDynamic.Instance.SyncDataList.Any(item => item.Status == CONNECTSTATUS.Different)
+                    DataDynamic.Instance.SyncDataList.Where(item => item.SynItem != SyncItem.MainUnit).Any(item => item.Status == CONNECTSTATUS.Different)
                     ? CONNECTSTATUS.Different : CONNECTSTATUS.OK;
             }
 
@@ -1148,8 +1148,10 @@ namespace MELDARIA.A5000.Manager
             // Synchronize PC to Unit
             this.m_needCurrentPresetLoad = false;
             // False means either nothing was NOT_SYNCED or starting the item failed. In both cases
-            // no completion callback will follow.
-            return SynchronizeNext();
+            // no completion callback will follow, so the suppression is lifted here.
+            if (SynchronizeNext()) return true;
+            this.m_disableStaticBindSync = false;
+            return false;
         }
 
         // ****************************************

@@ -49,11 +49,9 @@ namespace MELDARIA.A5000.Network.ViewModels
                 {
                     return;
                 }
+                _direction = value;
                 foreach (var syncData in SyncList)
                 {
-                    // The field is only assigned inside the loop, so with an empty SyncList the
-                    // new direction is not stored, yet the change is still raised.
-                    _direction = value;
                     syncData.Direction = value;
                 }
                 RaisePropertyChanged(() => Direction);
